@@ -1,0 +1,11 @@
+namespace CalsaRix
+{
+    /// <summary>
+    /// Address family.
+    /// </summary>
+    public enum INET_KIND
+	{
+		V4,								
+		V6,								
+	}
+}
