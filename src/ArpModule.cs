@@ -247,7 +247,7 @@ namespace CalsaRix
 		/// Runs on the capture thread, not the UI thread; PropertyChanged is raised from here, so
 		/// listeners touching controls must marshal.
 		/// </summary>
-		void Device_OnPacketArrival(object sender, CaptureEventArgs e)
+		void Device_OnPacketArrival(object sender, PacketCapture e)
 		{			
 			try
 			{
@@ -255,16 +255,17 @@ namespace CalsaRix
 				if(arpCaptureRunFlag == true)
 				{
 					
-					Packet packet = Packet.ParsePacket(e.Packet.LinkLayerType,e.Packet.Data);					
-					var time = e.Packet.Timeval;					
+					var raw = e.GetPacket();
+					Packet packet = Packet.ParsePacket(raw.LinkLayerType,raw.Data);					
+					var time = raw.Timeval;					
 	
 					if(packet is EthernetPacket)
 					{						
-						var ethrenetPacket = EthernetPacket.GetEncapsulated(packet);						
+						var ethrenetPacket = packet.Extract<EthernetPacket>();						
 						// Ethernet 패킷의 데이터 필드가 arp 패킷이면 
-						if(ethrenetPacket.Type == EthernetPacketType.Arp)
+						if(ethrenetPacket.Type == EthernetType.Arp)
 						{											
-							var arpPacket = ARPPacket.GetEncapsulated(packet);							
+							var arpPacket = packet.Extract<ArpPacket>();							
 							var sourceHardwareAddress = arpPacket.SenderHardwareAddress;					
 							var sourceIp = arpPacket.SenderProtocolAddress;
 							if(Object.Equals(sourceIp,IPAddress.Any) == false)

@@ -17,7 +17,7 @@ namespace CalsaRix
 		/// </summary>
 		const ushort OPTION_MAX_SIZE = 24;
 
-		private DHCP_OtherIF dhcpIF = new DHCP_OtherIF();
+		private static DHCP_OtherIF dhcpIF = new DHCP_OtherIF();
 		/// <summary>
 		/// Passed by reference to the DLL; Data must point to unmanaged memory that stays valid for
 		/// the call.

@@ -86,6 +86,8 @@ namespace CalsaRix
                     if (num == 0)
                     {
                         string str2 = DataConvert.ConvertMACToString(p_mac);
+                        // ClearDhcpList may have emptied MacScan from another thread.
+                        index = (byte)this.MacScan.Count;
                         if (this.MacScan.Count != 0)
                         {
                             // index mirrors MacScan.Count as a byte. A repeated address is removed

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 
-using SMCipAddMainWindow;
+using static CalsaRix.SMCipAddMainWindow;
 
 namespace CalsaRix
 {

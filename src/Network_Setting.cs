@@ -538,6 +538,40 @@ namespace CalsaRix
             sw.Close();
         }
 
+        /// <summary>
+        /// Reads back every line SaveSettings writes; without the file the defaults stay.
+        /// </summary>
+        public static void LoadSettings()
+        {
+            string path = AppDomain.CurrentDomain.BaseDirectory + @"SettingConfig.csv";
+            if (!File.Exists(path))
+            {
+                return;
+            }
+            foreach (string line in File.ReadAllLines(path, Encoding.GetEncoding("shift-jis")))
+            {
+                string[] str = line.Split(',');
+                bool[] flag = str.Skip(1).Select(x => x == bool.TrueString).ToArray();
+                switch (str[0])
+                {
+                    case "Mac": NetworkParam.InterfaceMAC = PhysicalAddress.Parse(str[1].Replace(":", "")); break;
+                    case "Interface": NetworkParam.InterfaceIP = str[1]; break;
+                    case "Subnet": NetworkParam.Subnet = str[1]; break;
+                    case "Gateway": NetworkParam.Gateway = str[1]; break;
+                    case "MacFilter": Filter.MacFil = new MAC_FILTER_ { Sellezo = flag[0], Hms = flag[1], Oth = flag[2] }; break;
+                    case "ObjectFilter":
+                        Filter.ObjFil = new OBJ_FILTER_ { IPStorageMark = flag[0], Subnet = flag[1], Gateway = flag[2], Hostname = flag[3], VenID = flag[4],
+                            PCode = flag[5], Rev = flag[6], PName = flag[7], IPMode = flag[8], Comment = flag[9] };
+                        break;
+                    case "StatusFilter": Filter.StaFil = new STATUS_FILTER_ { NotAlloc = flag[0], Alloc = flag[1], Lost = flag[2], OtherNet = flag[3], Arp = flag[4] }; break;
+                    case "OtherFilter": Filter.OtherFil = new OTHER_FILTER_ { LogMonitor = flag[0], SetNetworkStartup = flag[1], LoadIpFromFile = flag[2] }; break;
+                    case "Delay": GlobalValue.DELAY_ONLINECHECK = str[1]; break;
+                    case "LogLevel": GlobalValue.LOG_LEVEL = int.Parse(str[1]); break;
+                    case "MaxRows": GlobalValue.DEVICE_LIST_MAX_ROW_NUM = int.Parse(str[1]); break;
+                }
+            }
+        }
+
         #region event
 
         #region KeyDown

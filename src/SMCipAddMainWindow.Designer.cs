@@ -732,8 +732,8 @@ namespace CalsaRix
         private bool GetIpFromFile(string path, string mac, ref string ip)
         {
             bool bl = false;
-            int open = FileStatus.FileIsOpen(path);
-            if (open == 0)
+            bool open = GlobalValue.FileIsUsed(path);
+            if (!open && File.Exists(path))
             {
                 using (StreamReader sr = new StreamReader(path, System.Text.Encoding.GetEncoding(932)))
                 {

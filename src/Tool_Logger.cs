@@ -28,6 +28,19 @@ namespace CalsaRix
         private static int logLevel = GlobalValue.LOG_LEVEL;
         private static FileStream fs;
         private static bool fisttime=false;
+
+        public const int LOG_ERROR = LogLevel.Error;
+
+        public enum Level
+        {
+            L_ERROR = LogLevel.Error,
+        }
+
+        public static class LogItem_
+        {
+            public const int Error = LogLevel.Error;
+            public const int Log = LogLevel.Info;
+        }
         /// <summary>
         /// logger default output level 2
         /// </summary>
@@ -75,7 +88,7 @@ namespace CalsaRix
 
                 // Waits up to WaitTime (1000 ms) between passes and returns only after Close has
                 // set ExitEvent.
-                if (!LogColQueue.TryDequeue(out tmp_log) && ExitEvent.WaitOne(WaitTime))
+                if (LogColQueue.IsEmpty && ExitEvent.WaitOne(WaitTime))
                 {
                     return;
                 }
