@@ -23,7 +23,7 @@ class Device
 {
     const int EipPort = 44818, HicpPort = 3250;
     const ushort DeviceType = 12;                 // communications adapter
-    const uint ConfigCapability = 0x74;           // DHCP client, settable, hardware configurable (bit 5), change needs reset (bit 6)
+    const uint ConfigCapability = 0x54;           // DHCP client, settable, change needs reset (bit 6); no hardware switch (bit 5)
 
     // identity (from the options)
     static string ifName = "eth0", productName = "Stand-in Adapter", macText;

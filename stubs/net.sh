@@ -9,8 +9,10 @@
 set -euo pipefail
 
 ROOT=$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)
-RUN=/tmp/smc-net
-PC=smc-pc
+# SMC_NET sets another prefix for the namespaces, so that two networks can run side by side.
+P=${SMC_NET:-smc}
+RUN=/tmp/$P-net
+PC=$P-pc
 NAMES=(eip hicp dhcp)
 
 # Per device: MAC and the stand-in's options (its initial state).
@@ -60,27 +62,27 @@ dev_stop() {
         rm -f "$pidf"
     fi
     # Anything left inside the device's own namespace (e.g. a udhcpc) goes too.
-    if ns_exists "smc-$name"; then
-        for pid in $(ip netns pids "smc-$name"); do kill -KILL "$pid" 2>/dev/null || true; done
+    if ns_exists "$P-$name"; then
+        for pid in $(ip netns pids "$P-$name"); do kill -KILL "$pid" 2>/dev/null || true; done
     fi
 }
 
 dev_start() {
     local name=$1 pid i
     dev_mac "$name" >/dev/null
-    ns_exists "smc-$name" || { echo "net.sh: namespace smc-$name missing (run net.sh up)" >&2; exit 1; }
+    ns_exists "$P-$name" || { echo "net.sh: namespace $P-$name missing (run net.sh up)" >&2; exit 1; }
     dev_stop "$name"
     [ -f "$ROOT/stubs/out/Device.exe" ] || make -s -C "$ROOT/stubs" out/Device.exe
     dev_args "$name"
     mkdir -p "$RUN"
     echo "--- start $(date '+%F %T')" >>"$RUN/$name.log"
-    ip netns exec "smc-$name" setsid mono "$ROOT/stubs/out/Device.exe" --if eth0 "${DEV_ARGS[@]}" \
+    ip netns exec "$P-$name" setsid mono "$ROOT/stubs/out/Device.exe" --if eth0 "${DEV_ARGS[@]}" \
         </dev/null >>"$RUN/$name.log" 2>&1 &
     pid=$!
     echo "$pid" >"$RUN/$name.pid"
     # Ready when its sockets are bound (it applies its address before binding them).
     for i in $(seq 100); do
-        if ip netns exec "smc-$name" ss -Hlun 'sport = :44818' 2>/dev/null | grep -q .; then return 0; fi
+        if ip netns exec "$P-$name" ss -Hlun 'sport = :44818' 2>/dev/null | grep -q .; then return 0; fi
         alive "$pid" || { echo "net.sh: stand-in $name died, see $RUN/$name.log" >&2; exit 1; }
         sleep 0.1
     done
@@ -91,7 +93,7 @@ dev_start() {
 net_down() {
     local name
     for name in "${NAMES[@]}"; do dev_stop "$name"; done
-    for ns in "$PC" "${NAMES[@]/#/smc-}"; do
+    for ns in "$PC" "${NAMES[@]/#/$P-}"; do
         if ns_exists "$ns"; then ip netns del "$ns"; fi
     done
 }
@@ -107,12 +109,12 @@ net_up() {
     ip -n "$PC" addr add 192.168.250.1/24 broadcast + dev br0
     ip -n "$PC" link set br0 up
     for name in "${NAMES[@]}"; do
-        ip netns add "smc-$name"
-        ip -n "smc-$name" link set lo up
+        ip netns add "$P-$name"
+        ip -n "$P-$name" link set lo up
         # Made inside the namespaces directly: nothing of it ever appears in the root namespace.
-        ip -n "$PC" link add "v-$name" type veth peer name eth0 netns "smc-$name"
-        ip -n "smc-$name" link set eth0 address "$(dev_mac "$name")"
-        ip -n "smc-$name" link set eth0 up
+        ip -n "$PC" link add "v-$name" type veth peer name eth0 netns "$P-$name"
+        ip -n "$P-$name" link set eth0 address "$(dev_mac "$name")"
+        ip -n "$P-$name" link set eth0 up
         ip -n "$PC" link set "v-$name" master br0 up
         : >"$RUN/$name.log"
     done
