@@ -888,6 +888,12 @@ namespace CalsaRix
                 DHCP_COMM dhcpcomm_send = new DHCP_COMM();
                 dhcpcomm_send.Initialize();
                 dhcpcomm_send.StopDhcpScan();
+                // As the main window does: the running scan thread must see the stop before
+                // StartDhcpScan below clears it, or two threads would read one queue.
+                for (int i = 0; i < 30 && !dhcpcomm_send.IsScanEnd(); i++)
+                {
+                    System.Threading.Thread.Sleep(10);
+                }
                 dhcpcomm_send.StopServer();
                 //ip
                 cmdResult = dhcpcomm_send.SetServerIP(ip);
