@@ -565,6 +565,7 @@ class Device
     }
 
     // "Configure: <MAC>;IP = ..;SN = ..;GW = ..;DHCP = ON|OFF;HN = ..;DNS1 = ..;DNS2 = ..;"
+    // Replies "Reconfigured: <MAC>", or "Invalid Configuration: <MAC>" when the IP is no address.
     static void Configure(Socket s, EndPoint from, string body)
     {
         string[] items = body.Split(';');
@@ -576,6 +577,13 @@ class Device
             if (eq > 0) kv[items[i].Substring(0, eq).Trim().ToUpperInvariant()] = items[i].Substring(eq + 1).Trim();
         }
         string v;
+        if (kv.TryGetValue("IP", out v) && v.Length > 0 && ParseIp(v, null) == null)
+        {   // an address that is no dotted quad is refused and nothing is applied
+            Say("hicp-refused ip=" + v);
+            try { s.SendTo(Encoding.ASCII.GetBytes("Invalid Configuration: " + macText + "\0"), from); }
+            catch (Exception e) { Warn("hicp reply: " + e.Message); }
+            return;
+        }
         lock (sync)
         {
             if (kv.TryGetValue("IP", out v)) ip = ParseIp(v, ip);
