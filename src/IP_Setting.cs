@@ -608,6 +608,9 @@ namespace CalsaRix
                         string str_process = "Database set failed" + mac + ip;
                         Tool_Logger.WriteLog(str_process, 0);
                     }
+                    // Cleared before DialogResult is set: the setter may close the form at once
+                    // (Mono raises FormClosing there), which would turn the result into Abort.
+                    ipThreadOn = false;
                     // Any return value other than the three DEVICE_SET_ codes leaves DialogResult
                     // unchanged.
                     switch (ret_value)
@@ -622,7 +625,6 @@ namespace CalsaRix
                             DialogResult = DialogResult.No;
                             break;
                     }
-                    ipThreadOn = false;
                     dt_end = DateTime.Now;
                     ts = dt_end - dt_bgn;
                     string str_ts = "Set Ip Param ,timespan:" + ts;

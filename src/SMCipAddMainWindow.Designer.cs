@@ -2309,7 +2309,11 @@ namespace CalsaRix
                 this.toolStripButton_Network.Enabled = true;
                 this.toolStripButton_Option.Enabled = true;
                 this.toolStripProgressBar1.Visible = false;
-                this.toolStripStatusLabel_Status.Text = "Ready";
+                // RefreshRowDisp runs before this, so a row that turned "Lost" keeps its message.
+                if (this.toolStripStatusLabel_Status.Text != "Refresh Timeout")
+                {
+                    this.toolStripStatusLabel_Status.Text = "Ready";
+                }
                 this.DGV_DeviceList.Enabled = true;
                 this.toolStripButton_Scan.Enabled = true;
                 this.menuStrip.Enabled = true;
@@ -2349,9 +2353,9 @@ namespace CalsaRix
                 DGV_DeviceList.Rows[index].Cells[3].Style.Font = row.Cells[3].Style.Font;
                 DGV_DeviceList.Rows[index].Cells[3].Style.ForeColor = row.Cells[3].Style.ForeColor;
                 DGV_DeviceList.Rows[index].Cells[4].Style.Font = row.Cells[4].Style.Font;
-                DGV_DeviceList.Rows[index].Cells[4].Style.ForeColor = row.Cells[3].Style.ForeColor;
+                DGV_DeviceList.Rows[index].Cells[4].Style.ForeColor = row.Cells[4].Style.ForeColor;
                 DGV_DeviceList.Rows[index].Cells[5].Style.Font = row.Cells[5].Style.Font;
-                DGV_DeviceList.Rows[index].Cells[5].Style.ForeColor = row.Cells[3].Style.ForeColor;
+                DGV_DeviceList.Rows[index].Cells[5].Style.ForeColor = row.Cells[5].Style.ForeColor;
                 if (DGV_DeviceList.Rows[index].Cells[6].Value.ToString() == "Lost")
                 {
                     this.toolStripStatusLabel_Status.Text = "Refresh Timeout";

@@ -23,7 +23,7 @@ class Device
 {
     const int EipPort = 44818, HicpPort = 3250;
     const ushort DeviceType = 12;                 // communications adapter
-    const uint ConfigCapability = 0x54;           // DHCP client, settable, change needs reset (bit 6); no hardware switch (bit 5)
+    const uint ConfigCapability = 0x14;           // DHCP client, settable; no hardware switch (bit 5), sets apply at once (bit 6 clear)
 
     // identity (from the options)
     static string ifName = "eth0", productName = "Stand-in Adapter", macText;
