@@ -163,10 +163,11 @@ namespace CalsaRix
 				{
 					if(device != null && arpCaptureRunFlag == true)
 					{								
-						// Cleared before StopCapture so packets still arriving during shutdown are
-						// dropped by the arrival handler.
+						// Only the flag is cleared: the arrival handler drops packets from here on
+						// and the capture runs on until CloseDevice. SharpPcap's StopCapture leaves
+						// libpcap's break flag set, so a capture started again on the same handle
+						// ends at its first packet.
 						arpCaptureRunFlag = false;
-						device.StopCapture();			
 						Tool_Logger.WriteLog("Stop Arp scan.",2);
 					}
 				}
