@@ -74,6 +74,8 @@ namespace CalsaRix
         private void Option_Setting_Load(object sender, EventArgs e)
         {
             // フィルターの変更情報を初期化する（全フィルターを未変更状態とする）。
+            // Only this clears them: a box set back to its stored value leaves its group's flag
+            // set, so a change to another box of the group is still copied on OK.
             Filter.StaFilChanged = false;
             Filter.OtherFilChanged = false;
             Filter.ObjFilChanged = false;
@@ -118,9 +120,7 @@ namespace CalsaRix
         private void Cb_NotAlloc_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (cb_NotAlloc.Checked == Filter.StaFil.NotAlloc)
-                Filter.StaFilChanged = false;
-            else
+            if (cb_NotAlloc.Checked != Filter.StaFil.NotAlloc)
                 Filter.StaFilChanged = true;
             return;
         }
@@ -131,9 +131,7 @@ namespace CalsaRix
         private void Cb_Allocated_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (cb_Allocated.Checked == Filter.StaFil.Alloc)
-                Filter.StaFilChanged = false;
-            else
+            if (cb_Allocated.Checked != Filter.StaFil.Alloc)
                 Filter.StaFilChanged = true;
             return;
         }
@@ -144,9 +142,7 @@ namespace CalsaRix
         private void Cb_Lost_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (cb_Lost.Checked == Filter.StaFil.Lost)
-                Filter.StaFilChanged = false;
-            else
+            if (cb_Lost.Checked != Filter.StaFil.Lost)
                 Filter.StaFilChanged = true;
             return;
         }
@@ -157,9 +153,7 @@ namespace CalsaRix
         private void Cb_OtherNetwork_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (cb_OtherNetwork.Checked == Filter.StaFil.OtherNet)
-                Filter.StaFilChanged = false;
-            else
+            if (cb_OtherNetwork.Checked != Filter.StaFil.OtherNet)
                 Filter.StaFilChanged = true;
             return;
         }
@@ -170,9 +164,7 @@ namespace CalsaRix
         private void Cb_Arp_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (cb_Arp.Checked == Filter.StaFil.Arp)
-                Filter.StaFilChanged = false;
-            else
+            if (cb_Arp.Checked != Filter.StaFil.Arp)
                 Filter.StaFilChanged = true;
             return;
         }
@@ -183,9 +175,7 @@ namespace CalsaRix
         private void Cb_LogMonitor_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (cb_LogMonitor.Checked == Filter.OtherFil.LogMonitor)
-                Filter.OtherFilChanged = false;
-            else
+            if (cb_LogMonitor.Checked != Filter.OtherFil.LogMonitor)
                 Filter.OtherFilChanged = true;
             return;
         }
@@ -196,9 +186,7 @@ namespace CalsaRix
         private void Cb_SetNetworkStartup_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (cb_SetNetworkStartup.Checked == Filter.OtherFil.SetNetworkStartup)
-                Filter.OtherFilChanged = false;
-            else
+            if (cb_SetNetworkStartup.Checked != Filter.OtherFil.SetNetworkStartup)
                 Filter.OtherFilChanged = true;
             return;
         }
@@ -209,9 +197,7 @@ namespace CalsaRix
         private void Cb_LoadIpFromFile_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (cb_LoadIpFromFile.Checked == Filter.OtherFil.LoadIpFromFile)
-                Filter.OtherFilChanged = false;
-            else
+            if (cb_LoadIpFromFile.Checked != Filter.OtherFil.LoadIpFromFile)
                 Filter.OtherFilChanged = true;
             return;
         }
@@ -222,9 +208,7 @@ namespace CalsaRix
         private void Cb_Subnet_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (cb_Subnet.Checked == Filter.ObjFil.Subnet)
-                Filter.ObjFilChanged = false;
-            else
+            if (cb_Subnet.Checked != Filter.ObjFil.Subnet)
                 Filter.ObjFilChanged = true;
             return;
         }
@@ -235,9 +219,7 @@ namespace CalsaRix
         private void Cb_gateway_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (cb_gateway.Checked == Filter.ObjFil.Gateway)
-                Filter.ObjFilChanged = false;
-            else
+            if (cb_gateway.Checked != Filter.ObjFil.Gateway)
                 Filter.ObjFilChanged = true;
             return;
         }
@@ -248,9 +230,7 @@ namespace CalsaRix
         private void Cb_HostName_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (cb_HostName.Checked == Filter.ObjFil.Hostname)
-                Filter.ObjFilChanged = false;
-            else
+            if (cb_HostName.Checked != Filter.ObjFil.Hostname)
                 Filter.ObjFilChanged = true;
             return;
         }
@@ -261,9 +241,7 @@ namespace CalsaRix
         private void Cb_Vendor_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (cb_Vendor.Checked == Filter.ObjFil.VenID)
-                Filter.ObjFilChanged = false;
-            else
+            if (cb_Vendor.Checked != Filter.ObjFil.VenID)
                 Filter.ObjFilChanged = true;
             return;
         }
@@ -274,9 +252,7 @@ namespace CalsaRix
         private void Cb_PCode_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (cb_PCode.Checked == Filter.ObjFil.PCode)
-                Filter.ObjFilChanged = false;
-            else
+            if (cb_PCode.Checked != Filter.ObjFil.PCode)
                 Filter.ObjFilChanged = true;
             return;
         }
@@ -287,9 +263,7 @@ namespace CalsaRix
         private void Cb_Rev_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (cb_Rev.Checked == Filter.ObjFil.Rev)
-                Filter.ObjFilChanged = false;
-            else
+            if (cb_Rev.Checked != Filter.ObjFil.Rev)
                 Filter.ObjFilChanged = true;
             return;
         }
@@ -300,9 +274,7 @@ namespace CalsaRix
         private void Cb_PName_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (cb_PName.Checked == Filter.ObjFil.PName)
-                Filter.ObjFilChanged = false;
-            else
+            if (cb_PName.Checked != Filter.ObjFil.PName)
                 Filter.ObjFilChanged = true;
             return;
         }
@@ -317,9 +289,7 @@ namespace CalsaRix
         private void Cb_SellezoMac_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (cb_SellezoMac.Checked == Filter.MacFil.Sellezo)
-                Filter.MacFilChanged = false;
-            else
+            if (cb_SellezoMac.Checked != Filter.MacFil.Sellezo)
                 Filter.MacFilChanged = true;
             return;
         }
@@ -334,9 +304,7 @@ namespace CalsaRix
         private void Cb_HmsMac_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (cb_HmsMac.Checked == Filter.MacFil.Hms)
-                Filter.MacFilChanged = false;
-            else
+            if (cb_HmsMac.Checked != Filter.MacFil.Hms)
                 Filter.MacFilChanged = true;
             return;
         }
@@ -351,9 +319,7 @@ namespace CalsaRix
         private void Cb_OtherMac_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (cb_OtherMac.Checked == Filter.MacFil.Oth)
-                Filter.MacFilChanged = false;
-            else
+            if (cb_OtherMac.Checked != Filter.MacFil.Oth)
                 Filter.MacFilChanged = true;
             return;
         }
@@ -439,9 +405,7 @@ namespace CalsaRix
         private void Cb_IPMode_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (cb_IPMode.Checked == Filter.ObjFil.IPMode)
-                Filter.ObjFilChanged = false;
-            else
+            if (cb_IPMode.Checked != Filter.ObjFil.IPMode)
                 Filter.ObjFilChanged = true;
             return;
         }
@@ -453,9 +417,7 @@ namespace CalsaRix
         private void Cb_Comment_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (cb_Comment.Checked == Filter.ObjFil.Comment)
-                Filter.ObjFilChanged = false;
-            else
+            if (cb_Comment.Checked != Filter.ObjFil.Comment)
                 Filter.ObjFilChanged = true;
             return;
         }
@@ -467,9 +429,7 @@ namespace CalsaRix
         private void Cb_IPStorageMark_CheckedChanged(object sender, EventArgs e)
         {
             // フィルターの変更情報を更新する。
-            if (this.cb_IPStorageMark.Checked == Filter.ObjFil.IPStorageMark)
-                Filter.ObjFilChanged = false;
-            else
+            if (this.cb_IPStorageMark.Checked != Filter.ObjFil.IPStorageMark)
                 Filter.ObjFilChanged = true;
         }
 

@@ -23,7 +23,7 @@ namespace CalsaRix
 
         private static readonly Thread LogTask = new Thread(new ThreadStart(Log));
         private static readonly System.Collections.Concurrent.ConcurrentQueue<string> LogColQueue = new ConcurrentQueue<string>();
-        private static readonly System.Threading.AutoResetEvent ExitEvent = new AutoResetEvent(false);
+        private static readonly System.Threading.ManualResetEvent ExitEvent = new ManualResetEvent(false);
         private static readonly int WaitTime = 1000;//ms
         private static int logLevel = GlobalValue.LOG_LEVEL;
         private static FileStream fs;
@@ -87,8 +87,9 @@ namespace CalsaRix
                 }
 
                 // Waits up to WaitTime (1000 ms) between passes and returns only after Close has
-                // set ExitEvent.
-                if (LogColQueue.IsEmpty && ExitEvent.WaitOne(WaitTime))
+                // set ExitEvent (it stays set) and the queue is empty, so lines logged during that
+                // wait, just before Close, are still written.
+                if (ExitEvent.WaitOne(WaitTime) && LogColQueue.IsEmpty)
                 {
                     return;
                 }
