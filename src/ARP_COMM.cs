@@ -35,25 +35,30 @@ namespace CalsaRix
 
 			// Cleared first, so a false return leaves the list empty.
 			Arp_list.Clear();
-			if (arpModule.Arplists != null)
+			Dictionary<IPAddress, ArpListValue> arplists = arpModule.Arplists;
+			if (arplists != null)
 			{
-				// Keys are copied into a list so the table is read through a fixed snapshot of
-				// addresses.
-				List<IPAddress> lstIp = new List<IPAddress>(arpModule.Arplists.Keys);
-				if (lstIp.Count != 0)
+				// The capture thread adds to the table under the same lock.
+				lock (arplists)
 				{
-					for (int i = 0; i < lstIp.Count; i++)
+					// Keys are copied into a list so the table is read through a fixed snapshot of
+					// addresses.
+					List<IPAddress> lstIp = new List<IPAddress>(arplists.Keys);
+					if (lstIp.Count != 0)
 					{
-						ARP_MEM_ Arp_arp = new ARP_MEM_();
+						for (int i = 0; i < lstIp.Count; i++)
+						{
+							ARP_MEM_ Arp_arp = new ARP_MEM_();
 
-						Arp_arp.Ip_arp = lstIp[i].ToString();//IPアドレス
-						IPAddress Ip = lstIp[i];
-						Arp_arp.Mac_arp = DataConvert.ConvertMACToString(arpModule.Arplists[Ip].Mac);
-						Arp_arp.Time_arp = arpModule.Arplists[Ip].TimeStamp.ToString();
-						Arp_list.Add(Arp_arp);
+							Arp_arp.Ip_arp = lstIp[i].ToString();//IPアドレス
+							IPAddress Ip = lstIp[i];
+							Arp_arp.Mac_arp = DataConvert.ConvertMACToString(arplists[Ip].Mac);
+							Arp_arp.Time_arp = arplists[Ip].TimeStamp.ToString();
+							Arp_list.Add(Arp_arp);
+						}
+
+						flag = true;
 					}
-
-					flag = true;
 				}
 			}
 

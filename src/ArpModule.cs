@@ -128,7 +128,10 @@ namespace CalsaRix
 						{
 							// Clearing before opening means listeners see an empty list first,
 							// then one notification per ARP packet.
-							arplists.Clear();						
+							lock(arplists)
+							{
+								arplists.Clear();
+							}
 							OnPropertyChanged("Arplists");
 						}
 						
@@ -271,24 +274,28 @@ namespace CalsaRix
 							var sourceIp = arpPacket.SenderProtocolAddress;
 							if(Object.Equals(sourceIp,IPAddress.Any) == false)
 							{
-								// 전에 발견된 기기에서 또 다시 arp 요청이 발생했다면
-								if(arplists.ContainsKey(sourceIp)  == true)
+								// GetARPResult reads the table from another thread under the same lock.
+								lock(arplists)
 								{
-									// 기존의 mac, 타임스탬프 정보 갱신
-									arplists[sourceIp].Mac = sourceHardwareAddress;
-									// An existing entry is updated in place, so a host whose MAC
-									// changed keeps one entry with the newest MAC.
-									arplists[sourceIp].TimeStamp = time.ToString();
-								}
-								// 새로운 기기의 arp 요청이라면 arp 리스트에 저장
-								else
-								{			
-									ArpListValue temp = new ArpListValue();									
-									temp.Mac = sourceHardwareAddress;
-									temp.TimeStamp = time.ToString();
-									arplists.Add(sourceIp,temp);							
-								}
-							}									
+									// 전에 발견된 기기에서 또 다시 arp 요청이 발생했다면
+									if(arplists.ContainsKey(sourceIp)  == true)
+									{
+										// 기존의 mac, 타임스탬프 정보 갱신
+										arplists[sourceIp].Mac = sourceHardwareAddress;
+										// An existing entry is updated in place, so a host whose MAC
+										// changed keeps one entry with the newest MAC.
+										arplists[sourceIp].TimeStamp = time.ToString();
+									}
+									// 새로운 기기의 arp 요청이라면 arp 리스트에 저장
+									else
+									{			
+										ArpListValue temp = new ArpListValue();									
+										temp.Mac = sourceHardwareAddress;
+										temp.TimeStamp = time.ToString();
+										arplists.Add(sourceIp,temp);							
+									}
+								}									
+							}
 							// Raised for every ARP packet, including skipped probes.
 							OnPropertyChanged("Arplists");
 						}						

@@ -53,8 +53,8 @@ namespace CalsaRix
                         break;
                     }
                 }
-                instances = null;
-                class2 = null;
+                instances.Dispose();
+                class2.Dispose();
                 return str;
             }
             catch (Exception exception)
@@ -107,8 +107,8 @@ namespace CalsaRix
                         }
                     }
                 }
-                instances = null;
-                class2 = null;
+                instances.Dispose();
+                class2.Dispose();
             }
             catch (Exception exception)
             {

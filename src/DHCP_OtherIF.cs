@@ -53,7 +53,7 @@ namespace CalsaRix
             Tool_Logger.WriteLog("dhcp scan thread begin", Tool_Logger.LogItem_.Log);
             byte num = 0;
             Mac_ p_mac;
-            byte index = 0;
+            int index = 0;
             byte num3 = 0;
             bool flag = false;
             DHCP_SCAN_ t_scan = new DHCP_SCAN_();
@@ -72,28 +72,29 @@ namespace CalsaRix
                     }
                     unsafe
                     {
+                        // The buffer stays pinned while the native call writes into it.
                         fixed (byte* numRef = buffer1)
                         {
                             p_para.Pvdata = (IntPtr) numRef;
+                            p_para.Length = 30;
+                            // block is false, so the call returns at once. The 100 ms sleep below
+                            // limits the poll rate.
+                            num = DHCPS_GetMsgQueNewDhcp(ref p_mac, ref p_para, false);
                         }
                     }
-                    p_para.Length = 30;
-                    // block is false, so the call returns at once. The 100 ms sleep below limits
-                    // the poll rate.
-                    num = DHCPS_GetMsgQueNewDhcp(ref p_mac, ref p_para, false);
                     DateTime now = DateTime.Now;
                     string str = now.ToLongTimeString().ToString();
                     if (num == 0)
                     {
                         string str2 = DataConvert.ConvertMACToString(p_mac);
                         // ClearDhcpList may have emptied MacScan from another thread.
-                        index = (byte)this.MacScan.Count;
+                        index = this.MacScan.Count;
                         if (this.MacScan.Count != 0)
                         {
-                            // index mirrors MacScan.Count as a byte. A repeated address is removed
+                            // index mirrors MacScan.Count. A repeated address is removed
                             // and re-added with the new time; an address seen for the first time
                             // is appended after the last entry is compared.
-                            for (byte i = 0; i < index; i = (byte) (i + 1))
+                            for (int i = 0; i < index; i++)
                             {
                                 if (string.Equals(this.MacScan[i].Mac_scan, str2))
                                 {

@@ -127,6 +127,10 @@ namespace CalsaRix
             {
                 string message = "An exception was thrown: Failed to create UDP Socket for EIP Broadcast ListIdentity." + exception.ToString();
                 Tool_Logger.WriteLog(message, Tool_Logger.LOG_ERROR);
+                if (objListIdent != null)
+                {
+                    objListIdent.ObjSocket.Close();
+                }
                 return EipDataErr;
             }
 
@@ -269,7 +273,7 @@ namespace CalsaRix
                 try
                 {
                     objListIdent.ObjSocket.Shutdown(SocketShutdown.Both);
-                    objTcpObj.ObjSocket.Dispose();
+                    objListIdent.ObjSocket.Dispose();
                 }
                 catch
                 {
@@ -328,6 +332,10 @@ namespace CalsaRix
             {
                 string message = "An exception was thrown: Failed to create UDP Socket for EIP Unicast ListIdentity." + exception.ToString();
                 Tool_Logger.WriteLog(message, Tool_Logger.LOG_ERROR);
+                if (objListIdent != null)
+                {
+                    objListIdent.ObjSocket.Close();
+                }
                 return EipDataErr;
             }
                 
@@ -451,7 +459,7 @@ namespace CalsaRix
                 try
                 {
                     objListIdent.ObjSocket.Shutdown(SocketShutdown.Both);
-                    objTcpObj.ObjSocket.Dispose();
+                    objListIdent.ObjSocket.Dispose();
                 }
                 catch
                 {
@@ -523,6 +531,7 @@ namespace CalsaRix
             {
 	            try
 	            {
+                    Close();
                     objTcpObj = new TcpObj(ipaddress, EipPort);
                     flagLS = false;
                     flagRS = false;
@@ -620,8 +629,7 @@ namespace CalsaRix
                         {
                             retry--;       /* Decrement Retry times */
                         }
-                        // If there is no RegisterSession reply, the call ends while exec is still
-                        // EipIdle (0). That is neither EipOk nor one of the error codes.
+                        exec = EipDataErr;
                         break;
                     }
                 }
@@ -697,6 +705,7 @@ namespace CalsaRix
             {
                 try
                 {
+                    Close();
                     objTcpObj = new TcpObj(ipaddress, EipPort);
                     flagLS = false;
                     flagRS = false;
@@ -779,6 +788,7 @@ namespace CalsaRix
                         {
                             retry--;       /* Decrement Retry times */
                         }
+                        exec = EipDataErr;
                         break;
                     }
 
@@ -853,6 +863,7 @@ namespace CalsaRix
             {
                 try
                 {
+                    Close();
                     objTcpObj = new TcpObj(ipaddress, EipPort);
                     flagLS = false;
                     flagRS = false;
@@ -936,6 +947,7 @@ namespace CalsaRix
                         {
                             retry--;       /* Decrement Retry times */
                         }
+                        exec = EipDataErr;
                         break;
                     }
 
@@ -999,6 +1011,7 @@ namespace CalsaRix
             {
                 try
                 {
+                    Close();
                     objTcpObj = new TcpObj(ipaddress, EipPort);
                     flagLS = false;
                     flagRS = false;
@@ -1082,6 +1095,7 @@ namespace CalsaRix
                         {
                             retry--;       /* Decrement Retry times */
                         }
+                        exec = EipDataErr;
                         break;
                     }
 
@@ -1154,6 +1168,7 @@ namespace CalsaRix
             {
                 try
                 {
+                    Close();
                     objTcpObj = new TcpObj(ipaddress, EipPort);
                     flagLS = false;
                     flagRS = false;
@@ -1235,6 +1250,7 @@ namespace CalsaRix
                         {
                             retry--;       /* Decrement Retry times */
                         }
+                        exec = EipDataErr;
                         break;
                     }
 
@@ -1308,6 +1324,7 @@ namespace CalsaRix
             {
                 try
                 {
+                    Close();
                     objTcpObj = new TcpObj(ipaddress, EipPort);
                     flagLS = false;
                     flagRS = false;
@@ -1390,6 +1407,7 @@ namespace CalsaRix
                         {
                             retry--;       /* Decrement Retry times */
                         }
+                        exec = EipDataErr;
                         break;
                     }
 
@@ -1479,6 +1497,7 @@ namespace CalsaRix
             {
                 try
                 {
+                    Close();
                     objTcpObj = new TcpObj(ipaddress, EipPort);
                     flagLS = false;
                     flagRS = false;
@@ -1561,6 +1580,7 @@ namespace CalsaRix
                         {
                             retry--;       /* Decrement Retry times */
                         }
+                        exec = EipDataErr;
                         break;
                     }
 
@@ -1630,6 +1650,7 @@ namespace CalsaRix
             {
                 try
                 {
+                    Close();
                     objTcpObj = new TcpObj(ipaddress, EipPort);
                     flagLS = false;
                     flagRS = false;
@@ -1712,6 +1733,7 @@ namespace CalsaRix
                         {
                             retry--;       /* Decrement Retry times */
                         }
+                        exec = EipDataErr;
                         break;
                     }
 
@@ -1775,6 +1797,7 @@ namespace CalsaRix
             {
                 try
                 {
+                    Close();
                     objTcpObj = new TcpObj(ipaddress, EipPort);
                     flagLS = false;
                     flagRS = false;
@@ -1857,6 +1880,7 @@ namespace CalsaRix
                         {
                             retry--;       /* Decrement Retry times */
                         }
+                        exec = EipDataErr;
                         break;
                     }
                 }
@@ -1939,6 +1963,7 @@ namespace CalsaRix
             {
                 try
                 {
+                    Close();
                     objTcpObj = new TcpObj(deviceIPAddress, EipPort);
                     flagLS = false;
                     flagRS = false;
@@ -2331,7 +2356,7 @@ namespace CalsaRix
             //uchar2string
             if (rsp.UCaryDomainName == null)
             {
-                conf.StrDomainName = "0.0.0.0";
+                conf.StrDomainName = string.Empty;
             }
             else
             {

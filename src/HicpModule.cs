@@ -96,12 +96,12 @@ namespace CalsaRix
 
                 Tool_Logger.WriteLog(strLog, (int)Tool_Logger.Level.L_ERROR);
 
+                this.Close();
+
                 if (Se.ErrorCode == HicpModule.ErrAddrInUse)
                 {
                     return HicpModule.HicpAddrInUse;
                 }
-
-                this.Close();
 
                 return HicpModule.HicpErrData;
             }
@@ -279,6 +279,8 @@ namespace CalsaRix
                 String strLog = conf.StrIp + " .Failed to create UDP Socket in HICP Config";
 
                 Tool_Logger.WriteLog(strLog, (int)Tool_Logger.Level.L_ERROR);
+
+                this.Close();
 
                 if (Se.ErrorCode == HicpModule.ErrAddrInUse)
                 {

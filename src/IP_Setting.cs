@@ -513,6 +513,19 @@ namespace CalsaRix
             }
             catch (Exception ex)
             {
+                btn_OK.Enabled = true;
+                btn_Cancel.Enabled = true;
+                gb_SubnetMask.Enabled = true;
+                gb_IPAddress.Enabled = true;
+                gb_MACAddress.Enabled = true;
+                Pn_SubnetMask.BackColor = System.Drawing.Color.White;
+                gb_Gateway.Enabled = true;
+                Pn_Router.BackColor = System.Drawing.Color.White;
+                Pn_IP.Enabled = true;
+                Pn_IP.BackColor = System.Drawing.Color.White;
+                gb_Hostname.Enabled = true;
+                cb_setStorageMode.Enabled = true;
+                this.Enabled = true;
                 string str_process = "An exception was thrown:IP Setting" + ex.ToString();
                 Tool_Logger.WriteLog(str_process, 0);
             }
@@ -560,7 +573,7 @@ namespace CalsaRix
                 // While this flag is set, FormClosing forces DialogResult.Abort, so a close during
                 // the update reports an aborted setting rather than whatever result was pending.
                 ipThreadOn = true;
-                ts_StatusIpSet.Text = "IP setting....";
+                this.BeginInvoke(new Action(() => { ts_StatusIpSet.Text = "IP setting...."; }));
                 try
                 {
                     // The DHCP binding is updated before the device is contacted. A nonzero return
@@ -977,7 +990,7 @@ namespace CalsaRix
                 else
                 {
                     para = tmp_para;
-                    ret_value = SetIPParamByDhcp(mac, ip, subnet, gateway, hostname, dhcpmode, para);
+                    ret_value = SetIPParamByDhcp(mac, ip, subnet, gateway, hostname, tmp_dhcpmode, para);
                 }
             }
             else if (ipsetstatus == DEVICE_SET_MINOR_ERR)

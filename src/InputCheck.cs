@@ -9,9 +9,9 @@ namespace CalsaRix
 		{
 			bool retVal;
 			bool resultVal = true;
-			// The pattern is unanchored, so it only requires a match somewhere; the split and
-			// range checks below do the real limiting.
-			string patternNum = @"(\d{1,2}|1\d\d|2[0-4]\d|25[0-5]\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5]))";
+			// The whole string must be four dotted numbers of 0 to 255; the split and range checks
+			// below narrow that further.
+			string patternNum = @"^(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])$";
 
 			// 정규식 검사
 			retVal = CheckRule(ip,patternNum);
@@ -57,7 +57,7 @@ namespace CalsaRix
 		public bool CheckSubnetmask(string subnetmask)
 		{
 			bool retVal;
-			string patternNum = @"(254|252|248|240|224|192|128)\.0\.0\.0|255\.(254|252|248|240|224|192|128|0)\.0\.0|255\.255\.(254|252|248|240|224|192|128|0)\.0|255\.255\.255\.(254|252|248|240|224|192|128|0)";
+			string patternNum = @"^((254|252|248|240|224|192|128)\.0\.0\.0|255\.(254|252|248|240|224|192|128|0)\.0\.0|255\.255\.(254|252|248|240|224|192|128|0)\.0|255\.255\.255\.(254|252|248|240|224|192|128|0))$";
 
 			try
 			{

@@ -33,7 +33,7 @@ namespace CalsaRix
 
         public override bool Equals(object obj)
         {
-            return base.Equals(obj);
+            return this == obj as Mac;
         }
 
         public byte[] GetBytes()
@@ -44,18 +44,22 @@ namespace CalsaRix
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.ToString().GetHashCode();
         }
 
         public static bool operator ==(Mac a, Mac b)
         {
-            // Compares by text, so equal bytes match. A null operand throws.
+            // Compares by text, so equal bytes match; null equals only null.
+            if (ReferenceEquals(a, null) || ReferenceEquals(b, null))
+            {
+                return ReferenceEquals(a, b);
+            }
             return (a.ToString() == b.ToString());
         }
 
         public static bool operator !=(Mac a, Mac b)
         {
-            return (a.ToString() != b.ToString());
+            return !(a == b);
         }
 
         public override string ToString()

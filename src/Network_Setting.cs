@@ -694,10 +694,10 @@ namespace CalsaRix
                 lb_gateerr.Text = string.Empty;
                 lb_gateerr.Visible = false;
                 // subet
-                NetworkParam.Subnet = PC_interface[cb_Interface.SelectedIndex].Subnet;
-                if (NetworkParam.Subnet != string.Empty && NetworkParam.Subnet != null)
+                string subnet = PC_interface[cb_Interface.SelectedIndex].Subnet;
+                if (subnet != string.Empty && subnet != null)
                 {
-                    string[] substr = NetworkParam.Subnet.Split('.');
+                    string[] substr = subnet.Split('.');
                     // A value that does not split into exactly four parts leaves the boxes as they
                     // were.
                     if (substr.Length == 4)
@@ -711,10 +711,10 @@ namespace CalsaRix
                     Tb_Subnet1.Text = "0"; Tb_Subnet2.Text = "0"; Tb_Subnet3.Text = "0"; Tb_Subnet4.Text = "0";
                 }
                 // gateway
-                NetworkParam.Gateway = PC_interface[cb_Interface.SelectedIndex].Gateway;
-                if (NetworkParam.Gateway != string.Empty && NetworkParam.Gateway != null)
+                string gateway = PC_interface[cb_Interface.SelectedIndex].Gateway;
+                if (gateway != string.Empty && gateway != null)
                 {
-                    string[] routestr = NetworkParam.Gateway.Split('.');
+                    string[] routestr = gateway.Split('.');
                     if (routestr.Length == 4)
                     {
                         Tb_Gateway1.Text = routestr[0]; Tb_Gateway2.Text = routestr[1]; Tb_Gateway3.Text = routestr[2]; Tb_Gateway4.Text = routestr[3];
@@ -817,7 +817,7 @@ namespace CalsaRix
                 if (string.Equals(ip, PC_interface[i].Ip))//find the same in the interface list
                 {
                     tempMac = PC_interface[i].Mac_adapter;
-                    if (tempMac != null && tempMac != NetworkParam.InterfaceMAC)//if find ip，and the mac is not null
+                    if (tempMac != null && !tempMac.Equals(NetworkParam.InterfaceMAC))//if find ip，and the mac is not null
                     {
                         NetworkParam.InterfaceMAC = tempMac;
                         DialogResult = System.Windows.Forms.DialogResult.OK;
@@ -1005,8 +1005,7 @@ namespace CalsaRix
 
         /// <summary>
         /// Refills the mask and gateway boxes from the newly chosen adapter and clears the old
-        /// error labels. It also overwrites NetworkParam.Subnet and NetworkParam.Gateway with that
-        /// adapter's values.
+        /// error labels. NetworkParam keeps the applied values until OK applies new ones.
         /// </summary>
         private void Cb_Interface_SelectedValueChanged(object sender, EventArgs e)
         {
@@ -1015,10 +1014,10 @@ namespace CalsaRix
             lb_suberr.Visible = false;
             // SelectedIndex must be valid here. PC_interface has one entry per combo item, in the
             // same order.
-            NetworkParam.Subnet = PC_interface[cb_Interface.SelectedIndex].Subnet;
-            if (NetworkParam.Subnet != string.Empty && NetworkParam.Subnet != null)
+            string subnet = PC_interface[cb_Interface.SelectedIndex].Subnet;
+            if (subnet != string.Empty && subnet != null)
             {
-                string[] substr = NetworkParam.Subnet.Split('.');
+                string[] substr = subnet.Split('.');
                 if (substr.Length == 4)
                 {
                     Tb_Subnet1.Text = substr[0]; Tb_Subnet2.Text = substr[1]; Tb_Subnet3.Text = substr[2]; Tb_Subnet4.Text = substr[3];
@@ -1029,10 +1028,10 @@ namespace CalsaRix
                 Tb_Subnet1.Text = "0"; Tb_Subnet2.Text = "0"; Tb_Subnet3.Text = "0"; Tb_Subnet4.Text = "0";
             }
             // gateway
-            NetworkParam.Gateway = PC_interface[cb_Interface.SelectedIndex].Gateway;
-            if (NetworkParam.Gateway != string.Empty && NetworkParam.Gateway != null)
+            string gateway = PC_interface[cb_Interface.SelectedIndex].Gateway;
+            if (gateway != string.Empty && gateway != null)
             {
-                string[] routestr = NetworkParam.Gateway.Split('.');
+                string[] routestr = gateway.Split('.');
                 if (routestr.Length == 4)
                 {
                     Tb_Gateway1.Text = routestr[0]; Tb_Gateway2.Text = routestr[1]; Tb_Gateway3.Text = routestr[2]; Tb_Gateway4.Text = routestr[3];

@@ -30,8 +30,7 @@ namespace CalsaRix
         /// <returns>成否</returns>
         public int IPSettingHICP(ref DISP_PARA_ para, string mac ,string ip, string hostname, string subnet, string gateway, bool dhcpmode)
         {
-            // Starts as OK and is only changed when SetConfig reports a failure, so the method's
-            // result depends on the SetConfig return code alone.
+            // Starts as OK and is only changed when SetConfig reports a failure or throws.
             int retn = PARAM_SETTING_COMM_OK;      //HICPの設定
             HICP_CONFIG_ config;
 
@@ -103,6 +102,7 @@ namespace CalsaRix
             }
             catch (Exception ex)
             {
+                retn = PARAM_SETTING_COMM_MAJOR_ERR;
                 strLog = "An exception was thrown:IP setting HICP" + ex.ToString();
                 Tool_Logger.WriteLog(strLog, 0);
             }
@@ -240,138 +240,142 @@ namespace CalsaRix
 
             EIP_COMM eipComm = new EIP_COMM();
 
-            string strLog = string.Empty;
-
-            strLog = "[SetIPParamByEIP] Mac:" + para.Mac;
-            Tool_Logger.WriteLog(strLog, 3);
-
-            CheckChange check = new CheckChange();
-            // Always true at this point; it keeps the three steps in the same guarded form.
-            if (retn == PARAM_SETTING_COMM_OK)
+            try
             {
-                // The interface configuration is only written when CheckIfConfChange reports a
-                // difference, so an unchanged device receives no write.
-                bool bIfConfChange = check.CheckIfConfChange(ref para, para.Ip, subnet, gateway);
-                if (bIfConfChange)
+                string strLog = string.Empty;
+
+                strLog = "[SetIPParamByEIP] Mac:" + para.Mac;
+                Tool_Logger.WriteLog(strLog, 3);
+
+                CheckChange check = new CheckChange();
+                // Always true at this point; it keeps the three steps in the same guarded form.
+                if (retn == PARAM_SETTING_COMM_OK)
                 {
-                    EIP_IF_CONF_ eip_if_conf = new EIP_IF_CONF_();
-                    eip_if_conf.StrGatewayAddress = gateway;
-                    eip_if_conf.StrNetworkMask = subnet;
-                    // The device's current address is written back unchanged; only mask and
-                    // gateway come from the arguments.
-                    eip_if_conf.StrIpAddress = para.Ip;
-                    int ret = eipComm.SetNetworkParam(para.Ip, eip_if_conf);
-                    if (ret == 1)
+                    // The interface configuration is only written when CheckIfConfChange reports a
+                    // difference, so an unchanged device receives no write.
+                    bool bIfConfChange = check.CheckIfConfChange(ref para, para.Ip, subnet, gateway);
+                    if (bIfConfChange)
                     {
-                        strLog = "IPSettingByEIP:TcpIpInterfaceConfiguration Setting OK. MAC " + para.Mac + "IP " + para.Ip;
-                        Tool_Logger.WriteLog(strLog, 2);
+                        EIP_IF_CONF_ eip_if_conf = new EIP_IF_CONF_();
+                        eip_if_conf.StrGatewayAddress = gateway;
+                        eip_if_conf.StrNetworkMask = subnet;
+                        // The device's current address is written back unchanged; only mask and
+                        // gateway come from the arguments.
+                        eip_if_conf.StrIpAddress = para.Ip;
+                        int ret = eipComm.SetNetworkParam(para.Ip, eip_if_conf);
+                        if (ret == 1)
+                        {
+                            strLog = "IPSettingByEIP:TcpIpInterfaceConfiguration Setting OK. MAC " + para.Mac + "IP " + para.Ip;
+                            Tool_Logger.WriteLog(strLog, 2);
+                        }
+                        else if (ret == -2)
+                        {
+                            retn = PARAM_SETTING_COMM_MAJOR_ERR;
+                            strLog = "IPSettingByEIP:TcpIpInterfaceConfiguration Setting Timout. MAC " + para.Mac + "IP " + para.Ip;
+                            Tool_Logger.WriteLog(strLog, 2);
+                        }
+                        else
+                        {
+                            retn = PARAM_SETTING_COMM_MINOR_ERR;
+                            strLog = "IPSettingByEIP:TcpIpInterfaceConfiguration Setting NG. MAC " + para.Mac + "IP " + para.Ip;
+                            Tool_Logger.WriteLog(strLog, 2);
+                        }
                     }
-                    else if (ret == -2)
+                }
+
+                //Hostname checkと設定
+                if (retn == PARAM_SETTING_COMM_OK)
+                {
+                    // para.Hostname is passed by ref, so CheckHostnameChange can update the stored
+                    // name in para as part of the comparison.
+                    bool bHostnameChange = check.CheckHostnameChange(para.Mac, ref para.Hostname, hostname);
+                    if (bHostnameChange)
                     {
-                        retn = PARAM_SETTING_COMM_MAJOR_ERR;
-                        strLog = "IPSettingByEIP:TcpIpInterfaceConfiguration Setting Timout. MAC " + para.Mac + "IP " + para.Ip;
-                        Tool_Logger.WriteLog(strLog, 2);
+                        int ret = eipComm.SetHostName(para.Ip, hostname);
+                        if (ret == 1)
+                        {
+                            strLog = "IPSettingByEIP:TcpIpHostName Setting OK. MAC " + para.Mac + "IP " + para.Ip;
+                            Tool_Logger.WriteLog(strLog, 2);
+                        }
+                        else if (ret == -2)
+                        {
+                            retn = PARAM_SETTING_COMM_MAJOR_ERR;
+                            strLog = "IPSettingByEIP:TcpIpHostName Setting Timout. MAC " + para.Mac + "IP " + para.Ip;
+                            Tool_Logger.WriteLog(strLog, 2);
+                        }
+                        else
+                        {
+                            retn = PARAM_SETTING_COMM_MINOR_ERR;
+                            strLog = "IPSettingByEIP:TcpIpHostName Setting NG. MAC " + para.Mac + "IP " + para.Ip;
+                            Tool_Logger.WriteLog(strLog, 2);
+                        }
                     }
-                    else
+                }
+
+                if (retn == PARAM_SETTING_COMM_OK)
+                {
+                    //dhcp
+
+                    int retconf = 0;
+
+                    // Start-up mode is only written when it differs from the request: DHCP on the
+                    // device but stored values requested switches to STORED_VALUE, and the reverse
+                    // case below switches to DHCP. Matching states are left untouched.
+                    if (((para.Start_Up_Conf == CONF_CTRL_.DHCP) == true) && (((dhcpmode == true) == false)))
                     {
-                        retn = PARAM_SETTING_COMM_MINOR_ERR;
-                        strLog = "IPSettingByEIP:TcpIpInterfaceConfiguration Setting NG. MAC " + para.Mac + "IP " + para.Ip;
+                        strLog = "IPSettingByEIP:TcpIpStartupConf= STORED_VALUE MAC " + para.Mac + "IP " + para.Ip;
                         Tool_Logger.WriteLog(strLog, 2);
+
+                        retconf = eipComm.SetConfigCtrl(para.Ip, CONF_CTRL_.STORED_VALUE);
+                        if (retconf == 1)
+                        {
+                            strLog = "IPSettingByEIP:TcpIpStartupConf Setting OK. MAC " + para.Mac + "IP " + para.Ip;
+                            Tool_Logger.WriteLog(strLog, 2);
+                        }
+                        else if (retconf == -2)
+                        {
+                            retn = PARAM_SETTING_COMM_MAJOR_ERR;
+                            strLog = "IPSettingByEIP:TcpIpStartupConf Setting Timout. MAC " + para.Mac + "IP " + para.Ip;
+                            Tool_Logger.WriteLog(strLog, 2);
+                        }
+                        else
+                        {
+                            retn = PARAM_SETTING_COMM_MINOR_ERR;
+                            strLog = "IPSettingByEIP:TcpIpStartupConf Setting NG. MAC " + para.Mac + "IP " + para.Ip;
+                            Tool_Logger.WriteLog(strLog, 2);
+                        }
+                    }
+                    else if ((((para.Start_Up_Conf == CONF_CTRL_.STORED_VALUE) == true) && ((dhcpmode == true) == true)))
+                    {
+                        strLog = "IPSettingByEIP:TcpIpStartupConf= dhcp MAC " + para.Mac + "IP " + para.Ip;
+                        Tool_Logger.WriteLog(strLog, 2);
+
+                        retconf = eipComm.SetConfigCtrl(para.Ip, CONF_CTRL_.DHCP);
+                        if (retconf == 1)
+                        {
+                            strLog = "IPSettingByEIP:TcpIpStartupConf Setting OK. MAC " + para.Mac + "IP " + para.Ip;
+                            Tool_Logger.WriteLog(strLog, 2);
+                        }
+                        else if (retconf == -2)
+                        {
+                            retn = PARAM_SETTING_COMM_MAJOR_ERR;
+                            strLog = "IPSettingByEIP:TcpIpStartupConf Setting Timout. MAC " + para.Mac + "IP " + para.Ip;
+                            Tool_Logger.WriteLog(strLog, 2);
+                        }
+                        else
+                        {
+                            retn = PARAM_SETTING_COMM_MINOR_ERR;
+                            strLog = "IPSettingByEIP:TcpIpStartupConf Setting NG. MAC " + para.Mac + "IP " + para.Ip;
+                            Tool_Logger.WriteLog(strLog, 2);
+                        }
                     }
                 }
             }
-
-            //Hostname checkと設定
-            if (retn == PARAM_SETTING_COMM_OK)
+            finally
             {
-                // para.Hostname is passed by ref, so CheckHostnameChange can update the stored
-                // name in para as part of the comparison.
-                bool bHostnameChange = check.CheckHostnameChange(para.Mac, ref para.Hostname, hostname);
-                if (bHostnameChange)
-                {
-                    int ret = eipComm.SetHostName(para.Ip, hostname);
-                    if (ret == 1)
-                    {
-                        strLog = "IPSettingByEIP:TcpIpHostName Setting OK. MAC " + para.Mac + "IP " + para.Ip;
-                        Tool_Logger.WriteLog(strLog, 2);
-                    }
-                    else if (ret == -2)
-                    {
-                        retn = PARAM_SETTING_COMM_MAJOR_ERR;
-                        strLog = "IPSettingByEIP:TcpIpHostName Setting Timout. MAC " + para.Mac + "IP " + para.Ip;
-                        Tool_Logger.WriteLog(strLog, 2);
-                    }
-                    else
-                    {
-                        retn = PARAM_SETTING_COMM_MINOR_ERR;
-                        strLog = "IPSettingByEIP:TcpIpHostName Setting NG. MAC " + para.Mac + "IP " + para.Ip;
-                        Tool_Logger.WriteLog(strLog, 2);
-                    }
-                }
+                // As in IPSettingByDHCP, the connection is released even when an EIP call throws.
+                eipComm.CloseEip();
             }
-
-            if (retn == PARAM_SETTING_COMM_OK)
-            {
-                //dhcp
-
-                int retconf = 0;
-
-                // Start-up mode is only written when it differs from the request: DHCP on the
-                // device but stored values requested switches to STORED_VALUE, and the reverse
-                // case below switches to DHCP. Matching states are left untouched.
-                if (((para.Start_Up_Conf == CONF_CTRL_.DHCP) == true) && (((dhcpmode == true) == false)))
-                {
-                    strLog = "IPSettingByEIP:TcpIpStartupConf= STORED_VALUE MAC " + para.Mac + "IP " + para.Ip;
-                    Tool_Logger.WriteLog(strLog, 2);
-
-                    retconf = eipComm.SetConfigCtrl(para.Ip, CONF_CTRL_.STORED_VALUE);
-                    if (retconf == 1)
-                    {
-                        strLog = "IPSettingByEIP:TcpIpStartupConf Setting OK. MAC " + para.Mac + "IP " + para.Ip;
-                        Tool_Logger.WriteLog(strLog, 2);
-                    }
-                    else if (retconf == -2)
-                    {
-                        retn = PARAM_SETTING_COMM_MAJOR_ERR;
-                        strLog = "IPSettingByEIP:TcpIpStartupConf Setting Timout. MAC " + para.Mac + "IP " + para.Ip;
-                        Tool_Logger.WriteLog(strLog, 2);
-                    }
-                    else
-                    {
-                        retn = PARAM_SETTING_COMM_MINOR_ERR;
-                        strLog = "IPSettingByEIP:TcpIpStartupConf Setting NG. MAC " + para.Mac + "IP " + para.Ip;
-                        Tool_Logger.WriteLog(strLog, 2);
-                    }
-                }
-                else if ((((para.Start_Up_Conf == CONF_CTRL_.STORED_VALUE) == true) && ((dhcpmode == true) == true)))
-                {
-                    strLog = "IPSettingByEIP:TcpIpStartupConf= dhcp MAC " + para.Mac + "IP " + para.Ip;
-                    Tool_Logger.WriteLog(strLog, 2);
-
-                    retconf = eipComm.SetConfigCtrl(para.Ip, CONF_CTRL_.DHCP);
-                    if (retconf == 1)
-                    {
-                        strLog = "IPSettingByEIP:TcpIpStartupConf Setting OK. MAC " + para.Mac + "IP " + para.Ip;
-                        Tool_Logger.WriteLog(strLog, 2);
-                    }
-                    else if (retconf == -2)
-                    {
-                        retn = PARAM_SETTING_COMM_MAJOR_ERR;
-                        strLog = "IPSettingByEIP:TcpIpStartupConf Setting Timout. MAC " + para.Mac + "IP " + para.Ip;
-                        Tool_Logger.WriteLog(strLog, 2);
-                    }
-                    else
-                    {
-                        retn = PARAM_SETTING_COMM_MINOR_ERR;
-                        strLog = "IPSettingByEIP:TcpIpStartupConf Setting NG. MAC " + para.Mac + "IP " + para.Ip;
-                        Tool_Logger.WriteLog(strLog, 2);
-                    }
-                }
-            }
-
-            // Unlike IPSettingByDHCP there is no try/finally here, so CloseEip is only reached
-            // when no EIP call throws.
-            eipComm.CloseEip();
             return retn;
         }
 
@@ -617,12 +621,12 @@ namespace CalsaRix
                 para.Gateway = tmp_disp_para.Gateway;
                 para.Hostname = tmp_hostname;
                                
-                // Only reached when nothing throws; on an exception the connection is not closed
-                // here.
                 eipComm.CloseEip();
             }
             catch (Exception ex)
             {
+                status_return = false;
+                eipComm.CloseEip();
                 strLog = "An exception was thrown:Online Check" + ex.ToString();
                 Tool_Logger.WriteLog(strLog, 2);
             }

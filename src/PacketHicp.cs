@@ -314,6 +314,11 @@ namespace CalsaRix
 
                         // Source Mac
                         srcMacBuff = GetPcMac();
+                        // Without the PC's MAC no request is built.
+                        if (srcMacBuff == null)
+                        {
+                            break;
+                        }
 
                         switch (sequence)
                         {
@@ -353,7 +358,7 @@ namespace CalsaRix
                                         subnetBuff = Bytes.Create((byte)0x01, (byte)0x04, System.Convert.ToByte(subnet[3]), System.Convert.ToByte(subnet[2]), System.Convert.ToByte(subnet[1]), System.Convert.ToByte(subnet[0]));
                                     }
 
-                                    if (config.StrGateway == null)
+                                    if (string.IsNullOrEmpty(config.StrGateway))
                                     {
                                         gatewayBuff = Bytes.Create((byte)0x02, (byte)0x04, System.Convert.ToByte("0"), System.Convert.ToByte("0"), System.Convert.ToByte("0"), System.Convert.ToByte("0"));
                                     }
@@ -363,7 +368,7 @@ namespace CalsaRix
                                         gatewayBuff = Bytes.Create( (byte)0x02, (byte)0x04, System.Convert.ToByte(gateway[3]), System.Convert.ToByte(gateway[2]), System.Convert.ToByte(gateway[1]), System.Convert.ToByte(gateway[0]));
                                     }
 
-                                    if (config.StrDns1 == null)
+                                    if (string.IsNullOrEmpty(config.StrDns1))
                                     {
                                         dns1Buff = Bytes.Create((byte)0x03, (byte)0x04, System.Convert.ToByte("0"), System.Convert.ToByte("0"), System.Convert.ToByte("0"), System.Convert.ToByte("0"));
                                     }
@@ -373,7 +378,7 @@ namespace CalsaRix
                                         dns1Buff = Bytes.Create((byte)0x03, (byte)0x04, System.Convert.ToByte(dns1[3]), System.Convert.ToByte(dns1[2]), System.Convert.ToByte(dns1[1]), System.Convert.ToByte(dns1[0]));
                                     }
 
-                                    if (config.StrDns2 == null)
+                                    if (string.IsNullOrEmpty(config.StrDns2))
                                     {
                                         dns2Buff = Bytes.Create((byte)0x04, (byte)0x04, System.Convert.ToByte("0"), System.Convert.ToByte("0"), System.Convert.ToByte("0"), System.Convert.ToByte("0"));
                                     }
@@ -509,8 +514,8 @@ namespace CalsaRix
                         break;
                     }
                 }
-                moc = null;
-                mc = null;
+                moc.Dispose();
+                mc.Dispose();
 
                 return macBuff;
             }

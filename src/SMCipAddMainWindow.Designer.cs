@@ -509,7 +509,7 @@ namespace CalsaRix
                        //set storage mode
                        if (IPSettingParam.Start_Up_Conf == CONF_CTRL_.STORED_VALUE)
                        {
-                           IPSettingParam.DhcpMode = "DHCPEnable";
+                           IPSettingParam.DhcpMode = "StoredIP";
                            Font style_Bold = new Font(this.DGV_DeviceList.DefaultCellStyle.Font, FontStyle.Bold);
                            this.DGV_DeviceList.Rows[index].Cells[14].Value = "StoredIP";
                            this.DGV_DeviceList.Rows[index].Cells[0].Value = " ";
@@ -520,7 +520,7 @@ namespace CalsaRix
                        }
                        else
                        {
-                           IPSettingParam.DhcpMode = "StoredIP";
+                           IPSettingParam.DhcpMode = "DHCPEnable";
                            Font style_Regular = new Font(this.DGV_DeviceList.DefaultCellStyle.Font, FontStyle.Regular);
                            this.DGV_DeviceList.Rows[index].Cells[14].Value = "DHCPEnable";
                            this.DGV_DeviceList.Rows[index].Cells[0].Value = " ! ";
@@ -2738,13 +2738,13 @@ namespace CalsaRix
             bool ret = ifOther.SetRecommIpRange(subnet);
             if (ret)
             {
-                for (byte i = DHCP_OtherIF.IpMinMax.Bottom[0]; i <= DHCP_OtherIF.IpMinMax.Top[0]; i++)
+                for (int i = DHCP_OtherIF.IpMinMax.Bottom[0]; i <= DHCP_OtherIF.IpMinMax.Top[0]; i++)
                 {
-                    for (byte j = DHCP_OtherIF.IpMinMax.Bottom[1]; j <= DHCP_OtherIF.IpMinMax.Top[1]; j++)
+                    for (int j = DHCP_OtherIF.IpMinMax.Bottom[1]; j <= DHCP_OtherIF.IpMinMax.Top[1]; j++)
                     {
-                        for (byte k = DHCP_OtherIF.IpMinMax.Bottom[2]; k <= DHCP_OtherIF.IpMinMax.Top[2]; k++)
+                        for (int k = DHCP_OtherIF.IpMinMax.Bottom[2]; k <= DHCP_OtherIF.IpMinMax.Top[2]; k++)
                         {
-                            for (byte v = DHCP_OtherIF.IpMinMax.Bottom[3]; v <= DHCP_OtherIF.IpMinMax.Top[3]; v++)
+                            for (int v = DHCP_OtherIF.IpMinMax.Bottom[3]; v <= DHCP_OtherIF.IpMinMax.Top[3]; v++)
                             {
                                 if (v != 0 && v != 255)
                                 {

@@ -162,7 +162,9 @@ namespace CalsaRix
 
             OneSsl oneSSL = new OneSsl(intPtrSSL, intPtrReadBio);
 
-            SSL_set_bio(intPtrSSL, intPtrReadBio, intPtrBIO);
+            // A client reads its handshake replies from the socket itself; a server is fed
+            // through the memory BIO by Read.
+            SSL_set_bio(intPtrSSL, this.eCS == CS.CLIENT ? intPtrBIO : intPtrReadBio, intPtrBIO);
 
             if (this.eCS == CS.CLIENT)
             {
@@ -180,6 +182,9 @@ namespace CalsaRix
                 return oneSSL;
             }
 
+            // Freed here, so the finalizer of the OneSsl that is not handed out must not free it
+            // again.
+            GC.SuppressFinalize(oneSSL);
             SSL_free(intPtrSSL);
 
 

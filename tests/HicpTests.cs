@@ -72,6 +72,16 @@ namespace CalsaRix.Tests
         }
 
         [Fact]
+        public void ModuleMacsCompareByAddress()
+        {
+            // A binary scan reply names its module by a Mac built from the reply's bytes.
+            Mac module = new Mac(new byte[] { 0x00, 0x23, 0xC6, 0x00, 0x00, 0x20 });
+            Assert.Contains(new Mac("00-23-C6-00-00-20"), new List<Mac> { module });
+            Assert.False(module == null);
+            Assert.True(module != null);
+        }
+
+        [Fact]
         public void RefusedConfigureIsAnErrorResponse()
         {
             Assert.Equal(HICP_COMM.HICP_ERR_RSP, new HICP_COMM().SetConfig(Config("192.168.250.300")));

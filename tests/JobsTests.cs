@@ -73,8 +73,13 @@ namespace CalsaRix.Tests
                     // A box of the same group clicked twice must not undo the changes above.
                     Field<CheckBox>(option, "cb_Lost").Checked = false;
                     Field<CheckBox>(option, "cb_Lost").Checked = true;
+                    Field<CheckBox>(option, "cb_gateway").Checked = !Filter.ObjFil.Gateway;
+                    Field<CheckBox>(option, "cb_Comment").Checked = !Filter.ObjFil.Comment;
+                    Field<CheckBox>(option, "cb_Comment").Checked = Filter.ObjFil.Comment;
+                    bool gateway = Filter.ObjFil.Gateway;
                     Call(option, "Btn_OK_Click", option, EventArgs.Empty);
                     Assert.Equal(DialogResult.OK, option.DialogResult);
+                    Assert.NotEqual(gateway, Filter.ObjFil.Gateway);
                 }
                 Call(window, "VisibleChange");
 
@@ -169,14 +174,62 @@ namespace CalsaRix.Tests
             File.Delete(config);
             using (Network_Setting form = new Network_Setting())
             {
+                // The mask applied before, not the adapter's, stays in force until OK applies one.
+                NetworkParam.Subnet = "255.255.0.0";
                 Call(form, "Network_Setting_Load", form, EventArgs.Empty);
                 Assert.Equal("192.168.250.1", form.PC_interface[Field<ComboBox>(form, "cb_Interface").SelectedIndex].Ip);
+                Assert.Equal("255", form.Tb_Subnet3.Text);
+                Assert.Equal("255.255.0.0", NetworkParam.Subnet);
                 form.Tb_Subnet4.Text = "255";
                 Call(form, "Btn_OK_Click", form, EventArgs.Empty);
 
                 Assert.Equal("SubnetMask Input Error !", Field<Label>(form, "lb_suberr").Text);
                 Assert.NotEqual(DialogResult.OK, form.DialogResult);
                 Assert.False(File.Exists(config));
+            }
+        }
+
+        [Fact]
+        public void IpSettingOkWithAnUnreadableOctetLeavesTheDialogUsable()
+        {
+            SetNetwork();
+            using (IP_Setting form = new IP_Setting(null))
+            {
+                // The octet boxes let any Unicode digit in; int.Parse takes ASCII digits only.
+                form.tb_IP1.Text = "192"; form.tb_IP2.Text = "168"; form.tb_IP3.Text = "250"; form.tb_IP4.Text = "\u0661\u0660";
+                Call(form, "Btn_OK_Click", form, EventArgs.Empty);
+                Assert.True(form.Enabled);
+                Assert.True(Field<Button>(form, "btn_OK").Enabled);
+            }
+        }
+
+        [Fact]
+        public void AddressChecksTakeWholeDottedQuadsOnly()
+        {
+            InputCheck check = new InputCheck();
+            Assert.True(check.CheckIp("192.168.250.10"));
+            Assert.False(check.CheckIp("192.168.250.10.5"));
+            Assert.False(check.CheckIp("192.168.-1.10"));
+            Assert.True(check.CheckSubnetmask("255.255.255.0"));
+            Assert.False(check.CheckSubnetmask("255.255.255.0.1"));
+            Assert.False(check.CheckSubnetmask("1255.255.255.0"));
+        }
+
+        [Fact]
+        public void RecommendedIpStaysInsideAFullBlock()
+        {
+            SetNetwork();
+            NetworkParam.InterfaceIP = "192.168.250.253";
+            NetworkParam.Subnet = "255.255.255.252";
+            using (SMCipAddMainWindow window = new SMCipAddMainWindow())
+            {
+                foreach (string ip in new[] { "192.168.250.252", "192.168.250.253", "192.168.250.254" })
+                {
+                    window.DGV_DeviceList.Rows.Add(Row("00:23:C6:00:00:10", ip, "Allocated", "SELLEZO", "EIP"));
+                }
+                object[] args = { string.Empty, "255.255.255.252" };
+                Assert.False((bool)Call(window, "GetIPCanUse", args));
+                Assert.Equal(string.Empty, args[0]);
             }
         }
     }
