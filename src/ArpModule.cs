@@ -52,7 +52,7 @@ namespace CalsaRix
 			if(!File.Exists(winpcapPath))	// Winpcap.dll 파일이 존재하지 않을시
 			{
 				winpcapExist = false;				
-				Tool_Logger.WriteLog("ArpModule() : Wpcap.dll dose not exist.",2);				
+				Tool_Logger.WriteLog("ArpModule() : Wpcap.dll dose not exist.", LogLevel.Info);				
 			}
 			else 							// Winpcap.dll 파일이 존재할시
 			{
@@ -86,12 +86,12 @@ namespace CalsaRix
 					// 입력된 mac주소와 일치하는 디바이스를 찾지 못했을 경우		
 					if(findDevice == false)
 					{						
-						Tool_Logger.WriteLog("CreateDevice : Can't capture or send arp. Check interface.",2);
+						Tool_Logger.WriteLog("CreateDevice : Can't capture or send arp. Check interface.", LogLevel.Info);
 						retVal = false;	
 					}
 					else // 일치하는 디바이스를 찾았을 경우
 					{						
-						Tool_Logger.WriteLog("Arp create device success",2);
+						Tool_Logger.WriteLog("Arp create device success", LogLevel.Info);
 	    				// If no match was found, the previous device, arper and list are kept
 	    				// unchanged.
 	    				device = CaptureDeviceList.Instance[i];			
@@ -142,11 +142,11 @@ namespace CalsaRix
 						// The flag is set after StartCapture succeeds, so a failed start leaves
 						// packets ignored and StopArpScan a no-op.
 						arpCaptureRunFlag = true;   
-						Tool_Logger.WriteLog("Start Arp scan.",2);
+						Tool_Logger.WriteLog("Start Arp scan.", LogLevel.Info);
 					}
 					else// 네트워크 디바이스 open에 실패했을 경우
 					{							
-						Tool_Logger.WriteLog("StartArpScan:Failed to Start Capture.Check Network Interface",2);
+						Tool_Logger.WriteLog("StartArpScan:Failed to Start Capture.Check Network Interface", LogLevel.Info);
 					}
 				}
 				catch(Exception e)
@@ -171,7 +171,7 @@ namespace CalsaRix
 						// libpcap's break flag set, so a capture started again on the same handle
 						// ends at its first packet.
 						arpCaptureRunFlag = false;
-						Tool_Logger.WriteLog("Stop Arp scan.",2);
+						Tool_Logger.WriteLog("Stop Arp scan.", LogLevel.Info);
 					}
 				}
 				catch(Exception e)
@@ -197,7 +197,7 @@ namespace CalsaRix
 						device.OnPacketArrival -= arrivalEventHandler;		
 						device.OnCaptureStopped -= captureStoppedEventHandler;
 						device = null;					
-						Tool_Logger.WriteLog("Close Arp device.",2);
+						Tool_Logger.WriteLog("Close Arp device.", LogLevel.Info);
 					}
 				}
 				catch(Exception e)
@@ -221,11 +221,11 @@ namespace CalsaRix
 						// Uses arper from CreateDevice, not the capture device, so it works
 						// whether or not a scan is running. Returns null on failure or exception.
 						mac = arper.Resolve(ip);						
-						Tool_Logger.WriteLog("Send arp.",2);	                   
+						Tool_Logger.WriteLog("Send arp.", LogLevel.Info);	                   
 					}			
 					else // 네트워크 디바이스 open에 실패했을 경우
 					{
-						Tool_Logger.WriteLog("SendArp : Failed to send ARP.Check Network Interface.",2);
+						Tool_Logger.WriteLog("SendArp : Failed to send ARP.Check Network Interface.", LogLevel.Info);
 					}				
 				}
 				catch(Exception e)
@@ -243,7 +243,7 @@ namespace CalsaRix
 		{
 			if(status != CaptureStoppedEventStatus.CompletedWithoutError)
 			{		
-				Tool_Logger.WriteLog("Device_OnCaptureStopped : Error stopping capture.",2);				
+				Tool_Logger.WriteLog("Device_OnCaptureStopped : Error stopping capture.", LogLevel.Info);				
 			}			
 		}
 

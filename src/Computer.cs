@@ -60,7 +60,7 @@ namespace CalsaRix
             catch (Exception exception)
             {
                 string log = "An exception was thrown: GetGateway " + exception.ToString();
-                Tool_Logger.WriteLog(log, Tool_Logger.LogItem_.Error);
+                Tool_Logger.WriteLog(log, LogLevel.Error);
             }
             return str;
         }
@@ -113,7 +113,7 @@ namespace CalsaRix
             catch (Exception exception)
             {
                 string log = "An exception was thrown: GetPcIPAll" + exception.ToString();
-                Tool_Logger.WriteLog(log, Tool_Logger.LogItem_.Error);
+                Tool_Logger.WriteLog(log, LogLevel.Error);
             }
             return list;
         }
@@ -173,7 +173,7 @@ namespace CalsaRix
             catch (Exception exception)
             {
                 string log = "An exception was thrown: GetAdapter " + exception.ToString();
-                Tool_Logger.WriteLog(log, Tool_Logger.LogItem_.Error);
+                Tool_Logger.WriteLog(log, LogLevel.Error);
             }
         }
 
@@ -216,7 +216,7 @@ namespace CalsaRix
             catch (Exception exception)
             {
                 string log = "An exception was thrown: GetPCParaLocal " + exception.ToString();
-                Tool_Logger.WriteLog(log, Tool_Logger.LogItem_.Error);
+                Tool_Logger.WriteLog(log, LogLevel.Error);
             }
         }
 

@@ -50,7 +50,7 @@ namespace CalsaRix
         /// </summary>
         public void DHCPS_GetDhcpScan()
         {
-            Tool_Logger.WriteLog("dhcp scan thread begin", Tool_Logger.LogItem_.Log);
+            Tool_Logger.WriteLog("dhcp scan thread begin", LogLevel.Info);
             byte num = 0;
             Mac_ p_mac;
             int index = 0;
@@ -130,12 +130,12 @@ namespace CalsaRix
                     Thread.Sleep(100);
                 }
                 this.scan_finished = true;
-                Tool_Logger.WriteLog("dhcp scan thread finished", Tool_Logger.LogItem_.Error);
+                Tool_Logger.WriteLog("dhcp scan thread finished", LogLevel.Error);
             }
             catch (Exception exception)
             {
                 string log = "An exception was thrown: DHCP scan" + exception.ToString();
-                Tool_Logger.WriteLog(log, Tool_Logger.LogItem_.Error);
+                Tool_Logger.WriteLog(log, LogLevel.Error);
             }
         }
 

@@ -126,7 +126,7 @@ namespace CalsaRix
             catch (SocketException exception)
             {
                 string message = "An exception was thrown: Failed to create UDP Socket for EIP Broadcast ListIdentity." + exception.ToString();
-                Tool_Logger.WriteLog(message, Tool_Logger.LOG_ERROR);
+                Tool_Logger.WriteLog(message, LogLevel.Error);
                 if (objListIdent != null)
                 {
                     objListIdent.ObjSocket.Close();
@@ -269,7 +269,7 @@ namespace CalsaRix
             catch (Exception exception)
             {
                 string message = "An exception was thrown: Error Communication in Broadcast ListIdentity!" + exception.ToString();
-                Tool_Logger.WriteLog(message, Tool_Logger.LOG_ERROR);
+                Tool_Logger.WriteLog(message, LogLevel.Error);
                 try
                 {
                     objListIdent.ObjSocket.Shutdown(SocketShutdown.Both);
@@ -331,7 +331,7 @@ namespace CalsaRix
             catch (SocketException exception)
             {
                 string message = "An exception was thrown: Failed to create UDP Socket for EIP Unicast ListIdentity." + exception.ToString();
-                Tool_Logger.WriteLog(message, Tool_Logger.LOG_ERROR);
+                Tool_Logger.WriteLog(message, LogLevel.Error);
                 if (objListIdent != null)
                 {
                     objListIdent.ObjSocket.Close();
@@ -455,7 +455,7 @@ namespace CalsaRix
             catch (Exception exception)
             {
                 string message = "An exception was thrown: Error Communication in Unicast ListIdentity!" + exception.ToString();
-                Tool_Logger.WriteLog(message, Tool_Logger.LOG_ERROR);
+                Tool_Logger.WriteLog(message, LogLevel.Error);
                 try
                 {
                     objListIdent.ObjSocket.Shutdown(SocketShutdown.Both);
@@ -539,7 +539,7 @@ namespace CalsaRix
                 catch (SocketException exception)
                 {
                     string message = "IP = " + ipaddress.ToString() + " .Failed to create TCP Socket for Getting EIP Status.";
-                    Tool_Logger.WriteLog(message, Tool_Logger.LOG_ERROR);
+                    Tool_Logger.WriteLog(message, LogLevel.Error);
                     return EipDataErr;
                 }
             }
@@ -576,7 +576,7 @@ namespace CalsaRix
                         if (DateTime.Now > last)
                         {   /*Time out */
                             exec = EipTimeoutErr;
-                            Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .ListServices EipTimeout in Getting EIP Status", Tool_Logger.LOG_ERROR);
+                            Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .ListServices EipTimeout in Getting EIP Status", LogLevel.Error);
                             break;
                         }
                         Thread.Sleep(1);//Wait 1ms between RCV checks
@@ -668,7 +668,7 @@ namespace CalsaRix
                         retry--;       /* Decrement Retry times */
                     }
                     exec = EipDataErr;
-                    Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .SendRRData No Response in Getting EIP Status", Tool_Logger.LOG_ERROR);
+                    Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .SendRRData No Response in Getting EIP Status", LogLevel.Error);
                 }                      
             }
             return exec;
@@ -713,7 +713,7 @@ namespace CalsaRix
                 catch (SocketException exception)
                 {
                     string message = "IP=" + ipaddress.ToString() + " .Failed to create TCP Socket for Getting Configuration Capability.";
-                    Tool_Logger.WriteLog(message, Tool_Logger.LOG_ERROR);
+                    Tool_Logger.WriteLog(message, LogLevel.Error);
                     return EipDataErr;
                 }
             }
@@ -748,7 +748,7 @@ namespace CalsaRix
                         if (DateTime.Now > last)
                         {   /*Time out */
                             exec = EipTimeoutErr;
-                            Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .ListServices EipTimeout in Getting EIP Configuration Capability", Tool_Logger.LOG_ERROR);
+                            Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .ListServices EipTimeout in Getting EIP Configuration Capability", LogLevel.Error);
                             break;
                         }
                         Thread.Sleep(1);//Wait 1ms between RCV checks
@@ -826,7 +826,7 @@ namespace CalsaRix
                         retry--;       /* Decrement Retry times */
                     }
                     exec = EipDataErr;
-                    Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .SendRRData No Response in Getting Configuration Capability", Tool_Logger.LOG_ERROR);
+                    Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .SendRRData No Response in Getting Configuration Capability", LogLevel.Error);
 
                 }    
             }
@@ -871,7 +871,7 @@ namespace CalsaRix
                 catch (SocketException exception)
                 {
                     string message = "IP=" + ipaddress.ToString() + " .Failed to create TCP Socket in Getting Config Control.";
-                    Tool_Logger.WriteLog(message, Tool_Logger.LOG_ERROR);
+                    Tool_Logger.WriteLog(message, LogLevel.Error);
                     return EipDataErr;
                 }
             }
@@ -906,7 +906,7 @@ namespace CalsaRix
                         if (DateTime.Now > last)
                         {   /*Time out */
                             exec = EipTimeoutErr;
-                            Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + ". ListServices EipTimeout in Getting Config Control", Tool_Logger.LOG_ERROR);
+                            Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + ". ListServices EipTimeout in Getting Config Control", LogLevel.Error);
                             break;
                         }
                         Thread.Sleep(1);//Wait 1ms between RCV checks
@@ -983,7 +983,7 @@ namespace CalsaRix
                         retry--;       /* Decrement Retry times */
                     }
                     exec = EipDataErr;
-                    Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .SendRRData No Response in Getting Config Control", Tool_Logger.LOG_ERROR);
+                    Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .SendRRData No Response in Getting Config Control", LogLevel.Error);
 
                 }
             }
@@ -1019,7 +1019,7 @@ namespace CalsaRix
                 catch (SocketException exception)
                 {
                     string message = "IP=" + ipaddress.ToString() + " .Failed to create TCP Socket in Getting EIP Interface Config.";
-                    Tool_Logger.WriteLog(message, Tool_Logger.LOG_ERROR);
+                    Tool_Logger.WriteLog(message, LogLevel.Error);
                     return EipDataErr;
                 }
             }
@@ -1054,7 +1054,7 @@ namespace CalsaRix
                         if (DateTime.Now > last)
                         {   /*Time out */
                             exec = EipTimeoutErr;
-                            Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .ListServices EipTimeout in Getting Interface Config", Tool_Logger.LOG_ERROR);
+                            Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .ListServices EipTimeout in Getting Interface Config", LogLevel.Error);
                             break;
                         }
                         Thread.Sleep(1);//Wait 1ms between RCV checks
@@ -1139,7 +1139,7 @@ namespace CalsaRix
                         retry--;       /* Decrement Retry times */
                     }
                     exec = EipDataErr;
-                    Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .SendRRData No Response in Getting Interface Config", Tool_Logger.LOG_ERROR);
+                    Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .SendRRData No Response in Getting Interface Config", LogLevel.Error);
                 }
             }
             return exec;
@@ -1176,7 +1176,7 @@ namespace CalsaRix
                 catch (SocketException exception)
                 {
                     string message = "IP=" + ipaddress.ToString() + " .Failed to create TCP Socket in Getting HostName.";
-                    Tool_Logger.WriteLog(message, Tool_Logger.LOG_ERROR);
+                    Tool_Logger.WriteLog(message, LogLevel.Error);
                     return EipDataErr;
                 }
             }
@@ -1210,7 +1210,7 @@ namespace CalsaRix
                         if (DateTime.Now > last)
                         {   /*Time out */
                             exec = EipTimeoutErr;
-                            Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .ListServices EipTimeout in Getting HostName", Tool_Logger.LOG_ERROR);
+                            Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .ListServices EipTimeout in Getting HostName", LogLevel.Error);
                             break;
                         }
                         Thread.Sleep(1);//Wait 1ms between RCV checks
@@ -1294,7 +1294,7 @@ namespace CalsaRix
                         retry--;       /* Decrement Retry times */
                     }
                     exec = EipDataErr;
-                    Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .SendRRData No Response in Getting HostName", Tool_Logger.LOG_ERROR);
+                    Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .SendRRData No Response in Getting HostName", LogLevel.Error);
 
                 }               
             }
@@ -1332,7 +1332,7 @@ namespace CalsaRix
                 catch (SocketException exception)
                 {
                     string message = "IP=" + ipaddress.ToString() + " .Failed to create TCP Socket in Setting Configuration Control .";
-                    Tool_Logger.WriteLog(message, Tool_Logger.LOG_ERROR);
+                    Tool_Logger.WriteLog(message, LogLevel.Error);
                     return EipDataErr;
                 }
             }
@@ -1367,7 +1367,7 @@ namespace CalsaRix
                         if (DateTime.Now > last)
                         {   /*Time out */
                             exec = EipTimeoutErr;
-                            Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .ListServices EipTimeout in Setting Configuration Control", Tool_Logger.LOG_ERROR);
+                            Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .ListServices EipTimeout in Setting Configuration Control", LogLevel.Error);
                             break;
                         }
                         Thread.Sleep(1);//Wait 1ms between RCV checks
@@ -1442,7 +1442,7 @@ namespace CalsaRix
                         retry--;       /* Decrement Retry times */
                     }
                     exec = EipDataErr;
-                    Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .SendRRData No Response in Setting Configuration Control", Tool_Logger.LOG_ERROR);
+                    Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .SendRRData No Response in Setting Configuration Control", LogLevel.Error);
                 
                 } 
             }                        
@@ -1464,7 +1464,7 @@ namespace CalsaRix
             // sees null.
             if (if_conf.StrIpAddress == null || if_conf.StrNetworkMask == null)
             {
-                Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .Setting Parameter(IP or Network Mask) is Null!", Tool_Logger.LOG_ERROR);
+                Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .Setting Parameter(IP or Network Mask) is Null!", LogLevel.Error);
                 return EipDataErr;
             }
             if (if_conf.StrGatewayAddress == null)
@@ -1505,7 +1505,7 @@ namespace CalsaRix
                 catch (SocketException exception)
                 {
                     string message = "IP=" + ipaddress.ToString() + " .Failed to create TCP Socket in Setting Interface Configuration.";
-                    Tool_Logger.WriteLog(message, Tool_Logger.LOG_ERROR);
+                    Tool_Logger.WriteLog(message, LogLevel.Error);
                     return EipDataErr;
                 }
             }
@@ -1540,7 +1540,7 @@ namespace CalsaRix
                         if (DateTime.Now > last)
                         {   /*Time out */
                             exec = EipTimeoutErr;
-                            Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .ListServices EipTimeout in Setting Interface Configuration", Tool_Logger.LOG_ERROR);
+                            Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .ListServices EipTimeout in Setting Interface Configuration", LogLevel.Error);
                             break;
                         }
                         Thread.Sleep(1);//Wait 1ms between RCV checks
@@ -1615,7 +1615,7 @@ namespace CalsaRix
                         retry--;       /* Decrement Retry times */
                     }
                     exec = EipDataErr;
-                    Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .SendRRData No Response in Setting Interface Configuration", Tool_Logger.LOG_ERROR);
+                    Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .SendRRData No Response in Setting Interface Configuration", LogLevel.Error);
 
                 }
             }
@@ -1658,7 +1658,7 @@ namespace CalsaRix
                 catch (SocketException exception)
                 {
                     string message = "IP=" + ipaddress.ToString() + " .Failed to create TCP Socket in Setting HostName.";
-                    Tool_Logger.WriteLog(message, Tool_Logger.LOG_ERROR);
+                    Tool_Logger.WriteLog(message, LogLevel.Error);
                     return EipDataErr;
                 }
             }
@@ -1693,7 +1693,7 @@ namespace CalsaRix
                         if (DateTime.Now > last)
                         {   /*Time out */
                             exec = EipTimeoutErr;
-                            Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .ListServices EipTimeout in Setting HostName", Tool_Logger.LOG_ERROR);
+                            Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .ListServices EipTimeout in Setting HostName", LogLevel.Error);
                             break;
                         }
                         Thread.Sleep(1);//Wait 1ms between RCV checks
@@ -1768,7 +1768,7 @@ namespace CalsaRix
                         retry--;       /* Decrement Retry times */
                     }
                     exec = EipDataErr;
-                    Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .SendRRData No Response in Setting HostName", Tool_Logger.LOG_ERROR);
+                    Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .SendRRData No Response in Setting HostName", LogLevel.Error);
 
                 }
             }
@@ -1805,7 +1805,7 @@ namespace CalsaRix
                 catch (SocketException exception)
                 {
                     string message = "IP=" + ipaddress.ToString() + " .Failed to create TCP Socket for Reset.";
-                    Tool_Logger.WriteLog(message, Tool_Logger.LOG_ERROR);
+                    Tool_Logger.WriteLog(message, LogLevel.Error);
                     return EipDataErr;
                 }
             }
@@ -1839,7 +1839,7 @@ namespace CalsaRix
                         if (DateTime.Now > last)
                         {   /*Time out */
                             exec = EipTimeoutErr;
-                            Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .ListServices EipTimeout for Reset", Tool_Logger.LOG_ERROR);
+                            Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .ListServices EipTimeout for Reset", LogLevel.Error);
                             break;
                         }
                         Thread.Sleep(1);//Wait 1ms between RCV checks
@@ -1913,7 +1913,7 @@ namespace CalsaRix
                         retry--;       /* Decrement Retry times */
                     }
                     exec = EipDataErr;
-                    Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .SendRRData No Response for Reset", Tool_Logger.LOG_ERROR);
+                    Tool_Logger.WriteLog("IP=" + ipaddress.ToString() + " .SendRRData No Response for Reset", LogLevel.Error);
 
                 }
             }
@@ -1971,7 +1971,7 @@ namespace CalsaRix
                 catch (SocketException exception)
                 {
                     message = "IP = " + deviceIPAddress.ToString() + " .Failed to create TCP Socket.";
-                    Tool_Logger.WriteLog(message, Tool_Logger.LOG_ERROR);
+                    Tool_Logger.WriteLog(message, LogLevel.Error);
                     return EipDataErr;
                 }
             }
@@ -2009,7 +2009,7 @@ namespace CalsaRix
                     /*Error*/
                     if (DateTime.Now > last)
                     {   /*Time out */
-                        Tool_Logger.WriteLog("IP=" + deviceIPAddress.ToString() + " .ListServices EipTimeout in Getting EIP Status", Tool_Logger.LOG_ERROR);
+                        Tool_Logger.WriteLog("IP=" + deviceIPAddress.ToString() + " .ListServices EipTimeout in Getting EIP Status", LogLevel.Error);
                         return EipTimeoutErr;
                     }
                     Thread.Sleep(1);//Wait 1ms between RCV checks

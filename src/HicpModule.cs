@@ -70,7 +70,7 @@ namespace CalsaRix
                 || max <= 0
                 )
             {
-                Tool_Logger.WriteLog("HICP:ModuleScan->Parameter [max] is not right", (int)Tool_Logger.Level.L_ERROR);
+                Tool_Logger.WriteLog("HICP:ModuleScan->Parameter [max] is not right", LogLevel.Error);
                 return (int)HicpErrData;
             }
 
@@ -94,7 +94,7 @@ namespace CalsaRix
             {
                 String strLog = "Failed to create UDP socket for HICP Module Scan. ErrCode = " + Se.ErrorCode.ToString();
 
-                Tool_Logger.WriteLog(strLog, (int)Tool_Logger.Level.L_ERROR);
+                Tool_Logger.WriteLog(strLog, LogLevel.Error);
 
                 this.Close();
 
@@ -199,7 +199,7 @@ namespace CalsaRix
             {
                 String strLog = "Error Communication in HICP Module Scan!";
 
-                Tool_Logger.WriteLog(strLog, (int)Tool_Logger.Level.L_ERROR);
+                Tool_Logger.WriteLog(strLog, LogLevel.Error);
 
                 this.Close();
 
@@ -228,7 +228,7 @@ namespace CalsaRix
             {
                 String strLog = "Failed to create UDP socket for HICP Module Scan. ErrCode = " + Se.ErrorCode.ToString();
 
-                Tool_Logger.WriteLog(strLog, (int)Tool_Logger.Level.L_ERROR);
+                Tool_Logger.WriteLog(strLog, LogLevel.Error);
 
                 if (Se.ErrorCode == HicpModule.ErrAddrInUse)
                 {
@@ -278,7 +278,7 @@ namespace CalsaRix
             {
                 String strLog = conf.StrIp + " .Failed to create UDP Socket in HICP Config";
 
-                Tool_Logger.WriteLog(strLog, (int)Tool_Logger.Level.L_ERROR);
+                Tool_Logger.WriteLog(strLog, LogLevel.Error);
 
                 this.Close();
 
@@ -352,7 +352,7 @@ namespace CalsaRix
 
                                 hicp_retry--;
 
-                                Tool_Logger.WriteLog("IP=" + conf.StrIp + " .HICP2 Config EipTimeout", (int)Tool_Logger.Level.L_ERROR);
+                                Tool_Logger.WriteLog("IP=" + conf.StrIp + " .HICP2 Config EipTimeout", LogLevel.Error);
 
                                 break;
                             }
@@ -366,7 +366,7 @@ namespace CalsaRix
 
                                 hicp_retry--;
 
-                                Tool_Logger.WriteLog("IP=" + conf.StrIp + " .HICP2 Config EipTimeout", (int)Tool_Logger.Level.L_ERROR);
+                                Tool_Logger.WriteLog("IP=" + conf.StrIp + " .HICP2 Config EipTimeout", LogLevel.Error);
 
                                 break;
                             }
@@ -385,7 +385,7 @@ namespace CalsaRix
             {
                 String strLog = "IP=" + conf.StrIp + "Error Communication in HICP2 Config!";
 
-                Tool_Logger.WriteLog(strLog, (int)Tool_Logger.Level.L_ERROR);
+                Tool_Logger.WriteLog(strLog, LogLevel.Error);
 
                 hicpReturn = HicpModule.HicpErrData;
             }

@@ -641,7 +641,7 @@ namespace CalsaRix
                     dt_end = DateTime.Now;
                     ts = dt_end - dt_bgn;
                     string str_ts = "Set Ip Param ,timespan:" + ts;
-                    Tool_Logger.WriteLog(str_ts, 3);
+                    Tool_Logger.WriteLog(str_ts, LogLevel.Debug);
                 }
                 catch (Exception ex)
                 {
@@ -1029,7 +1029,7 @@ namespace CalsaRix
             int ret_value = 0;
             string str_process = string.Empty;
             str_process = "[SetIPDhcp]...";
-            Tool_Logger.WriteLog(str_process, 3);
+            Tool_Logger.WriteLog(str_process, LogLevel.Debug);
             DHCP_COMM dhcp_get = new DHCP_COMM();
             int is_one_subnet_temp = dhcp_get.IsOneSubnet(ip, subnet);
 

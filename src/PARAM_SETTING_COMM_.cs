@@ -48,10 +48,10 @@ namespace CalsaRix
             config.CommType = para.CommType;
 
             string strLog = string.Empty;
-            // Level 3 is used for the entry trace of every setting method in this class; results
-            // are logged at lower levels.
+            // The debug level is used for the entry trace of every setting method in this class;
+            // results are logged at lower levels.
             strLog = "[SetIPParamByHICP] Mac:" + mac;
-            Tool_Logger.WriteLog(strLog, 3);
+            Tool_Logger.WriteLog(strLog, LogLevel.Debug);
 
             //HICPIP設定
             try
@@ -124,7 +124,7 @@ namespace CalsaRix
             string strLog = string.Empty;
 
             strLog = "[SetIPParamByDHCP] Mac:" + para.Mac;
-            Tool_Logger.WriteLog(strLog, 3);
+            Tool_Logger.WriteLog(strLog, LogLevel.Debug);
 
             EIP_COMM eipComm = new EIP_COMM();
             // Receives the start-up configuration value read from the device; 2 is treated as DHCP
@@ -245,7 +245,7 @@ namespace CalsaRix
                 string strLog = string.Empty;
 
                 strLog = "[SetIPParamByEIP] Mac:" + para.Mac;
-                Tool_Logger.WriteLog(strLog, 3);
+                Tool_Logger.WriteLog(strLog, LogLevel.Debug);
 
                 CheckChange check = new CheckChange();
                 // Always true at this point; it keeps the three steps in the same guarded form.
@@ -266,19 +266,19 @@ namespace CalsaRix
                         if (ret == 1)
                         {
                             strLog = "IPSettingByEIP:TcpIpInterfaceConfiguration Setting OK. MAC " + para.Mac + "IP " + para.Ip;
-                            Tool_Logger.WriteLog(strLog, 2);
+                            Tool_Logger.WriteLog(strLog, LogLevel.Info);
                         }
                         else if (ret == -2)
                         {
                             retn = PARAM_SETTING_COMM_MAJOR_ERR;
                             strLog = "IPSettingByEIP:TcpIpInterfaceConfiguration Setting Timout. MAC " + para.Mac + "IP " + para.Ip;
-                            Tool_Logger.WriteLog(strLog, 2);
+                            Tool_Logger.WriteLog(strLog, LogLevel.Info);
                         }
                         else
                         {
                             retn = PARAM_SETTING_COMM_MINOR_ERR;
                             strLog = "IPSettingByEIP:TcpIpInterfaceConfiguration Setting NG. MAC " + para.Mac + "IP " + para.Ip;
-                            Tool_Logger.WriteLog(strLog, 2);
+                            Tool_Logger.WriteLog(strLog, LogLevel.Info);
                         }
                     }
                 }
@@ -295,19 +295,19 @@ namespace CalsaRix
                         if (ret == 1)
                         {
                             strLog = "IPSettingByEIP:TcpIpHostName Setting OK. MAC " + para.Mac + "IP " + para.Ip;
-                            Tool_Logger.WriteLog(strLog, 2);
+                            Tool_Logger.WriteLog(strLog, LogLevel.Info);
                         }
                         else if (ret == -2)
                         {
                             retn = PARAM_SETTING_COMM_MAJOR_ERR;
                             strLog = "IPSettingByEIP:TcpIpHostName Setting Timout. MAC " + para.Mac + "IP " + para.Ip;
-                            Tool_Logger.WriteLog(strLog, 2);
+                            Tool_Logger.WriteLog(strLog, LogLevel.Info);
                         }
                         else
                         {
                             retn = PARAM_SETTING_COMM_MINOR_ERR;
                             strLog = "IPSettingByEIP:TcpIpHostName Setting NG. MAC " + para.Mac + "IP " + para.Ip;
-                            Tool_Logger.WriteLog(strLog, 2);
+                            Tool_Logger.WriteLog(strLog, LogLevel.Info);
                         }
                     }
                 }
@@ -324,49 +324,49 @@ namespace CalsaRix
                     if (((para.Start_Up_Conf == CONF_CTRL_.DHCP) == true) && (((dhcpmode == true) == false)))
                     {
                         strLog = "IPSettingByEIP:TcpIpStartupConf= STORED_VALUE MAC " + para.Mac + "IP " + para.Ip;
-                        Tool_Logger.WriteLog(strLog, 2);
+                        Tool_Logger.WriteLog(strLog, LogLevel.Info);
 
                         retconf = eipComm.SetConfigCtrl(para.Ip, CONF_CTRL_.STORED_VALUE);
                         if (retconf == 1)
                         {
                             strLog = "IPSettingByEIP:TcpIpStartupConf Setting OK. MAC " + para.Mac + "IP " + para.Ip;
-                            Tool_Logger.WriteLog(strLog, 2);
+                            Tool_Logger.WriteLog(strLog, LogLevel.Info);
                         }
                         else if (retconf == -2)
                         {
                             retn = PARAM_SETTING_COMM_MAJOR_ERR;
                             strLog = "IPSettingByEIP:TcpIpStartupConf Setting Timout. MAC " + para.Mac + "IP " + para.Ip;
-                            Tool_Logger.WriteLog(strLog, 2);
+                            Tool_Logger.WriteLog(strLog, LogLevel.Info);
                         }
                         else
                         {
                             retn = PARAM_SETTING_COMM_MINOR_ERR;
                             strLog = "IPSettingByEIP:TcpIpStartupConf Setting NG. MAC " + para.Mac + "IP " + para.Ip;
-                            Tool_Logger.WriteLog(strLog, 2);
+                            Tool_Logger.WriteLog(strLog, LogLevel.Info);
                         }
                     }
                     else if ((((para.Start_Up_Conf == CONF_CTRL_.STORED_VALUE) == true) && ((dhcpmode == true) == true)))
                     {
                         strLog = "IPSettingByEIP:TcpIpStartupConf= dhcp MAC " + para.Mac + "IP " + para.Ip;
-                        Tool_Logger.WriteLog(strLog, 2);
+                        Tool_Logger.WriteLog(strLog, LogLevel.Info);
 
                         retconf = eipComm.SetConfigCtrl(para.Ip, CONF_CTRL_.DHCP);
                         if (retconf == 1)
                         {
                             strLog = "IPSettingByEIP:TcpIpStartupConf Setting OK. MAC " + para.Mac + "IP " + para.Ip;
-                            Tool_Logger.WriteLog(strLog, 2);
+                            Tool_Logger.WriteLog(strLog, LogLevel.Info);
                         }
                         else if (retconf == -2)
                         {
                             retn = PARAM_SETTING_COMM_MAJOR_ERR;
                             strLog = "IPSettingByEIP:TcpIpStartupConf Setting Timout. MAC " + para.Mac + "IP " + para.Ip;
-                            Tool_Logger.WriteLog(strLog, 2);
+                            Tool_Logger.WriteLog(strLog, LogLevel.Info);
                         }
                         else
                         {
                             retn = PARAM_SETTING_COMM_MINOR_ERR;
                             strLog = "IPSettingByEIP:TcpIpStartupConf Setting NG. MAC " + para.Mac + "IP " + para.Ip;
-                            Tool_Logger.WriteLog(strLog, 2);
+                            Tool_Logger.WriteLog(strLog, LogLevel.Info);
                         }
                     }
                 }
@@ -413,7 +413,7 @@ namespace CalsaRix
             // only a timeout (-2) stops it and makes the result false. An error response (-1) is
             // logged and the next step still runs.
             string strLog = "OnLineCheck : func startMAC " + inti_macaddr + "IP " + inti_ipaddr;
-            Tool_Logger.WriteLog(strLog, 2);
+            Tool_Logger.WriteLog(strLog, LogLevel.Info);
 
             EIP_COMM eipComm = new EIP_COMM();
             bool status_return = true;      //全体のstatus
@@ -462,25 +462,25 @@ namespace CalsaRix
                                     if (ifconf_check != false)
                                     {
                                         strLog = "OnLineCheck : NetworkParam not same!" + "MAC " + para.Mac + "IP " + para.Ip;
-                                        Tool_Logger.WriteLog(strLog, 2);
+                                        Tool_Logger.WriteLog(strLog, LogLevel.Info);
                                         retn = PARAM_SETTING_COMM_MINOR_ERR;
                                     }
                                     else
                                     {
                                         strLog = "OnLineCheck : CheckIfConfChange same!" + "MAC " + para.Mac + "IP " + para.Ip;
-                                        Tool_Logger.WriteLog(strLog, 2);
+                                        Tool_Logger.WriteLog(strLog, LogLevel.Info);
                                     }
                                 }
                                 else if (ret == -1)
                                 {
                                     strLog = "OnLineCheck : Network error_response!" + "MAC " + para.Mac + "IP " + para.Ip;
-                                    Tool_Logger.WriteLog(strLog, 2);
+                                    Tool_Logger.WriteLog(strLog, LogLevel.Info);
                                 }
                                 else if (ret == -2)
                                 {
                                     status_return = false;
                                     strLog = "OnLineCheck : Network timeout, Error!" + "MAC " + para.Mac + "IP " + para.Ip;
-                                    Tool_Logger.WriteLog(strLog, 2);
+                                    Tool_Logger.WriteLog(strLog, LogLevel.Info);
                                 }
 
                                 funtion_periodic++;
@@ -498,25 +498,25 @@ namespace CalsaRix
                                     if (hostname_check != false)
                                     {
                                         strLog = "OnLineCheck : hostname not same!" + "MAC " + para.Mac + "IP " + para.Ip;
-                                        Tool_Logger.WriteLog(strLog, 2);
+                                        Tool_Logger.WriteLog(strLog, LogLevel.Info);
                                         retn = PARAM_SETTING_COMM_MINOR_ERR;
                                     }
                                     else
                                     {
                                         strLog = "OnLineCheck : hostname same!" + "MAC " + para.Mac + "IP " + para.Ip;
-                                        Tool_Logger.WriteLog(strLog, 2);
+                                        Tool_Logger.WriteLog(strLog, LogLevel.Info);
                                     }
                                 }
                                 else if (ret == -1)
                                 {
                                     strLog = "OnLineCheck : GetHostName error_response !" + "MAC " + para.Mac + "IP " + para.Ip;
-                                    Tool_Logger.WriteLog(strLog, 2);
+                                    Tool_Logger.WriteLog(strLog, LogLevel.Info);
                                 }
                                 else if (ret == -2)
                                 {
                                     status_return = false;
                                     strLog = "OnLineCheck : GetHostName timeout,Error ! MAC " + para.Mac + "IP " + para.Ip;
-                                    Tool_Logger.WriteLog(strLog, 2);
+                                    Tool_Logger.WriteLog(strLog, LogLevel.Info);
                                 }
                                 funtion_periodic++;
                                 break;
@@ -538,13 +538,13 @@ namespace CalsaRix
                                         {
                                             dhcpmode = false;
                                             strLog = "OnLineCheck : Dhcp not same!" + "MAC " + para.Mac + "IP " + para.Ip;
-                                            Tool_Logger.WriteLog(strLog, 2);
+                                            Tool_Logger.WriteLog(strLog, LogLevel.Info);
                                             retn = PARAM_SETTING_COMM_MINOR_ERR;
                                         }
                                         else
                                         {
                                             strLog = "OnLineCheck : Dhcp same!" + "MAC " + para.Mac + "IP " + para.Ip;
-                                            Tool_Logger.WriteLog(strLog, 2);
+                                            Tool_Logger.WriteLog(strLog, LogLevel.Info);
                                         }
                                     }
                                     else
@@ -554,26 +554,26 @@ namespace CalsaRix
                                         {
                                             dhcpmode = true;
                                             strLog = "OnLineCheck : Dhcp not same!" + "MAC " + para.Mac + "IP " + para.Ip;
-                                            Tool_Logger.WriteLog(strLog, 2);
+                                            Tool_Logger.WriteLog(strLog, LogLevel.Info);
                                             retn = PARAM_SETTING_COMM_MINOR_ERR;
                                         }
                                         else
                                         {
                                             strLog = "OnLineCheck : Dhcp same!" + "MAC " + para.Mac + "IP " + para.Ip;
-                                            Tool_Logger.WriteLog(strLog, 2);
+                                            Tool_Logger.WriteLog(strLog, LogLevel.Info);
                                         }
                                     }
                                 }
                                 else if (ret == -1)
                                 {
                                     strLog = "OnLineCheck : GetDhcperror_response !" + "MAC " + para.Mac + "IP " + para.Ip;
-                                    Tool_Logger.WriteLog(strLog, 2);
+                                    Tool_Logger.WriteLog(strLog, LogLevel.Info);
                                 }
                                 else if (ret == -2)
                                 {
                                     status_return = false;
                                     strLog = "OnLineCheck : GetDhcp timeout,Error ! MAC " + para.Mac + "IP " + para.Ip;
-                                    Tool_Logger.WriteLog(strLog, 2);
+                                    Tool_Logger.WriteLog(strLog, LogLevel.Info);
                                 }
 
                                 funtion_periodic++;
@@ -628,11 +628,11 @@ namespace CalsaRix
                 status_return = false;
                 eipComm.CloseEip();
                 strLog = "An exception was thrown:Online Check" + ex.ToString();
-                Tool_Logger.WriteLog(strLog, 2);
+                Tool_Logger.WriteLog(strLog, LogLevel.Info);
             }
 
             strLog = "online check fuc finished, return " + status_return;
-            Tool_Logger.WriteLog(strLog, 2);
+            Tool_Logger.WriteLog(strLog, LogLevel.Info);
 
             return status_return;
         }
@@ -687,7 +687,7 @@ namespace CalsaRix
                     System.Threading.Thread.Sleep(timeout_s * 1000);
                     retu = true;
                     strLog = "CreateArpDevice error,sleep " + timeout_s + "s, and return true"; 
-                    Tool_Logger.WriteLog(strLog, 3);
+                    Tool_Logger.WriteLog(strLog, LogLevel.Debug);
                 }
                 else
                 {
@@ -712,7 +712,7 @@ namespace CalsaRix
                                 ts = now - starttime;
 
                                 strLog = "find arp ipt,timespan:" + ts; 
-                                Tool_Logger.WriteLog(strLog, 3);
+                                Tool_Logger.WriteLog(strLog, LogLevel.Debug);
                                 break;
                             }
                         }
@@ -729,7 +729,7 @@ namespace CalsaRix
                             //arp収集, 次1秒処理待つ
                             System.Threading.Thread.Sleep(1000);
                             strLog = "timespan<" + timeout_s / 2 + "s,not find arp ipt "; 
-                            Tool_Logger.WriteLog(strLog, 3);
+                            Tool_Logger.WriteLog(strLog, LogLevel.Debug);
                         }
                         //一回arpアービンタ
                         else if ((DateTime.Now >= close_time) && (DateTime.Now <= end_time))
@@ -746,7 +746,7 @@ namespace CalsaRix
                             {
                                 retbool = true;
                                 strLog = timeout_s / 2 + "s<=timespan<=" + timeout_s + "s,find arp ipt";
-                                Tool_Logger.WriteLog(strLog, 3);
+                                Tool_Logger.WriteLog(strLog, LogLevel.Debug);
                                 break;
                             }
                             //arp収集, 次1秒処理待つ
@@ -759,7 +759,7 @@ namespace CalsaRix
                         else
                         {
                             strLog = "timespan>" + timeout_s + "s,not find arp ipt"; 
-                            Tool_Logger.WriteLog(strLog, 3);
+                            Tool_Logger.WriteLog(strLog, LogLevel.Debug);
                             break;
                         }
                     }
@@ -827,7 +827,7 @@ namespace CalsaRix
                                 ret_val = true;
                                 strLog = "timespan<=" + timeout_s
                                 + "s,find arp ipt" + ip + mac;
-                                Tool_Logger.WriteLog(strLog, 3);
+                                Tool_Logger.WriteLog(strLog, LogLevel.Debug);
                                 break;
                             }
                         }
@@ -839,7 +839,7 @@ namespace CalsaRix
                         strLog = "timespan>" + timeout_s + "s,not find arp ipt"
                                             + ip + mac;
                         ret_val = false;
-                        Tool_Logger.WriteLog(strLog, 3);
+                        Tool_Logger.WriteLog(strLog, LogLevel.Debug);
                         break;
                     }
                 }

@@ -275,7 +275,7 @@ namespace CalsaRix
                 case GlobalValue.HICP:
                     {
                         String msg = "[SetIPParmByHICP]...";
-                        Tool_Logger.WriteLog(msg, 3);
+                        Tool_Logger.WriteLog(msg, LogLevel.Debug);
                         if (spldstmac.Length == 6)
                         {
                             // The text message names the target with '-' separators, while the
@@ -308,7 +308,7 @@ namespace CalsaRix
                 case GlobalValue.HICP2:
                     {
                         String msg = "[SetIPParmByHICP2]...";
-                        Tool_Logger.WriteLog(msg, 3);
+                        Tool_Logger.WriteLog(msg, LogLevel.Debug);
                         // Destination Mac
                         dstMacBuff = GetDstMac(config);
 

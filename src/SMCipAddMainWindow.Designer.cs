@@ -132,7 +132,7 @@ namespace CalsaRix
                 else 
                 {
                     string str_thread = "[DHCP has opend " + GlobalValue.DHCPThreadCount + " Thread!]";
-                    Tool_Logger.WriteLog(str_thread, 3);
+                    Tool_Logger.WriteLog(str_thread, LogLevel.Debug);
                 }
 
                 arpComm.CreateArpDevice();
@@ -668,7 +668,7 @@ namespace CalsaRix
             else
             {
                 string str_thread = "[DHCP has opend " + GlobalValue.DHCPThreadCount + " Thread!]";
-                Tool_Logger.WriteLog(str_thread, 3);
+                Tool_Logger.WriteLog(str_thread, LogLevel.Debug);
             }
         }
       
@@ -895,7 +895,7 @@ namespace CalsaRix
 
                 TimeSpan datetime = nowtime - scanbegin;
                 string msg = "Do scan ,timespan:" + datetime;
-                Tool_Logger.WriteLog(msg, 3);
+                Tool_Logger.WriteLog(msg, LogLevel.Debug);
 
             }, null);
         }
@@ -1878,7 +1878,7 @@ namespace CalsaRix
                 else
                 {
                     string msg = "[DHCP has opend " + GlobalValue.DHCPThreadCount + " Thread!]";
-                    Tool_Logger.WriteLog(msg, 3);
+                    Tool_Logger.WriteLog(msg, LogLevel.Debug);
                 }
             }
             catch (System.Exception ex)
@@ -2419,7 +2419,7 @@ namespace CalsaRix
                     newRow.Cells[11].Value = str_company;
                     msg = "Refresh : List identity success     MAC " + ident.StrMacAddr + "IP " + ident.StrSinAddr;
                     this.BeginInvoke(lg, new object[] { msg });
-                    Tool_Logger.WriteLog(msg, 1);
+                    Tool_Logger.WriteLog(msg, LogLevel.Error);
                 }
                 else
                 {
@@ -2432,7 +2432,7 @@ namespace CalsaRix
                     newRow.DefaultCellStyle.BackColor = Color.WhiteSmoke;
                     msg = "Refresh : Disconnected/Timeout    MAC " + row.Cells[1].Value.ToString() + "IP " + ip;
                     this.BeginInvoke(lg, new object[] { msg });
-                    Tool_Logger.WriteLog(msg, 1);
+                    Tool_Logger.WriteLog(msg, LogLevel.Error);
                     return newRow;
                 }
 
@@ -2463,7 +2463,7 @@ namespace CalsaRix
                         msg = "Refresh : Get configuration capability success : not hardware mode    MAC " + ident.StrMacAddr + " IP " + ident.StrSinAddr;
                     }
                     this.BeginInvoke(lg, new object[] { msg });
-                    Tool_Logger.WriteLog(msg, 1);
+                    Tool_Logger.WriteLog(msg, LogLevel.Error);
                 }
                 else if (ret == -2 || DateTime.Now > limittime)
                 {
@@ -2472,7 +2472,7 @@ namespace CalsaRix
                     newRow.DefaultCellStyle.BackColor = Color.WhiteSmoke;
                     msg = "Refresh : Disconnected/Timeout !    MAC " + ident.StrMacAddr + " IP " + ident.StrSinAddr;
                     this.BeginInvoke(lg, new object[] { msg });
-                    Tool_Logger.WriteLog(msg, 1);
+                    Tool_Logger.WriteLog(msg, LogLevel.Error);
                     return newRow;
                 }
 
@@ -2506,7 +2506,7 @@ namespace CalsaRix
                         msg = "Refresh : Get startup configuration success : not stored value    MAC " + ident.StrMacAddr + " IP " + ident.StrSinAddr;
                     }
                     this.BeginInvoke(lg, new object[] { msg });
-                    Tool_Logger.WriteLog(msg, 1);
+                    Tool_Logger.WriteLog(msg, LogLevel.Error);
                 }
                 else if (ret == -2 || DateTime.Now > limittime)
                 {
@@ -2515,7 +2515,7 @@ namespace CalsaRix
                     newRow.DefaultCellStyle.BackColor = Color.WhiteSmoke;
                     msg = "Refresh : Disconnected/Timeout !MAC " + ident.StrMacAddr + " IP " + ident.StrSinAddr;
                     this.BeginInvoke(lg, new object[] { msg });
-                    Tool_Logger.WriteLog(msg, 1);
+                    Tool_Logger.WriteLog(msg, LogLevel.Error);
                     return newRow;
                 }
 
@@ -2544,7 +2544,7 @@ namespace CalsaRix
                         newRow.DefaultCellStyle.BackColor = Color.WhiteSmoke;
                         msg = "Refresh : Disconnected/Timeout !   MAC " + ident.StrMacAddr + " IP " + ident.StrSinAddr;
                         this.BeginInvoke(lg, new object[] { msg });
-                        Tool_Logger.WriteLog(msg, 1);
+                        Tool_Logger.WriteLog(msg, LogLevel.Error);
                         return newRow;
                     }
                     newRow.Cells[3].Value = string.Empty;
@@ -2552,7 +2552,7 @@ namespace CalsaRix
                     msg = "Get interface configuration failed    MAC " + ident.StrMacAddr + " IP " + ident.StrSinAddr;
                 }
                 this.BeginInvoke(lg, new object[] { msg });
-                Tool_Logger.WriteLog(msg, 1);
+                Tool_Logger.WriteLog(msg, LogLevel.Error);
 
                 //hostname
                 ret = eipComm.GetHostName(ip, ref hostname);
@@ -2576,14 +2576,14 @@ namespace CalsaRix
                         newRow.DefaultCellStyle.BackColor = Color.WhiteSmoke;
                         msg = "Refresh : Disconnected/Timeout !   MAC " + ident.StrMacAddr + " IP " + ident.StrSinAddr;
                         this.BeginInvoke(lg, new object[] { msg });
-                        Tool_Logger.WriteLog(msg, 1);
+                        Tool_Logger.WriteLog(msg, LogLevel.Error);
                         return newRow;
                     }
                     newRow.Cells[5].Value = string.Empty;
                     msg = "Refresh : Get hostname failed    MAC " + ident.StrMacAddr + " IP " + ident.StrSinAddr;
                 }
                 this.BeginInvoke(lg, new object[] { msg });
-                Tool_Logger.WriteLog(msg, 1);
+                Tool_Logger.WriteLog(msg, LogLevel.Error);
 
                 newRow.Cells[6].Value = "Allocated";
                 if (newRow.Cells[11].Value.ToString() == "HMS" || newRow.Cells[11].Value.ToString() == "OTHER")
@@ -2595,7 +2595,7 @@ namespace CalsaRix
                 DateTime nowtime = DateTime.Now;
                 TimeSpan timespan = nowtime - refreshbegin;
                 string span_msg = "Refresh ,timespan:" + timespan;
-                Tool_Logger.WriteLog(span_msg, 3);
+                Tool_Logger.WriteLog(span_msg, LogLevel.Debug);
                 return newRow;
             }
             finally

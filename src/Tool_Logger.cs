@@ -28,26 +28,13 @@ namespace CalsaRix
         private static int logLevel = GlobalValue.LOG_LEVEL;
         private static FileStream fs;
         private static bool fisttime=false;
-
-        public const int LOG_ERROR = LogLevel.Error;
-
-        public enum Level
-        {
-            L_ERROR = LogLevel.Error,
-        }
-
-        public static class LogItem_
-        {
-            public const int Error = LogLevel.Error;
-            public const int Log = LogLevel.Info;
-        }
         /// <summary>
         /// logger default output level 2
         /// </summary>
         public static void WriteLog(string log)
         {
             // 1b 1w 2i 3d  , default level info
-            WriteLog(log, 2);
+            WriteLog(log, LogLevel.Info);
         }
 
         public static void WriteLog(string log, int level)
