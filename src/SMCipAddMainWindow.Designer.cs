@@ -143,7 +143,7 @@ namespace CalsaRix
                 string ex_str = "An exception was thrown: Initialize DHCP or ARP" + ex.ToString();
                 Tool_Logger.WriteLog(ex_str, 0);
             }
-            this.contextMenuStrip_Log.Closed += new ToolStripDropDownClosedEventHandler(this.ContextMenuStrip3_Closed);
+            this.contextMenuStrip_Log.Closed += new ToolStripDropDownClosedEventHandler(this.ContextMenuStrip_Log_Closed);
         }
 
         #region Log Monitor view
@@ -182,16 +182,16 @@ namespace CalsaRix
         {
             try
             {
-                this.DGV_DeviceList.Columns[0].Visible = Filter.ObjFil.IPStorageMark;
-                this.DGV_DeviceList.Columns[3].Visible = Filter.ObjFil.Subnet;
-                this.DGV_DeviceList.Columns[4].Visible = Filter.ObjFil.Gateway;
-                this.DGV_DeviceList.Columns[5].Visible = Filter.ObjFil.Hostname;
-                this.DGV_DeviceList.Columns[7].Visible = Filter.ObjFil.VenID;
-                this.DGV_DeviceList.Columns[8].Visible = Filter.ObjFil.PCode;
-                this.DGV_DeviceList.Columns[9].Visible = Filter.ObjFil.Rev;
-                this.DGV_DeviceList.Columns[10].Visible = Filter.ObjFil.PName;
-                this.DGV_DeviceList.Columns[14].Visible = Filter.ObjFil.IPMode;
-                this.DGV_DeviceList.Columns[15].Visible = Filter.ObjFil.Comment;
+                this.DGV_DeviceList.Columns[GlobalValue.COLUMN_IPSTORAGEMARK].Visible = Filter.ObjFil.IPStorageMark;
+                this.DGV_DeviceList.Columns[GlobalValue.COLUMN_SUBNET].Visible = Filter.ObjFil.Subnet;
+                this.DGV_DeviceList.Columns[GlobalValue.COLUMN_GATEWAY].Visible = Filter.ObjFil.Gateway;
+                this.DGV_DeviceList.Columns[GlobalValue.COLUMN_HOSTNAME].Visible = Filter.ObjFil.Hostname;
+                this.DGV_DeviceList.Columns[GlobalValue.COLUMN_VEN_ID].Visible = Filter.ObjFil.VenID;
+                this.DGV_DeviceList.Columns[GlobalValue.COLUMN_PCODE].Visible = Filter.ObjFil.PCode;
+                this.DGV_DeviceList.Columns[GlobalValue.COLUMN_REV].Visible = Filter.ObjFil.Rev;
+                this.DGV_DeviceList.Columns[GlobalValue.COLUMN_PNAME].Visible = Filter.ObjFil.PName;
+                this.DGV_DeviceList.Columns[GlobalValue.COLUMN_DHCPMODE].Visible = Filter.ObjFil.IPMode;
+                this.DGV_DeviceList.Columns[GlobalValue.COLUMN_COMMENT].Visible = Filter.ObjFil.Comment;
 
                 this.toolStripButton_Cancel.Enabled = false;
                 this.toolStripButton_IPSet.Enabled = false;
@@ -268,8 +268,8 @@ namespace CalsaRix
                 if (this.DGV_DeviceList.SelectedRows.Count > 0)
                 {
                     index = this.DGV_DeviceList.SelectedCells[0].RowIndex;
-                    string select_mac = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[6].Value);
-                    string select_status = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[12].Value);
+                    string select_status = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_STATUS].Value);
+                    string select_commtype = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_COMM].Value);
                     row_select = true;
                 }
 
@@ -278,10 +278,10 @@ namespace CalsaRix
                     DelegateCheckIpDup del = new DelegateCheckIpDup(CheckIpDup);
                     IP_Setting form_IPSettig = new IP_Setting(del);
 
-                    form_IPSettig.tb_MAC.Text = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[1].Value);
+                    form_IPSettig.tb_MAC.Text = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_MAC].Value);
 
                     //ip address
-                    string ipAddress = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[2].Value);
+                    string ipAddress = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IP].Value);
                     if (ipAddress == string.Empty || ipAddress == null)
                     {
                         //recommend ip 
@@ -295,7 +295,7 @@ namespace CalsaRix
 
                     //subnetmask setting
                     form_IPSettig.tb_Subnet.Text = NetworkParam.Subnet;
-                    string srt_subnet = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[3].Value);
+                    string srt_subnet = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_SUBNET].Value);
                     if (srt_subnet == "0.0.0.0" || srt_subnet == " ")
                     {
                         srt_subnet = string.Empty;
@@ -325,7 +325,7 @@ namespace CalsaRix
                         gatewaystr = NetworkParam.Gateway;
                     }
                     form_IPSettig.tb_Gateway.Text = gatewaystr;
-                    string gateway = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[4].Value);
+                    string gateway = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_GATEWAY].Value);
                     if (gateway == " " || gateway == null)
                     {
                         gateway = string.Empty;
@@ -345,10 +345,10 @@ namespace CalsaRix
                     }
 
                     //hostname
-                    form_IPSettig.tb_HostName.Text = this.DGV_DeviceList.Rows[index].Cells[5].Value.ToString();
+                    form_IPSettig.tb_HostName.Text = this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_HOSTNAME].Value.ToString();
 
                     //storage mode
-                    dhcpmode = this.DGV_DeviceList.Rows[index].Cells[14].Value.ToString();
+                    dhcpmode = this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_DHCPMODE].Value.ToString();
                     if (dhcpmode.Equals("DHCPEnable"))
                     {
                         form_IPSettig.cb_setStorageMode.Checked = true;
@@ -359,18 +359,18 @@ namespace CalsaRix
                     }
 
                     //interface paramater setting for returned value from dialog class
-                    IPSettingParam.CommType = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[12].Value);
-                    IPSettingParam.Status = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[6].Value);
-                    IPSettingParam.Mac = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[1].Value);
-                    IPSettingParam.Ip = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[2].Value);
+                    IPSettingParam.CommType = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_COMM].Value);
+                    IPSettingParam.Status = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_STATUS].Value);
+                    IPSettingParam.Mac = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_MAC].Value);
+                    IPSettingParam.Ip = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IP].Value);
                     IPSettingParam.Subnet = srt_subnet;
                     IPSettingParam.Gateway = gateway;
-                    IPSettingParam.HostName = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[5].Value);
-                    IPSettingParam.VenID = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[7].Value);
-                    IPSettingParam.PCode = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[8].Value);
-                    IPSettingParam.Rev = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[9].Value);
-                    IPSettingParam.PName = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[10].Value);
-                    IPSettingParam.CommType = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[12].Value);
+                    IPSettingParam.HostName = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_HOSTNAME].Value);
+                    IPSettingParam.VenID = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_VEN_ID].Value);
+                    IPSettingParam.PCode = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_PCODE].Value);
+                    IPSettingParam.Rev = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_REV].Value);
+                    IPSettingParam.PName = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_PNAME].Value);
+                    IPSettingParam.CommType = Convert.ToString(this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_COMM].Value);
 
                     IPSettingParam.DhcpMode = dhcpmode;
                     if (IPSettingParam.DhcpMode == "DHCPEnable")
@@ -386,7 +386,7 @@ namespace CalsaRix
 
 
                     //refresh display value after setting
-                    string d_ip = string.Empty;
+                    string log_msg = string.Empty;
                     Action<string> lg = new Action<string>(LogMonitorAdd);
                     if (dlg_ret == DialogResult.OK || dlg_ret == DialogResult.No)
                     {
@@ -447,63 +447,63 @@ namespace CalsaRix
                            }
                        }
                        Font iPSubnetGT_Style_Default = new Font(this.DGV_DeviceList.DefaultCellStyle.Font, FontStyle.Regular);
-                       Font iPSubnetGT_Style_Bold = new Font(this.DGV_DeviceList.DefaultCellStyle.Font, FontStyle.Underline);
+                       Font iPSubnetGT_Style_Underline = new Font(this.DGV_DeviceList.DefaultCellStyle.Font, FontStyle.Underline);
                        if (IPSettingParam.Subnet.Contains("[]"))
                        {
                            IPSettingParam.Subnet = IPSettingParam.Subnet.Substring(0, IPSettingParam.Subnet.Length - 2);
-                           this.DGV_DeviceList.Rows[index].Cells[3].Style.ForeColor = Color.Red;
-                           this.DGV_DeviceList.Rows[index].Cells[3].Style.Font = iPSubnetGT_Style_Bold;
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_SUBNET].Style.ForeColor = Color.Red;
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_SUBNET].Style.Font = iPSubnetGT_Style_Underline;
                        }
                        else
                        {
-                           this.DGV_DeviceList.Rows[index].Cells[3].Style.ForeColor = Color.Black;
-                           this.DGV_DeviceList.Rows[index].Cells[3].Style.Font = iPSubnetGT_Style_Default;
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_SUBNET].Style.ForeColor = Color.Black;
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_SUBNET].Style.Font = iPSubnetGT_Style_Default;
                        }
                        if (IPSettingParam.Gateway.Contains("[]"))
                        {
                            IPSettingParam.Gateway = IPSettingParam.Gateway.Substring(0, IPSettingParam.Gateway.Length - 2);
-                           this.DGV_DeviceList.Rows[index].Cells[4].Style.ForeColor = Color.Red;
-                           this.DGV_DeviceList.Rows[index].Cells[4].Style.Font = iPSubnetGT_Style_Bold;
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_GATEWAY].Style.ForeColor = Color.Red;
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_GATEWAY].Style.Font = iPSubnetGT_Style_Underline;
                        }
                        else
                        {
-                           this.DGV_DeviceList.Rows[index].Cells[4].Style.ForeColor = Color.Black;
-                           this.DGV_DeviceList.Rows[index].Cells[4].Style.Font = iPSubnetGT_Style_Default;
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_GATEWAY].Style.ForeColor = Color.Black;
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_GATEWAY].Style.Font = iPSubnetGT_Style_Default;
                        }
                        if (IPSettingParam.HostName.Contains("[]"))
                        {
                            IPSettingParam.HostName = IPSettingParam.HostName.Substring(0, IPSettingParam.HostName.Length - 2);
-                           this.DGV_DeviceList.Rows[index].Cells[5].Style.ForeColor = Color.Red;
-                           this.DGV_DeviceList.Rows[index].Cells[5].Style.Font = iPSubnetGT_Style_Bold;
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_HOSTNAME].Style.ForeColor = Color.Red;
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_HOSTNAME].Style.Font = iPSubnetGT_Style_Underline;
                        }
                        else
                        {
-                           this.DGV_DeviceList.Rows[index].Cells[5].Style.ForeColor = Color.Black;
-                           this.DGV_DeviceList.Rows[index].Cells[5].Style.Font = iPSubnetGT_Style_Default;
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_HOSTNAME].Style.ForeColor = Color.Black;
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_HOSTNAME].Style.Font = iPSubnetGT_Style_Default;
                        }
 
                     
                        //refresh data in displayed dataTable
-                       this.DGV_DeviceList.Rows[index].Cells[2].Value = IPSettingParam.Ip;
-                       this.DGV_DeviceList.Rows[index].Cells[3].Value = IPSettingParam.Subnet;
-                       this.DGV_DeviceList.Rows[index].Cells[4].Value = IPSettingParam.Gateway;
-                       this.DGV_DeviceList.Rows[index].Cells[5].Value = IPSettingParam.HostName;
+                       this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IP].Value = IPSettingParam.Ip;
+                       this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_SUBNET].Value = IPSettingParam.Subnet;
+                       this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_GATEWAY].Value = IPSettingParam.Gateway;
+                       this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_HOSTNAME].Value = IPSettingParam.HostName;
 
                        string ip_status = GetDeviceListStatus(ipAddress, srt_subnet);
-                       this.DGV_DeviceList.Rows[index].Cells[6].Value = ip_status;
+                       this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_STATUS].Value = ip_status;
 
                        //refresh display now time
                        string str_nowtime = string.Empty;
                        GetNowTime(ref str_nowtime);
-                       this.DGV_DeviceList.Rows[index].Cells[13].Value = str_nowtime;
-                       string commtype = (this.DGV_DeviceList.Rows[index].Cells[12].Value).ToString();
+                       this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_DISPTIME].Value = str_nowtime;
+                       string commtype = (this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_COMM].Value).ToString();
                        if (ip_status == "OtherNetwork" && !commtype.Contains("HICP"))
                        {
                            this.DGV_DeviceList.Rows[index].DefaultCellStyle.BackColor = Color.WhiteSmoke;
                            this.DGV_DeviceList.Rows[index].DefaultCellStyle.ForeColor = Color.Gray;
-                           this.DGV_DeviceList.Rows[index].Cells[5].Style.ForeColor = Color.Gray;
-                           this.DGV_DeviceList.Rows[index].Cells[4].Style.ForeColor = Color.Gray;
-                           this.DGV_DeviceList.Rows[index].Cells[3].Style.ForeColor = Color.Gray; 
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_HOSTNAME].Style.ForeColor = Color.Gray;
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_GATEWAY].Style.ForeColor = Color.Gray;
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_SUBNET].Style.ForeColor = Color.Gray; 
                        }
 
                        //set storage mode
@@ -511,29 +511,29 @@ namespace CalsaRix
                        {
                            IPSettingParam.DhcpMode = "StoredIP";
                            Font style_Bold = new Font(this.DGV_DeviceList.DefaultCellStyle.Font, FontStyle.Bold);
-                           this.DGV_DeviceList.Rows[index].Cells[14].Value = "StoredIP";
-                           this.DGV_DeviceList.Rows[index].Cells[0].Value = " ";
-                           this.DGV_DeviceList.Rows[index].Cells[2].Style.ForeColor = Color.Black;
-                           this.DGV_DeviceList.Rows[index].Cells[2].Style.Font = style_Bold;
-                           d_ip = "StartUPConfig:Stored IPMAC " + form_IPSettig.tb_MAC.Text.ToString() + " IP " + ipAddress;
-                           this.BeginInvoke(lg, new object[] { d_ip });
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_DHCPMODE].Value = "StoredIP";
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IPSTORAGEMARK].Value = " ";
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IP].Style.ForeColor = Color.Black;
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IP].Style.Font = style_Bold;
+                           log_msg = "StartUPConfig:Stored IPMAC " + form_IPSettig.tb_MAC.Text.ToString() + " IP " + ipAddress;
+                           this.BeginInvoke(lg, new object[] { log_msg });
                        }
                        else
                        {
                            IPSettingParam.DhcpMode = "DHCPEnable";
                            Font style_Regular = new Font(this.DGV_DeviceList.DefaultCellStyle.Font, FontStyle.Regular);
-                           this.DGV_DeviceList.Rows[index].Cells[14].Value = "DHCPEnable";
-                           this.DGV_DeviceList.Rows[index].Cells[0].Value = " ! ";
-                           this.DGV_DeviceList.Rows[index].Cells[2].Style.ForeColor = Color.Blue;
-                           this.DGV_DeviceList.Rows[index].Cells[2].Style.Font = style_Regular;
-                           d_ip = "StartUPConfig:DHCPMAC " + form_IPSettig.tb_MAC.Text.ToString() + " IP " + ipAddress; 
-                           this.BeginInvoke(lg, new object[] { d_ip });
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_DHCPMODE].Value = "DHCPEnable";
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IPSTORAGEMARK].Value = " ! ";
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IP].Style.ForeColor = Color.Blue;
+                           this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IP].Style.Font = style_Regular;
+                           log_msg = "StartUPConfig:DHCPMAC " + form_IPSettig.tb_MAC.Text.ToString() + " IP " + ipAddress; 
+                           this.BeginInvoke(lg, new object[] { log_msg });
                        }
 
-                       this.DGV_DeviceList.Rows[index].Cells[7].Value = IPSettingParam.VenID;
-                       this.DGV_DeviceList.Rows[index].Cells[8].Value = IPSettingParam.PCode;
-                       this.DGV_DeviceList.Rows[index].Cells[9].Value = Format_Revision(IPSettingParam.Rev);
-                       this.DGV_DeviceList.Rows[index].Cells[10].Value = IPSettingParam.PName;
+                       this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_VEN_ID].Value = IPSettingParam.VenID;
+                       this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_PCODE].Value = IPSettingParam.PCode;
+                       this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_REV].Value = Format_Revision(IPSettingParam.Rev);
+                       this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_PNAME].Value = IPSettingParam.PName;
 
                        if (dlg_ret == DialogResult.No)
                        {
@@ -546,25 +546,25 @@ namespace CalsaRix
 
                        ClearDhcpList();
                     
-                       d_ip = "IP setting success    MAC " + form_IPSettig.tb_MAC.Text.ToString() + " IP " + ipAddress; 
-                       this.BeginInvoke(lg, new object[] { d_ip });
-                       Tool_Logger.WriteLog(d_ip, 0); 
+                       log_msg = "IP setting success    MAC " + form_IPSettig.tb_MAC.Text.ToString() + " IP " + ipAddress; 
+                       this.BeginInvoke(lg, new object[] { log_msg });
+                       Tool_Logger.WriteLog(log_msg, 0); 
                     }
                     else if (dlg_ret == DialogResult.Abort)
                     {
                         //communication timeout
                         this.DGV_DeviceList.Rows[index].DefaultCellStyle.ForeColor = Color.Red;
-                        this.DGV_DeviceList.Rows[index].Cells[6].Value = "Lost";
+                        this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_STATUS].Value = "Lost";
                         this.DGV_DeviceList.Rows[index].DefaultCellStyle.BackColor = Color.WhiteSmoke;
                         Font iPStatus_Style_Default = new Font(this.DGV_DeviceList.DefaultCellStyle.Font, FontStyle.Regular);
-                        this.DGV_DeviceList.Rows[index].Cells[3].Style.ForeColor = Color.Red;
-                        this.DGV_DeviceList.Rows[index].Cells[3].Style.Font = iPStatus_Style_Default;
-                        this.DGV_DeviceList.Rows[index].Cells[4].Style.ForeColor = Color.Red;
-                        this.DGV_DeviceList.Rows[index].Cells[4].Style.Font = iPStatus_Style_Default;
-                        this.DGV_DeviceList.Rows[index].Cells[5].Style.ForeColor = Color.Red;
-                        this.DGV_DeviceList.Rows[index].Cells[5].Style.Font = iPStatus_Style_Default;
-                        this.DGV_DeviceList.Rows[index].Cells[2].Style.ForeColor = Color.Red;
-                        this.DGV_DeviceList.Rows[index].Cells[2].Style.Font = iPStatus_Style_Default;
+                        this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_SUBNET].Style.ForeColor = Color.Red;
+                        this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_SUBNET].Style.Font = iPStatus_Style_Default;
+                        this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_GATEWAY].Style.ForeColor = Color.Red;
+                        this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_GATEWAY].Style.Font = iPStatus_Style_Default;
+                        this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_HOSTNAME].Style.ForeColor = Color.Red;
+                        this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_HOSTNAME].Style.Font = iPStatus_Style_Default;
+                        this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IP].Style.ForeColor = Color.Red;
+                        this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IP].Style.Font = iPStatus_Style_Default;
                         if (IPSettingParam.Subnet != null)
                         {
                             if (IPSettingParam.Subnet.Contains("[]"))
@@ -588,14 +588,14 @@ namespace CalsaRix
                         }
 
                        
-                        this.DGV_DeviceList.Rows[index].Cells[2].Value = IPSettingParam.Ip;
-                        this.DGV_DeviceList.Rows[index].Cells[3].Value = IPSettingParam.Subnet;
-                        this.DGV_DeviceList.Rows[index].Cells[4].Value = IPSettingParam.Gateway;
-                        this.DGV_DeviceList.Rows[index].Cells[5].Value = IPSettingParam.HostName;
-                        this.DGV_DeviceList.Rows[index].Cells[7].Value = null;
-                        this.DGV_DeviceList.Rows[index].Cells[8].Value = null;
-                        this.DGV_DeviceList.Rows[index].Cells[9].Value = null;
-                        this.DGV_DeviceList.Rows[index].Cells[10].Value = null;
+                        this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IP].Value = IPSettingParam.Ip;
+                        this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_SUBNET].Value = IPSettingParam.Subnet;
+                        this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_GATEWAY].Value = IPSettingParam.Gateway;
+                        this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_HOSTNAME].Value = IPSettingParam.HostName;
+                        this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_VEN_ID].Value = null;
+                        this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_PCODE].Value = null;
+                        this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_REV].Value = null;
+                        this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_PNAME].Value = null;
 
                         this.toolStripStatusLabel_Status.Text = "Communication timeout";
                     
@@ -626,13 +626,13 @@ namespace CalsaRix
         {
             if (form_IPSettig.cb_setStorageMode.Checked)
             {
-                this.DGV_DeviceList.Rows[index].Cells[14].Value = "DHCPEnable";
-                this.DGV_DeviceList.Rows[index].Cells[0].Value = " ! ";
+                this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_DHCPMODE].Value = "DHCPEnable";
+                this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IPSTORAGEMARK].Value = " ! ";
             }
             else
             {
-                this.DGV_DeviceList.Rows[index].Cells[14].Value = "StoredIP";
-                this.DGV_DeviceList.Rows[index].Cells[0].Value = " ";
+                this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_DHCPMODE].Value = "StoredIP";
+                this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IPSTORAGEMARK].Value = " ";
             }
         }
 
@@ -684,7 +684,7 @@ namespace CalsaRix
             string ip_from_file = string.Empty;
             string ip_allocated = string.Empty;
             string path_loadip = AppDomain.CurrentDomain.BaseDirectory + "DeviceList.csv";
-            string subnet = this.DGV_DeviceList.Rows[index].Cells[3].Value.ToString();
+            string subnet = this.DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_SUBNET].Value.ToString();
             if (subnet == null || subnet == string.Empty)
             {
                 subnet = NetworkParam.Subnet;
@@ -867,13 +867,13 @@ namespace CalsaRix
             DateTime scanbegin = DateTime.Now;
             object data = new object();
             GlobalValue.ThreadStop = false;
-            Task DhcpScanTask, EipScanTask;
-            DhcpScanTask = Task.Factory.StartNew(DoEhterNetScan, data);
-            EipScanTask = Task.Factory.StartNew(DoHICPScan, data);
+            Task EipScanTask, HicpScanTask;
+            EipScanTask = Task.Factory.StartNew(DoEtherNetScan, data);
+            HicpScanTask = Task.Factory.StartNew(DoHICPScan, data);
 
             List<Task> taskList = new List<Task>();
-            taskList.Add(DhcpScanTask);
             taskList.Add(EipScanTask);
+            taskList.Add(HicpScanTask);
 
             //ロックするとダイアログが出たときにタイマーやイベントの起動ができなくなるので止まってしまう
             Task.Factory.StartNew(x =>
@@ -1079,26 +1079,26 @@ namespace CalsaRix
                 if (param.Start_Up_Conf == CONF_CTRL_.STORED_VALUE)
                 {
                     iPStatus_Style = new Font(this.DGV_DeviceList.DefaultCellStyle.Font, FontStyle.Bold);
-                    row.Cells[14].Value = "StoredIP";
-                    row.Cells[0].Value = " ";
-                    row.Cells[2].Style.ForeColor = Color.Black;
+                    row.Cells[GlobalValue.COLUMN_DHCPMODE].Value = "StoredIP";
+                    row.Cells[GlobalValue.COLUMN_IPSTORAGEMARK].Value = " ";
+                    row.Cells[GlobalValue.COLUMN_IP].Style.ForeColor = Color.Black;
                     
                 }
                 else
                 {
-                    row.Cells[14].Value = "DHCPEnable";
-                    row.Cells[0].Value = " ! ";
-                    row.Cells[2].Style.ForeColor = Color.Blue;
+                    row.Cells[GlobalValue.COLUMN_DHCPMODE].Value = "DHCPEnable";
+                    row.Cells[GlobalValue.COLUMN_IPSTORAGEMARK].Value = " ! ";
+                    row.Cells[GlobalValue.COLUMN_IP].Style.ForeColor = Color.Blue;
                 }
                 if (dhcp_mode)
                 {
-                    row.Cells[14].Value = "HardwareSwitch";
-                    row.Cells[0].Value = " ";
+                    row.Cells[GlobalValue.COLUMN_DHCPMODE].Value = "HardwareSwitch";
+                    row.Cells[GlobalValue.COLUMN_IPSTORAGEMARK].Value = " ";
                     row.DefaultCellStyle.BackColor = Color.WhiteSmoke;
                     row.DefaultCellStyle.ForeColor = Color.Gray;
-                    row.Cells[2].Style.ForeColor = Color.Gray;
+                    row.Cells[GlobalValue.COLUMN_IP].Style.ForeColor = Color.Gray;
                 }
-                row.Cells[2].Style.Font = iPStatus_Style;
+                row.Cells[GlobalValue.COLUMN_IP].Style.Font = iPStatus_Style;
 
                 row.Cells.Add(new DataGridViewTextBoxCell { Value = String.Empty }); 
 
@@ -1160,11 +1160,11 @@ namespace CalsaRix
                         for (int i = 0; i < DGV_DeviceList.Rows.Count; i++)
                         {
                             //mac_listDeviceListRow and row
-                            string old_mac_str = DGV_DeviceList.Rows[i].Cells[1].Value.ToString();
-                            string new_mac_str = row.Cells[1].Value.ToString();
+                            string old_mac_str = DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_MAC].Value.ToString();
+                            string new_mac_str = row.Cells[GlobalValue.COLUMN_MAC].Value.ToString();
 
-                            string type_new = row.Cells[12].Value.ToString();  //"DHCP"
-                            string type_old = DGV_DeviceList.Rows[i].Cells[12].Value.ToString(); //"HICP"
+                            string type_new = row.Cells[GlobalValue.COLUMN_COMM].Value.ToString();  //"DHCP"
+                            string type_old = DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_COMM].Value.ToString(); //"HICP"
 
                             if (string.Equals(old_mac_str, new_mac_str))
                             {
@@ -1209,26 +1209,26 @@ namespace CalsaRix
             string subnet = string.Empty, gateway = string.Empty, hostname = string.Empty; 
             try
             {
-                mac = Convert.ToString(row.Cells[1].Value);
-                ipaddress = Convert.ToString(row.Cells[2].Value);
-                device_status = row.Cells[6].Value.ToString();
-                scan_commtype = row.Cells[12].Value.ToString();
-                company = row.Cells[11].Value.ToString();
+                mac = Convert.ToString(row.Cells[GlobalValue.COLUMN_MAC].Value);
+                ipaddress = Convert.ToString(row.Cells[GlobalValue.COLUMN_IP].Value);
+                device_status = row.Cells[GlobalValue.COLUMN_STATUS].Value.ToString();
+                scan_commtype = row.Cells[GlobalValue.COLUMN_COMM].Value.ToString();
+                company = row.Cells[GlobalValue.COLUMN_COMPA].Value.ToString();
                 subnet = String.Empty;
                 gateway = String.Empty;
                 hostname = String.Empty;
-                string venid = row.Cells[9].Value.ToString();
-                row.Cells[9].Value = Format_Revision(venid);
+                string rev = row.Cells[GlobalValue.COLUMN_REV].Value.ToString();
+                row.Cells[GlobalValue.COLUMN_REV].Value = Format_Revision(rev);
 
                 if (scan_commtype != "ARP")
                 {
-                    subnet = Convert.ToString(row.Cells[3].Value);
+                    subnet = Convert.ToString(row.Cells[GlobalValue.COLUMN_SUBNET].Value);
                     if (subnet == "0.0.0.0")
                     {
                         subnet = " ";
                     }
-                    gateway = Convert.ToString(row.Cells[4].Value);
-                    hostname = Convert.ToString(row.Cells[5].Value);
+                    gateway = Convert.ToString(row.Cells[GlobalValue.COLUMN_GATEWAY].Value);
+                    hostname = Convert.ToString(row.Cells[GlobalValue.COLUMN_HOSTNAME].Value);
                 }
 
                 SetRowVisable(row);
@@ -1241,15 +1241,15 @@ namespace CalsaRix
  
                 DGV_DeviceList.Rows.Add(row);
 
-                string msg = "add one row" + row.Cells[2].Value.ToString() + " " + row.Cells[6].Value.ToString() + " " + row.Cells[12].Value.ToString() + 
+                string msg = "add one row" + row.Cells[GlobalValue.COLUMN_IP].Value.ToString() + " " + row.Cells[GlobalValue.COLUMN_STATUS].Value.ToString() + " " + row.Cells[GlobalValue.COLUMN_COMM].Value.ToString() + 
                     " subnet:" + subnet + " gateway:" + gateway + " hostname:" + hostname;
                 Tool_Logger.WriteLog(msg, 0);
 
                 //add to mac_list
-                if (row.Cells[2].Value.ToString() != string.Empty)
+                if (row.Cells[GlobalValue.COLUMN_IP].Value.ToString() != string.Empty)
                 {
-                    string mac_inarp_table = NetworkParam.InterfaceMAC.ToString();
-                    string str_after_format = mac_inarp_table.Substring(0, 2) + ":" + mac_inarp_table.Substring(2, 2) + ":" + mac_inarp_table.Substring(4, 2) + ":" + mac_inarp_table.Substring(6, 2) + ":" + mac_inarp_table.Substring(8, 2) + ":" + mac_inarp_table.Substring(10, 2);
+                    string interface_mac = NetworkParam.InterfaceMAC.ToString();
+                    string str_after_format = interface_mac.Substring(0, 2) + ":" + interface_mac.Substring(2, 2) + ":" + interface_mac.Substring(4, 2) + ":" + interface_mac.Substring(6, 2) + ":" + interface_mac.Substring(8, 2) + ":" + interface_mac.Substring(10, 2);
 
                     if (mac != str_after_format)
                     {
@@ -1313,58 +1313,58 @@ namespace CalsaRix
             string compare_mac = string.Empty;
             for (int i = 0; i < DGV_DeviceList.Rows.Count; i++)
             {
-                compare_mac = DGV_DeviceList.Rows[i].Cells[1].Value.ToString();
-                string comm_type = DGV_DeviceList.Rows[i].Cells[12].Value.ToString();
-                string iPstatus = DGV_DeviceList.Rows[i].Cells[6].Value.ToString();
-                string company = DGV_DeviceList.Rows[i].Cells[11].Value.ToString();
+                compare_mac = DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_MAC].Value.ToString();
+                string comm_type = DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_COMM].Value.ToString();
+                string iPstatus = DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_STATUS].Value.ToString();
+                string company = DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_COMPA].Value.ToString();
                 if (string.Equals(mac, compare_mac))
                 {
                     if (error_timeout)
                     {
                         //mac exists in table and communication is failed          
-                        DGV_DeviceList.Rows[i].Cells[6].Value = "Lost";
+                        DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_STATUS].Value = "Lost";
                         DGV_DeviceList.Rows[i].DefaultCellStyle.BackColor = Color.WhiteSmoke;
                         DGV_DeviceList.Rows[i].DefaultCellStyle.ForeColor = Color.Red;
-                        DGV_DeviceList.Rows[i].Cells[2].Style.ForeColor = Color.Red;
-                        DGV_DeviceList.Rows[i].Cells[7].Value = null;
-                        DGV_DeviceList.Rows[i].Cells[8].Value = null;
-                        DGV_DeviceList.Rows[i].Cells[9].Value = null;
-                        DGV_DeviceList.Rows[i].Cells[10].Value = null;
+                        DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_IP].Style.ForeColor = Color.Red;
+                        DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_VEN_ID].Value = null;
+                        DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_PCODE].Value = null;
+                        DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_REV].Value = null;
+                        DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_PNAME].Value = null;
                     }
                     else
                     {
                         //mac exists in table and communication is successful
-                        DGV_DeviceList.Rows[i].Cells[3].Value = subnetmask;
-                        DGV_DeviceList.Rows[i].Cells[4].Value = gateway;
-                        DGV_DeviceList.Rows[i].Cells[5].Value = hostname;
+                        DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_SUBNET].Value = subnetmask;
+                        DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_GATEWAY].Value = gateway;
+                        DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_HOSTNAME].Value = hostname;
                         if (start_up_conf == Convert.ToUInt32(CONF_CTRL_.DHCP))
                         {
-                            DGV_DeviceList.Rows[i].Cells[14].Value = "DHCPEnable";
-                            DGV_DeviceList.Rows[i].Cells[0].Value = " ! ";
+                            DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_DHCPMODE].Value = "DHCPEnable";
+                            DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_IPSTORAGEMARK].Value = " ! ";
                             Font iPStatus_Style = new Font(this.DGV_DeviceList.DefaultCellStyle.Font, FontStyle.Regular);
-                            DGV_DeviceList.Rows[i].Cells[2].Style.Font = iPStatus_Style;
-                            DGV_DeviceList.Rows[i].Cells[2].Style.ForeColor = Color.Blue;
+                            DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_IP].Style.Font = iPStatus_Style;
+                            DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_IP].Style.ForeColor = Color.Blue;
                         }
                         else
                         {
-                            DGV_DeviceList.Rows[i].Cells[14].Value = "StoredIP";
-                            DGV_DeviceList.Rows[i].Cells[0].Value = " ";
+                            DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_DHCPMODE].Value = "StoredIP";
+                            DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_IPSTORAGEMARK].Value = " ";
                             Font iPStatus_Style = new Font(this.DGV_DeviceList.DefaultCellStyle.Font, FontStyle.Bold);
-                            DGV_DeviceList.Rows[i].Cells[2].Style.Font = iPStatus_Style;
-                            DGV_DeviceList.Rows[i].Cells[2].Style.ForeColor = Color.Black;
+                            DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_IP].Style.Font = iPStatus_Style;
+                            DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_IP].Style.ForeColor = Color.Black;
                         }
 
                         string nowtime = string.Empty;
                         GetNowTime(ref nowtime);
-                        DGV_DeviceList.Rows[i].Cells[13].Value = nowtime;
+                        DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_DISPTIME].Value = nowtime;
 
                         if (hw_status)
                         {
                             DGV_DeviceList.Rows[i].DefaultCellStyle.BackColor = Color.WhiteSmoke;
                             DGV_DeviceList.Rows[i].DefaultCellStyle.ForeColor = Color.Gray;
-                            DGV_DeviceList.Rows[i].Cells[14].Value = "HardwareSwitch";
-                            DGV_DeviceList.Rows[i].Cells[2].Style.ForeColor = Color.Gray;
-                            DGV_DeviceList.Rows[i].Cells[0].Value = " ";
+                            DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_DHCPMODE].Value = "HardwareSwitch";
+                            DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_IP].Style.ForeColor = Color.Gray;
+                            DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_IPSTORAGEMARK].Value = " ";
                         }
 
                         if (company == "HMS" || company == "OTHER")
@@ -1373,8 +1373,8 @@ namespace CalsaRix
                             DGV_DeviceList.Rows[i].DefaultCellStyle.ForeColor = Color.Gray;
                         }
                         
-                        string venid = DGV_DeviceList.Rows[i].Cells[9].Value.ToString();
-                        DGV_DeviceList.Rows[i].Cells[9].Value = Format_Revision(venid);
+                        string rev = DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_REV].Value.ToString();
+                        DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_REV].Value = Format_Revision(rev);
                         AddDataBase(mac, ip, subnetmask, gateway, hostname);
                     }
                     break;
@@ -1384,39 +1384,39 @@ namespace CalsaRix
 
         private void CoverRowToList(DataGridViewRow row, int index)
         {
-            string info = "CoverRowToList:IP " + row.Cells[2].Value.ToString();
+            string info = "CoverRowToList:IP " + row.Cells[GlobalValue.COLUMN_IP].Value.ToString();
             Tool_Logger.WriteLog(info, 0);
 
             string ip = string.Empty; 
  
-             string company = row.Cells[11].Value.ToString();
+             string company = row.Cells[GlobalValue.COLUMN_COMPA].Value.ToString();
              if (company == "HMS" || company == "OTHER")
              {
                  row.DefaultCellStyle.BackColor = Color.WhiteSmoke;
                  row.DefaultCellStyle.ForeColor = Color.Gray;
              }
 
-            string venid = row.Cells[9].Value.ToString();
-            row.Cells[9].Value = Format_Revision(venid);
-            if (row.Cells.Count == 16)
+            string rev = row.Cells[GlobalValue.COLUMN_REV].Value.ToString();
+            row.Cells[GlobalValue.COLUMN_REV].Value = Format_Revision(rev);
+            if (row.Cells.Count == GlobalValue.COLUMN_NUM)
             {
                 for (int i = 0; i < row.Cells.Count; i++)
                 {
                     string str = row.Cells[i].Value.ToString();
                     if (str == null) { str = string.Empty; }
                     string str_old = DGV_DeviceList.Rows[index].Cells[i].Value.ToString();
-                    if (i == 12 && str_old.Contains("HICP"))
+                    if (i == GlobalValue.COLUMN_COMM && str_old.Contains("HICP"))
                     {
                         //do nothing, this device is only scanned on eip
                         //eip and hicp get the same mac address set on hardware
-                        string str_mode = row.Cells[14].Value.ToString();
+                        string str_mode = row.Cells[GlobalValue.COLUMN_DHCPMODE].Value.ToString();
                         if (str_mode == "HardwareSwitch")
                         {
-                            DGV_DeviceList.Rows[index].Cells[14].Value = str_mode;
-                            DGV_DeviceList.Rows[index].Cells[0].Value = " ";
+                            DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_DHCPMODE].Value = str_mode;
+                            DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IPSTORAGEMARK].Value = " ";
                             DGV_DeviceList.Rows[index].DefaultCellStyle.BackColor = Color.WhiteSmoke;
                             DGV_DeviceList.Rows[index].DefaultCellStyle.ForeColor = Color.Gray;
-                            DGV_DeviceList.Rows[index].Cells[2].Style.ForeColor = Color.Gray;
+                            DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IP].Style.ForeColor = Color.Gray;
                         }
                     }
                     else
@@ -1425,20 +1425,20 @@ namespace CalsaRix
                         {
                             //str_old is the original ip, if diff, modify to display table
                             //this row is showed bold in original display.
-                            string str_mode = DGV_DeviceList.Rows[index].Cells[14].Value.ToString();
+                            string str_mode = DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_DHCPMODE].Value.ToString();
 
                             DGV_DeviceList.Rows[index].Cells[i].Value = str;
 
-                            if (i == 14 && str_mode == "HardwareSwitch")
+                            if (i == GlobalValue.COLUMN_DHCPMODE && str_mode == "HardwareSwitch")
                             {
-                                DGV_DeviceList.Rows[index].Cells[14].Value = str_mode;
-                                DGV_DeviceList.Rows[index].Cells[0].Value = " ";
+                                DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_DHCPMODE].Value = str_mode;
+                                DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IPSTORAGEMARK].Value = " ";
                                 DGV_DeviceList.Rows[index].DefaultCellStyle.BackColor = Color.WhiteSmoke;
                                 DGV_DeviceList.Rows[index].DefaultCellStyle.ForeColor = Color.Gray;
-                                DGV_DeviceList.Rows[index].Cells[2].Style.ForeColor = Color.Gray;
+                                DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IP].Style.ForeColor = Color.Gray;
                             }
                         }
-                        if (i == 2)
+                        if (i == GlobalValue.COLUMN_IP)
                         {
                             ip = str;
                         }
@@ -1446,7 +1446,7 @@ namespace CalsaRix
                 }
                 if (ip != null && ip != string.Empty)
                 {
-                    DGV_DeviceList.Rows[index].Cells[2].Style.Font = row.Cells[2].Style.Font;
+                    DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IP].Style.Font = row.Cells[GlobalValue.COLUMN_IP].Style.Font;
                 }
             }
         }
@@ -1460,7 +1460,7 @@ namespace CalsaRix
             bool _df = true;
 
             //Status
-            string _s = row.Cells[6].Value.ToString();
+            string _s = row.Cells[GlobalValue.COLUMN_STATUS].Value.ToString();
  
             switch (_s)
             {
@@ -1481,7 +1481,7 @@ namespace CalsaRix
                     break;
             }
 
-            _s = row.Cells[11].Value.ToString();
+            _s = row.Cells[GlobalValue.COLUMN_COMPA].Value.ToString();
             switch (_s)
             {
                 case "SELLEZO":
@@ -1667,18 +1667,18 @@ namespace CalsaRix
                     if (conf == CONF_CTRL_.STORED_VALUE)
                     {
                         iPStatus_Style = new Font(this.DGV_DeviceList.DefaultCellStyle.Font, FontStyle.Bold);
-                        row.Cells[14].Value = "StoredIP";
-                        row.Cells[0].Value = " ";
-                        row.Cells[2].Style.ForeColor = Color.Black;
+                        row.Cells[GlobalValue.COLUMN_DHCPMODE].Value = "StoredIP";
+                        row.Cells[GlobalValue.COLUMN_IPSTORAGEMARK].Value = " ";
+                        row.Cells[GlobalValue.COLUMN_IP].Style.ForeColor = Color.Black;
                     }
                     else
                     {
                         iPStatus_Style = new Font(this.DGV_DeviceList.DefaultCellStyle.Font, FontStyle.Regular);
-                        row.Cells[14].Value = "DHCPEnable";
-                        row.Cells[0].Value = " ! ";
-                        row.Cells[2].Style.ForeColor = Color.Blue;
+                        row.Cells[GlobalValue.COLUMN_DHCPMODE].Value = "DHCPEnable";
+                        row.Cells[GlobalValue.COLUMN_IPSTORAGEMARK].Value = " ! ";
+                        row.Cells[GlobalValue.COLUMN_IP].Style.ForeColor = Color.Blue;
                     }
-                    row.Cells[2].Style.Font = iPStatus_Style;
+                    row.Cells[GlobalValue.COLUMN_IP].Style.Font = iPStatus_Style;
                     dg = new Action<DataGridViewRow>(DataGridVIewDisp);
                     this.BeginInvoke(dg, new object[] { row });
                 }
@@ -1694,7 +1694,7 @@ namespace CalsaRix
         /// </summary>
         /// <param name="object">byte[] eip_get_Device_List[i]</param>
         /// <returns>none</returns>
-        private void DoEhterNetScan(object data)
+        private void DoEtherNetScan(object data)
         {
             try
             {
@@ -1716,7 +1716,6 @@ namespace CalsaRix
         private void EtherNetScan(object data)
         {
             string msg = string.Empty;
-            string str = string.Empty;
             string company = string.Empty;
 
             EIP_COMM eipComm = new EIP_COMM();
@@ -1757,8 +1756,7 @@ namespace CalsaRix
                             param.Rev = eip_listInfo[i].StrRevision;
                             param.PName = eip_listInfo[i].StrProductName;
 
-                            str = MacSort(eip_listInfo[i].StrMacAddr);
-                            param.Company = str;
+                            param.Company = MacSort(eip_listInfo[i].StrMacAddr);
 
                             param.CommType = "EIP";
                             param.Start_Up_Conf = CONF_CTRL_.DHCP;
@@ -2092,7 +2090,7 @@ namespace CalsaRix
             for (int i = 0; i < DGV_DeviceList.Rows.Count; i++)
             {
                 //Status
-                string _s = DGV_DeviceList.Rows[i].Cells[6].Value.ToString();
+                string _s = DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_STATUS].Value.ToString();
                 switch (_s)
                 {
                     case "NotAllocated":
@@ -2114,7 +2112,7 @@ namespace CalsaRix
                 if (df)
                 {
                     //Company
-                    _s = DGV_DeviceList.Rows[i].Cells[11].Value.ToString();
+                    _s = DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_COMPA].Value.ToString();
                     switch (_s)
                     {
                         case "SELLEZO":
@@ -2174,7 +2172,7 @@ namespace CalsaRix
             for (int i = 0; i < DGV_DeviceList.Rows.Count; i++)
             {
                 //Company
-                string _s = DGV_DeviceList.Rows[i].Cells[11].Value.ToString();
+                string _s = DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_COMPA].Value.ToString();
                 switch (_s)
                 {
                     case "SELLEZO":
@@ -2190,7 +2188,7 @@ namespace CalsaRix
                 if (df)
                 {
                     //Status
-                    _s = DGV_DeviceList.Rows[i].Cells[6].Value.ToString();
+                    _s = DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_STATUS].Value.ToString();
                     switch (_s)
                     {
                         case "NotAllocated":
@@ -2227,16 +2225,16 @@ namespace CalsaRix
 
         private void VisibleChangeByObj()
         {
-            this.DGV_DeviceList.Columns[0].Visible = Filter.ObjFil.IPStorageMark;
-            this.DGV_DeviceList.Columns[3].Visible = Filter.ObjFil.Subnet;
-            this.DGV_DeviceList.Columns[4].Visible = Filter.ObjFil.Gateway;
-            this.DGV_DeviceList.Columns[5].Visible = Filter.ObjFil.Hostname;
-            this.DGV_DeviceList.Columns[7].Visible = Filter.ObjFil.VenID;
-            this.DGV_DeviceList.Columns[8].Visible = Filter.ObjFil.PCode;
-            this.DGV_DeviceList.Columns[9].Visible = Filter.ObjFil.Rev;
-            this.DGV_DeviceList.Columns[10].Visible = Filter.ObjFil.PName;
-            this.DGV_DeviceList.Columns[14].Visible = Filter.ObjFil.IPMode;
-            this.DGV_DeviceList.Columns[15].Visible = Filter.ObjFil.Comment;
+            this.DGV_DeviceList.Columns[GlobalValue.COLUMN_IPSTORAGEMARK].Visible = Filter.ObjFil.IPStorageMark;
+            this.DGV_DeviceList.Columns[GlobalValue.COLUMN_SUBNET].Visible = Filter.ObjFil.Subnet;
+            this.DGV_DeviceList.Columns[GlobalValue.COLUMN_GATEWAY].Visible = Filter.ObjFil.Gateway;
+            this.DGV_DeviceList.Columns[GlobalValue.COLUMN_HOSTNAME].Visible = Filter.ObjFil.Hostname;
+            this.DGV_DeviceList.Columns[GlobalValue.COLUMN_VEN_ID].Visible = Filter.ObjFil.VenID;
+            this.DGV_DeviceList.Columns[GlobalValue.COLUMN_PCODE].Visible = Filter.ObjFil.PCode;
+            this.DGV_DeviceList.Columns[GlobalValue.COLUMN_REV].Visible = Filter.ObjFil.Rev;
+            this.DGV_DeviceList.Columns[GlobalValue.COLUMN_PNAME].Visible = Filter.ObjFil.PName;
+            this.DGV_DeviceList.Columns[GlobalValue.COLUMN_DHCPMODE].Visible = Filter.ObjFil.IPMode;
+            this.DGV_DeviceList.Columns[GlobalValue.COLUMN_COMMENT].Visible = Filter.ObjFil.Comment;
         }
         #endregion
 
@@ -2247,10 +2245,10 @@ namespace CalsaRix
         {
             int index = 0;
             index = DGV_DeviceList.SelectedCells[0].RowIndex;
-            string status = DGV_DeviceList.Rows[index].Cells[6].Value.ToString();
-            string commtype = DGV_DeviceList.Rows[index].Cells[12].Value.ToString();
-            string ipmode = DGV_DeviceList.Rows[index].Cells[14].Value.ToString();
-            string company = DGV_DeviceList.Rows[index].Cells[11].Value.ToString();
+            string status = DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_STATUS].Value.ToString();
+            string commtype = DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_COMM].Value.ToString();
+            string ipmode = DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_DHCPMODE].Value.ToString();
+            string company = DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_COMPA].Value.ToString();
             if (commtype != "ARP" && (company != "HMS" || company != "OTHER"))
             {
                 if (ipmode == "HardwareSwitch")
@@ -2348,15 +2346,15 @@ namespace CalsaRix
                 }
                 DGV_DeviceList.Rows[index].DefaultCellStyle.ForeColor = row.DefaultCellStyle.ForeColor;
                 DGV_DeviceList.Rows[index].DefaultCellStyle.BackColor = row.DefaultCellStyle.BackColor;
-                DGV_DeviceList.Rows[index].Cells[2].Style.Font = row.Cells[2].Style.Font;
-                DGV_DeviceList.Rows[index].Cells[2].Style.ForeColor = row.Cells[2].Style.ForeColor;
-                DGV_DeviceList.Rows[index].Cells[3].Style.Font = row.Cells[3].Style.Font;
-                DGV_DeviceList.Rows[index].Cells[3].Style.ForeColor = row.Cells[3].Style.ForeColor;
-                DGV_DeviceList.Rows[index].Cells[4].Style.Font = row.Cells[4].Style.Font;
-                DGV_DeviceList.Rows[index].Cells[4].Style.ForeColor = row.Cells[4].Style.ForeColor;
-                DGV_DeviceList.Rows[index].Cells[5].Style.Font = row.Cells[5].Style.Font;
-                DGV_DeviceList.Rows[index].Cells[5].Style.ForeColor = row.Cells[5].Style.ForeColor;
-                if (DGV_DeviceList.Rows[index].Cells[6].Value.ToString() == "Lost")
+                DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IP].Style.Font = row.Cells[GlobalValue.COLUMN_IP].Style.Font;
+                DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IP].Style.ForeColor = row.Cells[GlobalValue.COLUMN_IP].Style.ForeColor;
+                DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_SUBNET].Style.Font = row.Cells[GlobalValue.COLUMN_SUBNET].Style.Font;
+                DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_SUBNET].Style.ForeColor = row.Cells[GlobalValue.COLUMN_SUBNET].Style.ForeColor;
+                DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_GATEWAY].Style.Font = row.Cells[GlobalValue.COLUMN_GATEWAY].Style.Font;
+                DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_GATEWAY].Style.ForeColor = row.Cells[GlobalValue.COLUMN_GATEWAY].Style.ForeColor;
+                DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_HOSTNAME].Style.Font = row.Cells[GlobalValue.COLUMN_HOSTNAME].Style.Font;
+                DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_HOSTNAME].Style.ForeColor = row.Cells[GlobalValue.COLUMN_HOSTNAME].Style.ForeColor;
+                if (DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_STATUS].Value.ToString() == "Lost")
                 {
                     this.toolStripStatusLabel_Status.Text = "Refresh Timeout";
                 }
@@ -2375,7 +2373,7 @@ namespace CalsaRix
         private DataGridViewRow RefreshOneRow(DataGridViewRow row)
         {
             DateTime refreshbegin = DateTime.Now;
-            DateTime limittime = DateTime.Now.AddMilliseconds(10000);
+            DateTime limittime = DateTime.Now.AddMilliseconds(GlobalValue.REFRESH_TIMEOUT);
             DataGridViewRow newRow = new DataGridViewRow();
             for (int i = 0; i < row.Cells.Count; i++)
             {
@@ -2388,14 +2386,14 @@ namespace CalsaRix
             string hostname = string.Empty;
             EIP_LIST_IDENT_ ident = new EIP_LIST_IDENT_();
             EIP_IF_CONF_ ifConf = new EIP_IF_CONF_();
-            string ip = row.Cells[2].Value.ToString();
+            string ip = row.Cells[GlobalValue.COLUMN_IP].Value.ToString();
             EIP_COMM eipComm = new EIP_COMM();
             string msg = string.Empty;
             Action<string> lg = new Action<string>(LogMonitorAdd);
             bool hardware = false;
             try
             {
-                string company = row.Cells[11].Value.ToString();
+                string company = row.Cells[GlobalValue.COLUMN_COMPA].Value.ToString();
 
                 //List identity
                 ret = eipComm.ListIdentUCast(ref ident, ip);
@@ -2404,33 +2402,33 @@ namespace CalsaRix
                 {
                     if (ident.StrVendorId == "7")
                     {
-                        newRow.Cells[7].Value = "7(SELLEZO)";
+                        newRow.Cells[GlobalValue.COLUMN_VEN_ID].Value = "7(SELLEZO)";
                     }
                     else
                     {
-                        newRow.Cells[7].Value = ident.StrVendorId;
+                        newRow.Cells[GlobalValue.COLUMN_VEN_ID].Value = ident.StrVendorId;
                     }
-                    newRow.Cells[8].Value = ident.StrProductCode;
-                    newRow.Cells[9].Value = ident.StrRevision;
-                    newRow.Cells[10].Value = ident.StrProductName;
+                    newRow.Cells[GlobalValue.COLUMN_PCODE].Value = ident.StrProductCode;
+                    newRow.Cells[GlobalValue.COLUMN_REV].Value = ident.StrRevision;
+                    newRow.Cells[GlobalValue.COLUMN_PNAME].Value = ident.StrProductName;
                     newRow.DefaultCellStyle.ForeColor = SystemColors.ControlText;
                     newRow.DefaultCellStyle.BackColor = SystemColors.Window;
                     string str_company = MacSort(ident.StrMacAddr);
-                    newRow.Cells[11].Value = str_company;
+                    newRow.Cells[GlobalValue.COLUMN_COMPA].Value = str_company;
                     msg = "Refresh : List identity success     MAC " + ident.StrMacAddr + "IP " + ident.StrSinAddr;
                     this.BeginInvoke(lg, new object[] { msg });
                     Tool_Logger.WriteLog(msg, LogLevel.Error);
                 }
                 else
                 {
-                    newRow.Cells[7].Value = ident.StrVendorId;
-                    newRow.Cells[8].Value = ident.StrProductCode;
-                    newRow.Cells[9].Value = ident.StrRevision;
-                    newRow.Cells[10].Value = ident.StrProductName;
-                    newRow.Cells[6].Value = "Lost";
+                    newRow.Cells[GlobalValue.COLUMN_VEN_ID].Value = ident.StrVendorId;
+                    newRow.Cells[GlobalValue.COLUMN_PCODE].Value = ident.StrProductCode;
+                    newRow.Cells[GlobalValue.COLUMN_REV].Value = ident.StrRevision;
+                    newRow.Cells[GlobalValue.COLUMN_PNAME].Value = ident.StrProductName;
+                    newRow.Cells[GlobalValue.COLUMN_STATUS].Value = "Lost";
                     newRow.DefaultCellStyle.ForeColor = Color.Red;
                     newRow.DefaultCellStyle.BackColor = Color.WhiteSmoke;
-                    msg = "Refresh : Disconnected/Timeout    MAC " + row.Cells[1].Value.ToString() + "IP " + ip;
+                    msg = "Refresh : Disconnected/Timeout    MAC " + row.Cells[GlobalValue.COLUMN_MAC].Value.ToString() + "IP " + ip;
                     this.BeginInvoke(lg, new object[] { msg });
                     Tool_Logger.WriteLog(msg, LogLevel.Error);
                     return newRow;
@@ -2440,24 +2438,24 @@ namespace CalsaRix
                 ret = eipComm.GetHWStatus(ip, ref hw_mode);
                 if (ret == 1 && DateTime.Now <= limittime)
                 {
-                    string commtype = row.Cells[12].Value.ToString();
+                    string commtype = row.Cells[GlobalValue.COLUMN_COMM].Value.ToString();
                     Font ip_style;
                     if (hw_mode)
                     {
                         ip_style = new Font(this.DGV_DeviceList.DefaultCellStyle.Font, FontStyle.Bold);
-                        newRow.Cells[2].Style.Font = ip_style;
+                        newRow.Cells[GlobalValue.COLUMN_IP].Style.Font = ip_style;
                         hardware = true;
                         newRow.DefaultCellStyle.ForeColor = Color.Gray;
                         newRow.DefaultCellStyle.BackColor = Color.WhiteSmoke;
-                        newRow.Cells[14].Value = "HardwareSwitch";
-                        newRow.Cells[0].Value = " ";
-                        newRow.Cells[2].Style.ForeColor = Color.Gray;
+                        newRow.Cells[GlobalValue.COLUMN_DHCPMODE].Value = "HardwareSwitch";
+                        newRow.Cells[GlobalValue.COLUMN_IPSTORAGEMARK].Value = " ";
+                        newRow.Cells[GlobalValue.COLUMN_IP].Style.ForeColor = Color.Gray;
                         msg = "Refresh : Get configuration capability success : hardware mode    MAC " + ident.StrMacAddr + " IP " + ident.StrSinAddr;
                     }
                     else
                     {
                         ip_style = new Font(this.DGV_DeviceList.DefaultCellStyle.Font, FontStyle.Regular);
-                        newRow.Cells[2].Style.Font = ip_style;
+                        newRow.Cells[GlobalValue.COLUMN_IP].Style.Font = ip_style;
                         newRow.DefaultCellStyle.ForeColor = SystemColors.ControlText;
                         newRow.DefaultCellStyle.BackColor = SystemColors.Window;
                         msg = "Refresh : Get configuration capability success : not hardware mode    MAC " + ident.StrMacAddr + " IP " + ident.StrSinAddr;
@@ -2467,7 +2465,7 @@ namespace CalsaRix
                 }
                 else if (ret == -2 || DateTime.Now > limittime)
                 {
-                    newRow.Cells[6].Value = "Lost";
+                    newRow.Cells[GlobalValue.COLUMN_STATUS].Value = "Lost";
                     newRow.DefaultCellStyle.ForeColor = Color.Red;
                     newRow.DefaultCellStyle.BackColor = Color.WhiteSmoke;
                     msg = "Refresh : Disconnected/Timeout !    MAC " + ident.StrMacAddr + " IP " + ident.StrSinAddr;
@@ -2484,24 +2482,24 @@ namespace CalsaRix
                     if (start_conf == 0)
                     {
                         ip_style = new Font(this.DGV_DeviceList.DefaultCellStyle.Font, FontStyle.Bold);
-                        newRow.Cells[2].Style.Font = ip_style;
-                        if ((string)newRow.Cells[14].Value != "HardwareSwitch")
+                        newRow.Cells[GlobalValue.COLUMN_IP].Style.Font = ip_style;
+                        if ((string)newRow.Cells[GlobalValue.COLUMN_DHCPMODE].Value != "HardwareSwitch")
                         {
-                            newRow.Cells[14].Value = "StoredIP";
-                            newRow.Cells[0].Value = " ";
-                            newRow.Cells[2].Style.ForeColor = Color.Black;
+                            newRow.Cells[GlobalValue.COLUMN_DHCPMODE].Value = "StoredIP";
+                            newRow.Cells[GlobalValue.COLUMN_IPSTORAGEMARK].Value = " ";
+                            newRow.Cells[GlobalValue.COLUMN_IP].Style.ForeColor = Color.Black;
                         }
                         msg = "Refresh : Get startup configuration success : stored value    MAC " + ident.StrMacAddr + " IP " + ident.StrSinAddr;
                     }
                     else
                     {
                         ip_style = new Font(this.DGV_DeviceList.DefaultCellStyle.Font, FontStyle.Regular);
-                        newRow.Cells[2].Style.Font = ip_style;
-                        if ((string)newRow.Cells[14].Value != "HardwareSwitch")
+                        newRow.Cells[GlobalValue.COLUMN_IP].Style.Font = ip_style;
+                        if ((string)newRow.Cells[GlobalValue.COLUMN_DHCPMODE].Value != "HardwareSwitch")
                         {
-                            newRow.Cells[14].Value = "DHCPEnable";
-                            newRow.Cells[0].Value = " ! ";
-                            newRow.Cells[2].Style.ForeColor = Color.Blue;
+                            newRow.Cells[GlobalValue.COLUMN_DHCPMODE].Value = "DHCPEnable";
+                            newRow.Cells[GlobalValue.COLUMN_IPSTORAGEMARK].Value = " ! ";
+                            newRow.Cells[GlobalValue.COLUMN_IP].Style.ForeColor = Color.Blue;
                         }
                         msg = "Refresh : Get startup configuration success : not stored value    MAC " + ident.StrMacAddr + " IP " + ident.StrSinAddr;
                     }
@@ -2510,7 +2508,7 @@ namespace CalsaRix
                 }
                 else if (ret == -2 || DateTime.Now > limittime)
                 {
-                    newRow.Cells[6].Value = "Lost";
+                    newRow.Cells[GlobalValue.COLUMN_STATUS].Value = "Lost";
                     newRow.DefaultCellStyle.ForeColor = Color.Red;
                     newRow.DefaultCellStyle.BackColor = Color.WhiteSmoke;
                     msg = "Refresh : Disconnected/Timeout !MAC " + ident.StrMacAddr + " IP " + ident.StrSinAddr;
@@ -2526,20 +2524,20 @@ namespace CalsaRix
                     if (!hardware && company == "SELLEZO")
                     {
                         Font style_Regular = new Font(this.DGV_DeviceList.DefaultCellStyle.Font, FontStyle.Regular);
-                        newRow.Cells[3].Style.Font = style_Regular;
-                        newRow.Cells[3].Style.ForeColor = Color.Black;
-                        newRow.Cells[4].Style.Font = style_Regular;
-                        newRow.Cells[4].Style.ForeColor = Color.Black;
+                        newRow.Cells[GlobalValue.COLUMN_SUBNET].Style.Font = style_Regular;
+                        newRow.Cells[GlobalValue.COLUMN_SUBNET].Style.ForeColor = Color.Black;
+                        newRow.Cells[GlobalValue.COLUMN_GATEWAY].Style.Font = style_Regular;
+                        newRow.Cells[GlobalValue.COLUMN_GATEWAY].Style.ForeColor = Color.Black;
                     }
-                    newRow.Cells[3].Value = ifConf.StrNetworkMask;
-                    newRow.Cells[4].Value = ifConf.StrGatewayAddress;
+                    newRow.Cells[GlobalValue.COLUMN_SUBNET].Value = ifConf.StrNetworkMask;
+                    newRow.Cells[GlobalValue.COLUMN_GATEWAY].Value = ifConf.StrGatewayAddress;
                     msg = "Refresh : Get interface configuration success    MAC " + ident.StrMacAddr + " IP " + ident.StrSinAddr;
                 }
                 else
                 {
                     if (ret == -2 || DateTime.Now > limittime)
                     {
-                        newRow.Cells[6].Value = "Lost";
+                        newRow.Cells[GlobalValue.COLUMN_STATUS].Value = "Lost";
                         newRow.DefaultCellStyle.ForeColor = Color.Red;
                         newRow.DefaultCellStyle.BackColor = Color.WhiteSmoke;
                         msg = "Refresh : Disconnected/Timeout !   MAC " + ident.StrMacAddr + " IP " + ident.StrSinAddr;
@@ -2547,8 +2545,8 @@ namespace CalsaRix
                         Tool_Logger.WriteLog(msg, LogLevel.Error);
                         return newRow;
                     }
-                    newRow.Cells[3].Value = string.Empty;
-                    newRow.Cells[4].Value = string.Empty;
+                    newRow.Cells[GlobalValue.COLUMN_SUBNET].Value = string.Empty;
+                    newRow.Cells[GlobalValue.COLUMN_GATEWAY].Value = string.Empty;
                     msg = "Get interface configuration failed    MAC " + ident.StrMacAddr + " IP " + ident.StrSinAddr;
                 }
                 this.BeginInvoke(lg, new object[] { msg });
@@ -2561,17 +2559,17 @@ namespace CalsaRix
                     if (!hardware && company == "SELLEZO")
                     {
                         Font style_Regular = new Font(this.DGV_DeviceList.DefaultCellStyle.Font, FontStyle.Regular);
-                        newRow.Cells[5].Style.Font = style_Regular;
-                        newRow.Cells[5].Style.ForeColor = Color.Black;
+                        newRow.Cells[GlobalValue.COLUMN_HOSTNAME].Style.Font = style_Regular;
+                        newRow.Cells[GlobalValue.COLUMN_HOSTNAME].Style.ForeColor = Color.Black;
                     }
-                    newRow.Cells[5].Value = hostname;
+                    newRow.Cells[GlobalValue.COLUMN_HOSTNAME].Value = hostname;
                     msg = "Refresh : Get hostname success    MAC " + ident.StrMacAddr + " IP " + ident.StrSinAddr;
                 }
                 else
                 {
                     if (ret == -2 || DateTime.Now > limittime)
                     {
-                        newRow.Cells[6].Value = "Lost";
+                        newRow.Cells[GlobalValue.COLUMN_STATUS].Value = "Lost";
                         newRow.DefaultCellStyle.ForeColor = Color.Red;
                         newRow.DefaultCellStyle.BackColor = Color.WhiteSmoke;
                         msg = "Refresh : Disconnected/Timeout !   MAC " + ident.StrMacAddr + " IP " + ident.StrSinAddr;
@@ -2579,14 +2577,14 @@ namespace CalsaRix
                         Tool_Logger.WriteLog(msg, LogLevel.Error);
                         return newRow;
                     }
-                    newRow.Cells[5].Value = string.Empty;
+                    newRow.Cells[GlobalValue.COLUMN_HOSTNAME].Value = string.Empty;
                     msg = "Refresh : Get hostname failed    MAC " + ident.StrMacAddr + " IP " + ident.StrSinAddr;
                 }
                 this.BeginInvoke(lg, new object[] { msg });
                 Tool_Logger.WriteLog(msg, LogLevel.Error);
 
-                newRow.Cells[6].Value = "Allocated";
-                if (newRow.Cells[11].Value.ToString() == "HMS" || newRow.Cells[11].Value.ToString() == "OTHER")
+                newRow.Cells[GlobalValue.COLUMN_STATUS].Value = "Allocated";
+                if (newRow.Cells[GlobalValue.COLUMN_COMPA].Value.ToString() == "HMS" || newRow.Cells[GlobalValue.COLUMN_COMPA].Value.ToString() == "OTHER")
                 {
                     newRow.DefaultCellStyle.ForeColor = Color.Gray;
                     newRow.DefaultCellStyle.BackColor = Color.WhiteSmoke;
@@ -2636,7 +2634,7 @@ namespace CalsaRix
             }
         }
 
-        private void ContextMenuStrip3_Closed(object sender, ToolStripDropDownClosedEventArgs e)
+        private void ContextMenuStrip_Log_Closed(object sender, ToolStripDropDownClosedEventArgs e)
         {
             this.LogMonitor.ContextMenuStrip = this.contextMenuStrip; 
         }
@@ -2776,7 +2774,7 @@ namespace CalsaRix
             bool result = false;
             for (int i = 0; i < DGV_DeviceList.Rows.Count; i++)
             {
-                bool ip_cmp_ret = string.Equals(DGV_DeviceList.Rows[i].Cells[2].Value.ToString(), ip);
+                bool ip_cmp_ret = string.Equals(DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_IP].Value.ToString(), ip);
                 if (ip_cmp_ret)
                 {
                     flag = true;
@@ -2937,8 +2935,8 @@ namespace CalsaRix
                 this.DGV_DeviceList.Enabled = false;
                 this.toolStripButton_Scan.Enabled = false;
                 this.menuStrip.Enabled = false;
-                WorkInvoker write = new WorkInvoker(DoRefresh);
-                write.BeginInvoke(new AsyncCallback(RefreshDone), write);
+                WorkInvoker refreshInvoker = new WorkInvoker(DoRefresh);
+                refreshInvoker.BeginInvoke(new AsyncCallback(RefreshDone), refreshInvoker);
             }
         }
 
@@ -3006,7 +3004,7 @@ namespace CalsaRix
                     {
                         df = true;
                         //Status
-                        string _s = DGV_DeviceList.Rows[i].Cells[6].Value.ToString();
+                        string _s = DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_STATUS].Value.ToString();
                         switch (_s)
                         {
                             case "NotAllocated":
@@ -3028,7 +3026,7 @@ namespace CalsaRix
                         if (df)
                         {
                             //Company
-                            _s = DGV_DeviceList.Rows[i].Cells[11].Value.ToString();
+                            _s = DGV_DeviceList.Rows[i].Cells[GlobalValue.COLUMN_COMPA].Value.ToString();
                             switch (_s)
                             {
                                 case "SELLEZO":
@@ -3249,7 +3247,7 @@ namespace CalsaRix
                 if (e.RowIndex > -1 && e.ColumnIndex == 0)
                 {
                     //Disp DHCP Message
-                    string str_setstorage = DGV_DeviceList.Rows[index].Cells[0].Value.ToString();
+                    string str_setstorage = DGV_DeviceList.Rows[index].Cells[GlobalValue.COLUMN_IPSTORAGEMARK].Value.ToString();
                     if (str_setstorage == " ! ")
                     {
                         this.tT_DhcpMsg.Active = true;
