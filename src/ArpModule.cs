@@ -265,9 +265,9 @@ namespace CalsaRix
 	
 					if(packet is EthernetPacket)
 					{						
-						var ethrenetPacket = packet.Extract<EthernetPacket>();						
+						var ethernetPacket = packet.Extract<EthernetPacket>();						
 						// Ethernet 패킷의 데이터 필드가 arp 패킷이면 
-						if(ethrenetPacket.Type == EthernetType.Arp)
+						if(ethernetPacket.Type == EthernetType.Arp)
 						{											
 							var arpPacket = packet.Extract<ArpPacket>();							
 							var sourceHardwareAddress = arpPacket.SenderHardwareAddress;					

@@ -34,27 +34,27 @@ namespace CalsaRix
             string str = "0.0.0.0";
             try
             {
-                ManagementClass class2 = new ManagementClass("Win32_NetworkAdapterConfiguration");
-                ManagementObjectCollection instances = class2.GetInstances();
-                foreach (ManagementObject obj2 in instances)
+                ManagementClass adapterConfigClass = new ManagementClass("Win32_NetworkAdapterConfiguration");
+                ManagementObjectCollection adapterConfigs = adapterConfigClass.GetInstances();
+                foreach (ManagementObject adapterConfig in adapterConfigs)
                 {
-                    if ((bool) obj2["IPEnabled"])
+                    if ((bool) adapterConfig["IPEnabled"])
                     {
                         // DefaultIPGateway is null when the adapter has no gateway; only its first
                         // entry is used.
-                        Array objA = (Array) obj2.Properties["DefaultIPGateway"].Value;
-                        if (objA != null)
+                        Array gateways = (Array) adapterConfig.Properties["DefaultIPGateway"].Value;
+                        if (gateways != null)
                         {
-                            if (objA.GetValue(0) != null)
+                            if (gateways.GetValue(0) != null)
                             {
-                                str = objA.GetValue(0).ToString();
+                                str = gateways.GetValue(0).ToString();
                             }
                         }
                         break;
                     }
                 }
-                instances.Dispose();
-                class2.Dispose();
+                adapterConfigs.Dispose();
+                adapterConfigClass.Dispose();
                 return str;
             }
             catch (Exception exception)
@@ -90,25 +90,25 @@ namespace CalsaRix
             try
             {
                 string item = string.Empty;
-                ManagementClass class2 = new ManagementClass("Win32_NetworkAdapterConfiguration");
-                ManagementObjectCollection instances = class2.GetInstances();
-                foreach (ManagementObject obj2 in instances)
+                ManagementClass adapterConfigClass = new ManagementClass("Win32_NetworkAdapterConfiguration");
+                ManagementObjectCollection adapterConfigs = adapterConfigClass.GetInstances();
+                foreach (ManagementObject adapterConfig in adapterConfigs)
                 {
-                    if ((bool) obj2["IPEnabled"])
+                    if ((bool) adapterConfig["IPEnabled"])
                     {
-                        Array objA = (Array) obj2.Properties["IpAddress"].Value;
-                        if (objA != null)
+                        Array addresses = (Array) adapterConfig.Properties["IpAddress"].Value;
+                        if (addresses != null)
                         {
-                            if (objA.GetValue(0) != null)
+                            if (addresses.GetValue(0) != null)
                             {
-                                item = objA.GetValue(0).ToString();
+                                item = addresses.GetValue(0).ToString();
                                 list.Add(item);
                             }
                         }
                     }
                 }
-                instances.Dispose();
-                class2.Dispose();
+                adapterConfigs.Dispose();
+                adapterConfigClass.Dispose();
             }
             catch (Exception exception)
             {
@@ -129,19 +129,19 @@ namespace CalsaRix
                 int index = 0;
                 NetworkInterface[] allNetworkInterfaces = NetworkInterface.GetAllNetworkInterfaces();
                 this.myInterface = new INTERFACE_[allNetworkInterfaces.Length];
-                foreach (NetworkInterface interface2 in allNetworkInterfaces)
+                foreach (NetworkInterface netInterface in allNetworkInterfaces)
                 {
-                    if ((interface2.NetworkInterfaceType != NetworkInterfaceType.Loopback) && (interface2.NetworkInterfaceType != NetworkInterfaceType.Tunnel))
+                    if ((netInterface.NetworkInterfaceType != NetworkInterfaceType.Loopback) && (netInterface.NetworkInterfaceType != NetworkInterfaceType.Tunnel))
                     {
-                        if (interface2.OperationalStatus == OperationalStatus.Down)
+                        if (netInterface.OperationalStatus == OperationalStatus.Down)
                         {
                             this.myInterface[index].Ip = "0.0.0.0";
-                            this.myInterface[index].Descrip = interface2.Description;
+                            this.myInterface[index].Descrip = netInterface.Description;
                             index++;
                         }
                         else
                         {
-                            IPInterfaceProperties iPProperties = interface2.GetIPProperties();
+                            IPInterfaceProperties iPProperties = netInterface.GetIPProperties();
                             UnicastIPAddressInformationCollection unicastAddresses = iPProperties.UnicastAddresses;
                             foreach (UnicastIPAddressInformation information in unicastAddresses)
                             {
@@ -151,8 +151,8 @@ namespace CalsaRix
                                     {
                                         this.myInterface[index].Ip = information.Address.ToString();
                                     }
-                                    this.myInterface[index].Descrip = interface2.Description;
-                                    this.myInterface[index].Mac_adapter = interface2.GetPhysicalAddress();
+                                    this.myInterface[index].Descrip = netInterface.Description;
+                                    this.myInterface[index].Mac_adapter = netInterface.GetPhysicalAddress();
                                     if (information.IPv4Mask != null)
                                     {
                                         this.myInterface[index].Subnet = information.IPv4Mask.ToString();
@@ -188,11 +188,11 @@ namespace CalsaRix
                 string info = string.Empty;
                 NetworkInterface[] allNetworkInterfaces = NetworkInterface.GetAllNetworkInterfaces();
                 this.myInterface = new INTERFACE_[allNetworkInterfaces.Length];
-                foreach (NetworkInterface interface2 in allNetworkInterfaces)
+                foreach (NetworkInterface netInterface in allNetworkInterfaces)
                 {
-                    if (interface2.NetworkInterfaceType == NetworkInterfaceType.Ethernet)
+                    if (netInterface.NetworkInterfaceType == NetworkInterfaceType.Ethernet)
                     {
-                        IPInterfaceProperties iPProperties = interface2.GetIPProperties();
+                        IPInterfaceProperties iPProperties = netInterface.GetIPProperties();
                         UnicastIPAddressInformationCollection unicastAddresses = iPProperties.UnicastAddresses;
                         foreach (UnicastIPAddressInformation information in unicastAddresses)
                         {
@@ -206,7 +206,7 @@ namespace CalsaRix
                                 {
                                     this.mySubnet = information.IPv4Mask.ToString();
                                 }
-                                this.myMac = DataConvert.ConvertMACToString(interface2.GetPhysicalAddress());
+                                this.myMac = DataConvert.ConvertMACToString(netInterface.GetPhysicalAddress());
                                 break;
                             }
                         }

@@ -17,12 +17,12 @@ namespace CalsaRix
             t_ip.Ip = new string[4];
             if ((data != string.Empty) && (data != null))
             {
-                string[] strArray = data.Split(new char[] { '.' });
-                if (strArray.Length == 4)
+                string[] parts = data.Split(new char[] { '.' });
+                if (parts.Length == 4)
                 {
                     for (i = 0; i < 4; i++)
                     {
-                        t_ip.Ip[i] = strArray[i];
+                        t_ip.Ip[i] = parts[i];
                     }
                     return t_ip;
                 }
@@ -46,12 +46,12 @@ namespace CalsaRix
             t_mac.Mac = new byte[6];
             if ((data != string.Empty) && (data != null))
             {
-                string[] strArray = data.Split(new char[] { ':' });
-                if (strArray.Length == 6)
+                string[] parts = data.Split(new char[] { ':' });
+                if (parts.Length == 6)
                 {
                     for (i = 0; i < 6; i++)
                     {
-                        t_mac.Mac[i] = Convert.ToByte(strArray[i], 0x10);
+                        t_mac.Mac[i] = Convert.ToByte(parts[i], 0x10);
                     }
                     return t_mac;
                 }
@@ -71,13 +71,7 @@ namespace CalsaRix
             string str = string.Empty;
             if (mac.Mac.Length == 6)
             {
-                string str2 = mac.Mac[0];
-                string str3 = mac.Mac[1];
-                string str4 = mac.Mac[2];
-                string str5 = mac.Mac[3];
-                string str6 = mac.Mac[4];
-                string str7 = mac.Mac[5];
-                str = str2 + ":" + str3 + ":" + str4 + ":" + str5 + ":" + str6 + ":" + str7;
+                str = mac.Mac[0] + ":" + mac.Mac[1] + ":" + mac.Mac[2] + ":" + mac.Mac[3] + ":" + mac.Mac[4] + ":" + mac.Mac[5];
             }
             return str;
         }
@@ -91,34 +85,28 @@ namespace CalsaRix
             string str = string.Empty;
             if (mac.Mac.Length == 6)
             {
-                string str2 = mac.Mac[0].ToString("X2");
-                string str3 = mac.Mac[1].ToString("X2");
-                string str4 = mac.Mac[2].ToString("X2");
-                string str5 = mac.Mac[3].ToString("X2");
-                string str6 = mac.Mac[4].ToString("X2");
-                string str7 = mac.Mac[5].ToString("X2");
-                str = str2 + ":" + str3 + ":" + str4 + ":" + str5 + ":" + str6 + ":" + str7;
+                str = mac.Mac[0].ToString("X2") + ":" + mac.Mac[1].ToString("X2") + ":" + mac.Mac[2].ToString("X2") + ":" + mac.Mac[3].ToString("X2") + ":" + mac.Mac[4].ToString("X2") + ":" + mac.Mac[5].ToString("X2");
             }
             return str;
         }
 
         public static uint ConvertIPToUint32(string ip_string)
         {
-            uint[] numArray = new uint[4];
-            uint num = 0;
+            uint[] octets = new uint[4];
+            uint value = 0;
             if ((ip_string != string.Empty) && (ip_string != null))
             {
-                string[] strArray = ip_string.Split(new char[] { '.' });
-                if (strArray.Length == 4)
+                string[] parts = ip_string.Split(new char[] { '.' });
+                if (parts.Length == 4)
                 {
                     for (int i = 0; i < 4; i++)
                     {
-                        numArray[i] = Convert.ToUInt32(strArray[i]);
+                        octets[i] = Convert.ToUInt32(parts[i]);
                     }
-                    num = (uint)(((numArray[0] << 0x18) + (numArray[1] << 0x10)) + ((uint)(numArray[2] << 8)) + numArray[3]);
+                    value = ((octets[0] << 0x18) + (octets[1] << 0x10)) + (octets[2] << 8) + octets[3];
                 }
             }
-            return num;
+            return value;
         }
 
         /// <summary>
@@ -127,33 +115,31 @@ namespace CalsaRix
         /// </summary>
         public static byte[] CovertIpStrToByte(string ip)
         {
-            byte[] buffer2;
             byte[] buffer = new byte[4];
-            buffer2 = buffer;
             if ((ip != string.Empty) && (ip != null))
             {
-                buffer2 = IPAddress.Parse(ip).GetAddressBytes();
+                buffer = IPAddress.Parse(ip).GetAddressBytes();
             }
-            return buffer2;
+            return buffer;
         }
 
         public static uint ConvertSubnetToUint32(string subnet_string)
         {
-            uint[] numArray = new uint[4];
-            uint num = 0;
+            uint[] octets = new uint[4];
+            uint value = 0;
             if ((subnet_string != string.Empty) && (subnet_string != null))
             {
-                string[] strArray = subnet_string.Split(new char[] { '.' });
-                if (strArray.Length == 4)
+                string[] parts = subnet_string.Split(new char[] { '.' });
+                if (parts.Length == 4)
                 {
                     for (int i = 0; i < 4; i++)
                     {
-                        numArray[i] = Convert.ToUInt32(strArray[i]);
+                        octets[i] = Convert.ToUInt32(parts[i]);
                     }
-                    num = (uint)(((numArray[3] << 0x18) + (numArray[2] << 0x10)) + ((uint)(numArray[1] << 8)) + numArray[0]);
+                    value = ((octets[3] << 0x18) + (octets[2] << 0x10)) + (octets[1] << 8) + octets[0];
                 }
             }
-            return num;
+            return value;
         }
 
         /// <summary>
@@ -188,12 +174,12 @@ namespace CalsaRix
             PhysicalAddress address = null;
             if ((mac != null) && (mac != string.Empty))
             {
-                string[] strArray = mac.Split(new char[] { ':' });
-                if (strArray.Length == 6)
+                string[] parts = mac.Split(new char[] { ':' });
+                if (parts.Length == 6)
                 {
                     for (int i = 0; i < 6; i++)
                     {
-                        str = str + strArray[i];
+                        str = str + parts[i];
                     }
                 }
                 address = PhysicalAddress.Parse(str);

@@ -50,10 +50,10 @@ namespace CalsaRix
 			// getmax goes in as the buffer capacity and comes back as the number of entries
 			// actually filled.
 			int getmax = LIST_IDENT_MAX;
-			EIP_LIST_IDENT_[] Data;
-			Data = new EIP_LIST_IDENT_[getmax];
+			EIP_LIST_IDENT_[] identities;
+			identities = new EIP_LIST_IDENT_[getmax];
 
-			result = eip.ListIdentity(ref getmax, ref Data, TIME_OUT);
+			result = eip.ListIdentity(ref getmax, ref identities, TIME_OUT);
 
 			if (result == EIP_OK)
 			{
@@ -61,7 +61,7 @@ namespace CalsaRix
 				for (int i = 0; i < getmax; i++)
 				{
 					// Entries are appended, so the caller's list keeps anything it already held.
-					data.Add(Data[i]);
+					data.Add(identities[i]);
 				}
 			}
 
@@ -193,22 +193,22 @@ namespace CalsaRix
 			InputCheck Check = new InputCheck();
 			bool ret1 = Check.CheckIp(data.StrIpAddress);
 			bool ret2 = Check.CheckSubnetmask(data.StrNetworkMask);
-			bool WG;
+			bool gatewayOk;
 
 			// An empty or single-space gateway means no gateway and passes validation without
 			// checking.
 			if (data.StrGatewayAddress == string.Empty || data.StrGatewayAddress == " ")
 			{
-				WG = true;
+				gatewayOk = true;
 			}
 			else
 			{
-				WG=Check.CheckGateway(data.StrGatewayAddress);
+				gatewayOk=Check.CheckGateway(data.StrGatewayAddress);
 			}
 
 			// Nothing is sent unless address, mask and gateway all pass; a failed check is
 			// reported as EIP_ERR_RSP, the same code as a module error.
-			if (ret1 && ret2 != false && WG==true)
+			if (ret1 && ret2 != false && gatewayOk==true)
 			{
 				result = eip.SetTcpIpAttr(parm, data, TIME_OUT);
 			}

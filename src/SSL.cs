@@ -260,13 +260,13 @@ namespace CalsaRix
                 return 0;
             }
 
-            int j = SSL_read(this.intPtrSSL, buffer, max);
-            if (j < 0)
+            int readLen = SSL_read(this.intPtrSSL, buffer, max);
+            if (readLen < 0)
             {
                 return 0;
             }
 
-            return j;
+            return readLen;
         }
 
         public void Close()

@@ -52,10 +52,10 @@ namespace CalsaRix
                 {
                     len = Space;
                 }
-                byte[] COB = new byte[ucaryDb.Length + len];                                  //make a new array
-                Buffer.BlockCopy(ucaryDb, 0, COB, 0, ucaryDb.Length);            //old queue buffer data copy to new buffer
-                Buffer.BlockCopy(buf, 0, COB, ucaryDb.Length, len);        //new temperary buffer data copy to queue buffer
-                ucaryDb = COB;                                                    //move queue buffer pointer to new buffer
+                byte[] newBuffer = new byte[ucaryDb.Length + len];                                  //make a new array
+                Buffer.BlockCopy(ucaryDb, 0, newBuffer, 0, ucaryDb.Length);            //old queue buffer data copy to new buffer
+                Buffer.BlockCopy(buf, 0, newBuffer, ucaryDb.Length, len);        //new temperary buffer data copy to queue buffer
+                ucaryDb = newBuffer;                                                    //move queue buffer pointer to new buffer
                 modify = true;
             }
             return len;
@@ -79,14 +79,14 @@ namespace CalsaRix
                 {
                     len = ucaryDb.Length;
                 }
-                byte[] CBR = new byte[len];                                       //dequeue buffer
-                byte[] RCB = new byte[ucaryDb.Length - len];                                      //left queue buffer
-                Buffer.BlockCopy(ucaryDb, 0, CBR, 0, len);                             //dequeue data copy
-                Buffer.BlockCopy(ucaryDb, len, RCB, 0, ucaryDb.Length - len);    //left data copy
-                ucaryDb = RCB;                                                    //move queue buffer pointer to left buffer
+                byte[] dequeued = new byte[len];                                       //dequeue buffer
+                byte[] remaining = new byte[ucaryDb.Length - len];                                      //left queue buffer
+                Buffer.BlockCopy(ucaryDb, 0, dequeued, 0, len);                             //dequeue data copy
+                Buffer.BlockCopy(ucaryDb, len, remaining, 0, ucaryDb.Length - len);    //left data copy
+                ucaryDb = remaining;                                                    //move queue buffer pointer to left buffer
                 if (ucaryDb.Length == 0)
                     modify = false;
-                return CBR;
+                return dequeued;
             }
         }
     }

@@ -27,7 +27,7 @@ namespace CalsaRix
         private static readonly int WaitTime = 1000;//ms
         private static int logLevel = GlobalValue.LOG_LEVEL;
         private static FileStream fs;
-        private static bool fisttime=false;
+        private static bool fileCreated=false;
         /// <summary>
         /// logger default output level 2
         /// </summary>
@@ -58,10 +58,10 @@ namespace CalsaRix
                 {
                     // The first message of the process truncates the file and later ones append.
                     // The file is reopened and closed for every message.
-                    if(!fisttime)
+                    if(!fileCreated)
                     {
                         fs = new FileStream("smclog.txt", FileMode.Create);
-                        fisttime = true;
+                        fileCreated = true;
                     }
                     else
                     {

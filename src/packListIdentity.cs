@@ -34,7 +34,7 @@ namespace CalsaRix
             public UInt16 USsinPort;                //2バイ Socket address (sin_port)
             public UInt32 UISinAddr;                //4バイ Socket address (sin_addr)
             public UInt64 ULSinZero;                //8バイ Socket address (sin_zero)
-            public UInt16 USVerdorId;               //2バイ Vendor ID
+            public UInt16 USVendorId;               //2バイ Vendor ID
             public UInt16 USDeviceType;             //2バイ Device type
             public UInt16 USProductCode;            //2バイ Product code
             public UInt16 USRevision;               //2バイ Revision
@@ -108,7 +108,7 @@ namespace CalsaRix
         /// </summary>
         public UInt16 VendorId
         {
-            get { return this.listIdentHeader.USVerdorId; }
+            get { return this.listIdentHeader.USVendorId; }
         }
 
         /// <summary>
