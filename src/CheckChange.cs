@@ -210,7 +210,7 @@ namespace CalsaRix
         /// </summary>
         public uint CheckIsSetByDHCP(string ip_old, string subnet_old, string gateway_old, string hostname_old, string dhcpmode_old, string ip, string subnet, string gateway, string hostname, string dhcpmode)
         {
-            uint Ret = 2;
+            uint Ret = GlobalValue.OPTION_CHANGE;
             bool b1 = true;
             bool b2 = true;
             bool b3 = true;
@@ -226,13 +226,13 @@ namespace CalsaRix
             // Everything equal, including all five null, gives 0.
             if (b1 && b2 != false && b3 != false && b4 != false && b5 != false)
             {
-                Ret = 0;
+                Ret = GlobalValue.NO_CHANGE;
             }
             else
             {
                 if (b1 == false)
                 {
-                    Ret = 1;
+                    Ret = GlobalValue.IP_CHANGE;
                 }
                 else
                 {
@@ -241,7 +241,7 @@ namespace CalsaRix
                         // Mode changed but only the host name differs: Ret stays 2.
                         if(b3 == false || b4 == false)
                         {
-                            Ret = 3;
+                            Ret = GlobalValue.DHCPON_GATEWAYCHANGE_OR_SUBNETCHANGE;
                         }           
                     }
                     else
@@ -250,7 +250,7 @@ namespace CalsaRix
                         {
                             if (b3 == false || b4 == false)
                             {
-                                Ret = 3;
+                                Ret = GlobalValue.DHCPON_GATEWAYCHANGE_OR_SUBNETCHANGE;
                             }
                         }
                     }

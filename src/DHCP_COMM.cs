@@ -201,13 +201,13 @@ namespace CalsaRix
 			// Starts non-zero so a status left unwritten by the DLL is treated as not idle.
 			byte status = 0x02;
 			result = DHCPS_GetServerStatus(ref status);
-			if (result != 0 || status != 0)
+			if (result != DHCP_OK || status != 0)
 			{
 				return 1;
 			}
 
 			result = DHCPS_CreateServer();
-			if (result != 0)
+			if (result != DHCP_OK)
 			{
 				return 2;
 			}
@@ -225,7 +225,7 @@ namespace CalsaRix
 			// The server ID must be set before start; the network-wide mask and gateway are set
 			// best effort and their failures are ignored.
 			result = SetServerIP(NetworkParam.InterfaceIP);
-			if (result != 0)
+			if (result != DHCP_OK)
 			{
 				return 3;
 			}
@@ -233,7 +233,7 @@ namespace CalsaRix
 			SetGatewayForNetwork(NetworkParam.Gateway);
 
 			result = DHCPS_StartServer();
-			if (result != 0)
+			if (result != DHCP_OK)
 			{
 				return 4;
 			}
@@ -295,8 +295,7 @@ namespace CalsaRix
 		/// </summary>
 		public bool IsScanEnd()
 		{
-			bool flag = dhcpIF.DHCPS_ScanFinish();
-			return flag;
+			return dhcpIF.DHCPS_ScanFinish();
 		}
 
 		/// <summary>
@@ -306,14 +305,14 @@ namespace CalsaRix
 		{
 			// Copies only MAC and time; if MacScan grows between the size read and the loop,
 			// indexing past the array throws.
-			DHCP_SCAN_[] str = new DHCP_SCAN_[dhcpIF.MacScan.Count];
+			DHCP_SCAN_[] scanResult = new DHCP_SCAN_[dhcpIF.MacScan.Count];
 
 			for (int i = 0; i < dhcpIF.MacScan.Count; i++)
 			{
-				str[i].Mac_scan = dhcpIF.MacScan[i].Mac_scan;
-				str[i].Time_scan = dhcpIF.MacScan[i].Time_scan;
+				scanResult[i].Mac_scan = dhcpIF.MacScan[i].Mac_scan;
+				scanResult[i].Time_scan = dhcpIF.MacScan[i].Time_scan;
 			}
-			return str;
+			return scanResult;
 		}
 
 		/// <summary>
@@ -379,7 +378,7 @@ namespace CalsaRix
 			iRet = DHCPS_ChangeBindingIp(convip_old, convip_new);
 			// Re-locks under whichever address the binding now holds: the new one on success, the
 			// old one on failure.
-			if (iRet == 0)
+			if (iRet == DHCP_OK)
 			{
 				ret = DHCPS_BindingWritingByIp(convip_new, false);
 			}

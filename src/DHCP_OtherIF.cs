@@ -51,14 +51,14 @@ namespace CalsaRix
         public void DHCPS_GetDhcpScan()
         {
             Tool_Logger.WriteLog("dhcp scan thread begin", LogLevel.Info);
-            byte num = 0;
+            byte msgRet = 0;
             Mac_ p_mac;
-            int index = 0;
-            byte num3 = 0;
-            bool flag = false;
+            int scanCount = 0;
+            byte addedCount = 0;
+            bool bFound = false;
             DHCP_SCAN_ t_scan = new DHCP_SCAN_();
-            p_mac.Mac = new byte[6];
-            byte[] buffer1 = new byte[30];
+            p_mac.Mac = new byte[MAC_SIZE];
+            byte[] eventData = new byte[30];
             EVENT_PARAM_ p_para = new EVENT_PARAM_();
             p_para.Length = 30;
             try
@@ -73,46 +73,46 @@ namespace CalsaRix
                     unsafe
                     {
                         // The buffer stays pinned while the native call writes into it.
-                        fixed (byte* numRef = buffer1)
+                        fixed (byte* pEventData = eventData)
                         {
-                            p_para.Pvdata = (IntPtr) numRef;
+                            p_para.Pvdata = (IntPtr) pEventData;
                             p_para.Length = 30;
                             // block is false, so the call returns at once. The 100 ms sleep below
                             // limits the poll rate.
-                            num = DHCPS_GetMsgQueNewDhcp(ref p_mac, ref p_para, false);
+                            msgRet = DHCPS_GetMsgQueNewDhcp(ref p_mac, ref p_para, false);
                         }
                     }
                     DateTime now = DateTime.Now;
-                    string str = now.ToLongTimeString().ToString();
-                    if (num == 0)
+                    string strTime = now.ToLongTimeString().ToString();
+                    if (msgRet == 0)
                     {
-                        string str2 = DataConvert.ConvertMACToString(p_mac);
+                        string strMac = DataConvert.ConvertMACToString(p_mac);
                         // ClearDhcpList may have emptied MacScan from another thread.
-                        index = this.MacScan.Count;
+                        scanCount = this.MacScan.Count;
                         if (this.MacScan.Count != 0)
                         {
-                            // index mirrors MacScan.Count. A repeated address is removed
+                            // scanCount mirrors MacScan.Count. A repeated address is removed
                             // and re-added with the new time; an address seen for the first time
                             // is appended after the last entry is compared.
-                            for (int i = 0; i < index; i++)
+                            for (int i = 0; i < scanCount; i++)
                             {
-                                if (string.Equals(this.MacScan[i].Mac_scan, str2))
+                                if (string.Equals(this.MacScan[i].Mac_scan, strMac))
                                 {
-                                    flag = true;
+                                    bFound = true;
                                 }
-                                else if (i == (index - 1))
+                                else if (i == (scanCount - 1))
                                 {
-                                    t_scan.Mac_scan = str2;
-                                    t_scan.Time_scan = str;
+                                    t_scan.Mac_scan = strMac;
+                                    t_scan.Time_scan = strTime;
                                     this.MacScan.Add(t_scan);
-                                    num3 = (byte) (num3 + 1);
+                                    addedCount = (byte) (addedCount + 1);
                                 }
-                                if (flag)
+                                if (bFound)
                                 {
-                                    flag = false;
+                                    bFound = false;
                                     this.MacScan.RemoveAt(i);
-                                    t_scan.Mac_scan = str2;
-                                    t_scan.Time_scan = str;
+                                    t_scan.Mac_scan = strMac;
+                                    t_scan.Time_scan = strTime;
                                     this.MacScan.Add(t_scan);
                                     break;
                                 }
@@ -120,12 +120,12 @@ namespace CalsaRix
                         }
                         else
                         {
-                            t_scan.Mac_scan = str2;
-                            t_scan.Time_scan = str;
+                            t_scan.Mac_scan = strMac;
+                            t_scan.Time_scan = strTime;
                             this.MacScan.Add(t_scan);
-                            num3 = (byte) (num3 + 1);
+                            addedCount = (byte) (addedCount + 1);
                         }
-                        index = num3;
+                        scanCount = addedCount;
                     }
                     Thread.Sleep(100);
                 }
@@ -146,30 +146,27 @@ namespace CalsaRix
 
         public int IsOneSubnet(string pc_ip, string pc_sub_mask, string si_ip, string si_sub_mask)
         {
-            int num = -5;
-            byte[] buffer = new byte[4];
-            byte[] buffer2 = new byte[4];
-            byte[] buffer3 = new byte[4];
-            byte[] buffer4 = new byte[4];
+            int ret = ER_DIF_SUBNET;
+            byte[] pcIp = new byte[4];
+            byte[] siIp = new byte[4];
+            byte[] pcMask = new byte[4];
+            byte[] siMask = new byte[4];
             InputCheck check = new InputCheck();
-            InputCheck check2 = new InputCheck();
-            InputCheck check3 = new InputCheck();
-            InputCheck check4 = new InputCheck();
-            if (check.CheckIp(pc_ip) && check2.CheckIp(si_ip) && check3.CheckSubnetmask(pc_sub_mask) && check4.CheckSubnetmask(si_sub_mask))
+            if (check.CheckIp(pc_ip) && check.CheckIp(si_ip) && check.CheckSubnetmask(pc_sub_mask) && check.CheckSubnetmask(si_sub_mask))
             {
-                buffer = DataConvert.CovertIpStrToByte(pc_ip);
-                buffer2 = DataConvert.CovertIpStrToByte(si_ip);
-                buffer3 = DataConvert.CovertIpStrToByte(pc_sub_mask);
-                buffer4 = DataConvert.CovertIpStrToByte(si_sub_mask);
+                pcIp = DataConvert.CovertIpStrToByte(pc_ip);
+                siIp = DataConvert.CovertIpStrToByte(si_ip);
+                pcMask = DataConvert.CovertIpStrToByte(pc_sub_mask);
+                siMask = DataConvert.CovertIpStrToByte(si_sub_mask);
                 // Walks from the last octet to the first. The first mismatch breaks out, leaving
                 // -5; reaching octet 0 means all four matched.
                 for (int i = 3; i >= 0; i--)
                 {
-                    if (((buffer[i] & buffer3[i]) == (buffer2[i] & buffer3[i])) && (((buffer[i] & buffer4[i]) == (buffer2[i] & buffer4[i]))))
+                    if (((pcIp[i] & pcMask[i]) == (siIp[i] & pcMask[i])) && (((pcIp[i] & siMask[i]) == (siIp[i] & siMask[i]))))
                     {
                         if (i == 0)
                         {
-                            num = 2;
+                            ret = ER_ONE_SUBNET;
                         }
                         continue;
                     }
@@ -178,45 +175,45 @@ namespace CalsaRix
             }
             else
             {
-                num = -2;
+                ret = ER_INVALID_PARAMETER;
             }
-            return num;
+            return ret;
         }
 
         public bool SetRecommIpRange(string si_subnet)
         {
-            bool flag;
-            byte[] buffer = new byte[4];
-            byte[] buffer2 = new byte[4];
-            byte[] buffer3 = new byte[4];
-            int[] numArray = new int[4];
-            byte[] buffer4 = new byte[4];
+            bool bRet;
+            byte[] localIp = new byte[4];
+            byte[] pcMask = new byte[4];
+            byte[] siMask = new byte[4];
+            int[] mergedMaskInt = new int[4];
+            byte[] mergedMask = new byte[4];
             string interfaceIP = NetworkParam.InterfaceIP;
             string subnet = NetworkParam.Subnet;
             InputCheck check = new InputCheck();
             if (check.CheckIp(interfaceIP) && (check.CheckSubnetmask(subnet) && check.CheckSubnetmask(si_subnet)))
             {
-                buffer = DataConvert.CovertIpStrToByte(interfaceIP);
-                buffer2 = DataConvert.CovertIpStrToByte(subnet);
-                buffer3 = DataConvert.CovertIpStrToByte(si_subnet);
+                localIp = DataConvert.CovertIpStrToByte(interfaceIP);
+                pcMask = DataConvert.CovertIpStrToByte(subnet);
+                siMask = DataConvert.CovertIpStrToByte(si_subnet);
                 for (int i = 0; i < 4; i++)
                 {
-                    numArray[i] = buffer2[i] | buffer3[i];
-                    buffer4[i] = Convert.ToByte(numArray[i]);
+                    mergedMaskInt[i] = pcMask[i] | siMask[i];
+                    mergedMask[i] = Convert.ToByte(mergedMaskInt[i]);
                 }
-                this.GetDestIp(buffer, buffer4);
-                flag = true;
+                this.GetDestIp(localIp, mergedMask);
+                bRet = true;
             }
             else
             {
-                flag = false;
+                bRet = false;
             }
-            return flag;
+            return bRet;
         }
 
         private void GetDestIp(byte[] localip, byte[] submask)
         {
-            int[] numArray = new int[4];
+            int[] blockSize = new int[4];
             byte[] netip = new byte[4];
             IpMinMax.Bottom = new byte[4];
             IpMinMax.Top = new byte[4];
@@ -225,48 +222,48 @@ namespace CalsaRix
                 if (submask[i] != 0xff)
                 {
                     // Block size 256 - mask, for example 64 for a mask octet of 192.
-                    numArray[i] = (0xff - submask[i]) + 1;
+                    blockSize[i] = (0xff - submask[i]) + 1;
                 }
             }
             netip = NetIPDeal(localip, submask);
             for (int j = 0; j < 4; j++)
             {
-                byte index = localip[j];
-                if (numArray[j] != 0)
+                byte octet = localip[j];
+                if (blockSize[j] != 0)
                 {
-                    int num3 = index & submask[j];
-                    if (numArray[j] != 0x100)
+                    int maskedOctet = octet & submask[j];
+                    if (blockSize[j] != 0x100)
                     {
                         // Counts up until the octet leaves the local block; the value just before
                         // it is the block's last address.
-                        while (num3 == netip[j])
+                        while (maskedOctet == netip[j])
                         {
-                            index = (byte) (index + 1);
-                            num3 = index & submask[j];
+                            octet = (byte) (octet + 1);
+                            maskedOctet = octet & submask[j];
                         }
-                        IpMinMax.Top[j] = (byte) (index - 1);
-                        IpMinMax.Bottom[j] = (byte) ((IpMinMax.Top[j] - numArray[j]) + 1);
+                        IpMinMax.Top[j] = (byte) (octet - 1);
+                        IpMinMax.Bottom[j] = (byte) ((IpMinMax.Top[j] - blockSize[j]) + 1);
                         continue;
                     }
                     IpMinMax.Top[j] = 0xfe;
                     IpMinMax.Bottom[j] = 0;
                     continue;
                 }
-                IpMinMax.Top[j] = index;
+                IpMinMax.Top[j] = octet;
                 IpMinMax.Bottom[j] = IpMinMax.Top[j];
             }
         }
 
         private byte[] NetIPDeal(byte[] localip, byte[] submask)
         {
-            byte[] buffer = new byte[4];
-            int[] numArray = new int[4];
-            for (int num = 0; num < 4; num++)
+            byte[] netip = new byte[4];
+            int[] netipInt = new int[4];
+            for (int i = 0; i < 4; i++)
             {
-                numArray[num] = localip[num] & submask[num];
-                buffer[num] = (byte) numArray[num];
+                netipInt[i] = localip[i] & submask[i];
+                netip[i] = (byte) netipInt[i];
             }
-            return buffer;
+            return netip;
         }
 
         /// <summary>

@@ -422,7 +422,7 @@ namespace CalsaRix
             uint config_ctrl = 0;
             // Step counter for the loop below: 1 = interface settings, 2 = host name, 3 = start-up
             // mode; reaching 4 ends the loop.
-            int funtion_periodic = 1;
+            int function_step = 1;
 
             try
             {
@@ -443,7 +443,7 @@ namespace CalsaRix
                    
                     while (true)
                     { 
-                        switch (funtion_periodic)
+                        switch (function_step)
                         {
                             //IP
                             case 1:
@@ -483,7 +483,7 @@ namespace CalsaRix
                                     Tool_Logger.WriteLog(strLog, LogLevel.Info);
                                 }
 
-                                funtion_periodic++;
+                                function_step++;
                                 break;
 
                             //hostname
@@ -518,7 +518,7 @@ namespace CalsaRix
                                     strLog = "OnLineCheck : GetHostName timeout,Error ! MAC " + para.Mac + "IP " + para.Ip;
                                     Tool_Logger.WriteLog(strLog, LogLevel.Info);
                                 }
-                                funtion_periodic++;
+                                function_step++;
                                 break;
 
                             //dhcp
@@ -576,7 +576,7 @@ namespace CalsaRix
                                     Tool_Logger.WriteLog(strLog, LogLevel.Info);
                                 }
 
-                                funtion_periodic++;
+                                function_step++;
                                 break;
 
 
@@ -590,7 +590,7 @@ namespace CalsaRix
                         }
 
                         //IP、hostname、dhcp,全部でループ抜きます。
-                        if (funtion_periodic == 4)
+                        if (function_step == 4)
                         {
                             break;
                         }
