@@ -605,8 +605,8 @@ namespace CalsaRix
                 if ((flagLS == true) && (flagRS == false))
                 {
                     /* Obtain Buffer for Send */
-                    request = new PacketEIP(Convert.ToUInt16(101), 0, senderContext, sessionHandle);
-                    buffer1 = request.GetBuffer(Convert.ToUInt16(101), 0);
+                    request = new PacketEIP(101, 0, senderContext, sessionHandle);
+                    buffer1 = request.GetBuffer(101, 0);
 
                     /* Send Command */
                     objTcpObj.LineSend(buffer1, OPERATE_CRLF.NO);
@@ -2111,7 +2111,7 @@ namespace CalsaRix
             int timeoutS = timeout / 1000 + 1;
             // Sends the request only if the constructor's session setup returned EipOk (1).
             // Otherwise it fails at once without touching the network.
-            if (tcpConnectState == 1)
+            if (tcpConnectState == EipOk)
             {
                 while (retry > 0)
                 {
@@ -2163,39 +2163,39 @@ namespace CalsaRix
         /// </summary>
         private EIP_STATUS_ GetEipStatus(uint attr) 
         {
-            EIP_STATUS_ ststus;
+            EIP_STATUS_ status;
 
-            ststus = new EIP_STATUS_();
-            ststus.UiIFConfigStatus = attr & 0x0000000F;
+            status = new EIP_STATUS_();
+            status.UiIFConfigStatus = attr & 0x0000000F;
 
             if (((attr >> 4) & 0x00000001) == 1)
             {
-                ststus.BMcastPending = true;
+                status.BMcastPending = true;
             }
             else
             {
-                ststus.BMcastPending = false;
+                status.BMcastPending = false;
             }
 
             if (((attr >> 5) & 0x00000001) == 1)
             {
-                ststus.BifConfigPending = true;
+                status.BifConfigPending = true;
             }
             else
             {
-                ststus.BifConfigPending = false;
+                status.BifConfigPending = false;
             }
 
             if (((attr >> 6) & 0x00000001) == 1)
             {
-                ststus.BacdStatus = true;
+                status.BacdStatus = true;
             }
             else
             {
-                ststus.BacdStatus = false;
+                status.BacdStatus = false;
             }
 
-            return ststus;
+            return status;
         }
 
         /// <summary>
@@ -2304,7 +2304,6 @@ namespace CalsaRix
 
             conf = new EIP_IF_CONF_();
 
-            string temp;
             //uint2string
             if (rsp.UCaryIp == null)
             {
@@ -2339,8 +2338,7 @@ namespace CalsaRix
             }
             else
             {
-                conf.StrNameServer = temp = String.Format("{0}.{1}.{2}.{3}", rsp.UCaryServer[3], rsp.UCaryServer[2], rsp.UCaryServer[1], rsp.UCaryServer[0]);
-                conf.StrNameServer = temp;
+                conf.StrNameServer = String.Format("{0}.{1}.{2}.{3}", rsp.UCaryServer[3], rsp.UCaryServer[2], rsp.UCaryServer[1], rsp.UCaryServer[0]);
             }
 
             if (rsp.UCaryServer2 == null)
@@ -2349,8 +2347,7 @@ namespace CalsaRix
             }
             else
             {
-                conf.StrNameServer2 = temp = String.Format("{0}.{1}.{2}.{3}", rsp.UCaryServer2[3], rsp.UCaryServer2[2], rsp.UCaryServer2[1], rsp.UCaryServer2[0]);
-                conf.StrNameServer2 = temp;
+                conf.StrNameServer2 = String.Format("{0}.{1}.{2}.{3}", rsp.UCaryServer2[3], rsp.UCaryServer2[2], rsp.UCaryServer2[1], rsp.UCaryServer2[0]);
             }
 
             //uchar2string
