@@ -106,7 +106,7 @@ namespace CalsaRix
 		public int SetConfig(HICP_CONFIG_ data)
 		{
 			// With an empty or null MAC nothing is sent and HICP_OK is returned.
-			int result = 1;
+			int result = HICP_OK;
 			if (data.StrMac != string.Empty && data.StrMac != null)
 			{
 				result = hicp.Config(data, TIME_OUT);

@@ -64,14 +64,14 @@ namespace CalsaRix
 
             int hicp_retry = HicpRetry;
 
-            int bRet = (int)HicpIdle;
+            int bRet = HicpIdle;
 
             if (module.Length < max
                 || max <= 0
                 )
             {
                 Tool_Logger.WriteLog("HICP:ModuleScan->Parameter [max] is not right", LogLevel.Error);
-                return (int)HicpErrData;
+                return HicpErrData;
             }
 
             try
@@ -136,7 +136,7 @@ namespace CalsaRix
 
                             if (HicpModule.HicpOk != bRet)
                             {
-                                bRet = (int)HicpModule.HicpTimeout;
+                                bRet = HicpModule.HicpTimeout;
                             }
                             break;
                         }
@@ -330,7 +330,7 @@ namespace CalsaRix
 
                             nStatus = hicpR.ReadForConfig(conf, objHicp.UdpBuffer, ref fragment, ref data_nv);
 
-                            if (nStatus == 1)
+                            if (nStatus == PacketHicp.HicpRspOk)
                             {
                                 hicpReturn = HicpModule.HicpOk;
 
@@ -338,7 +338,7 @@ namespace CalsaRix
                                 break;
 
                             }
-                            else if (nStatus == 2)
+                            else if (nStatus == PacketHicp.HicpRspNG)
                             {
                                 hicpReturn = HicpModule.HicpErrData;
 
@@ -375,7 +375,7 @@ namespace CalsaRix
 
                     /* Leave the loop if the maximum number of tries have
                      * been made or if the last fragment has been handled */
-                    if (hicp_retry == 0 || fragment == 255)
+                    if (hicp_retry == 0 || fragment == PacketHicp.SEQUENCEEND)
                     {
                         break;
                     }

@@ -625,7 +625,7 @@ namespace CalsaRix
 
             if( buffer.Length >= 2 && buffer[0] == headerH && buffer[1] == headerL )
             {
-                if( buffer.Length >= 15 && buffer[14] == 0 )
+                if( buffer.Length >= 15 && buffer[idx_ReqRsp] == 0 )
                 {
                     return false;
                 }
@@ -667,7 +667,7 @@ namespace CalsaRix
             // end gives a negative length and BlockCopy throws.
             if( start_pos + len > buffer.Length )
             {
-                len = (int)(buffer.Length - start_pos);
+                len = buffer.Length - start_pos;
             }
 
             byte[] buf = new byte[len];
@@ -942,7 +942,7 @@ namespace CalsaRix
          */
         public ushort ReadForConfig(HICP_CONFIG_ config, byte[] buffer, ref int sequence, ref byte[] receive_data)
         {
-            byte[] getProtVer = new byte[6];
+            byte[] dstMac = new byte[6];
             ushort ret = HicpResRequest;
 
             //Receive Buffer Length
@@ -971,18 +971,18 @@ namespace CalsaRix
                     }
                     break;
                 case GlobalValue.HICP2:
-                    if (buffCount < 18)
+                    if (buffCount < idx_data)
                     {
                         ret = PacketHicp.HicpRspUnsuport;
                         break;
                     }
 
-                    byte[] strMac = new byte[] { buffer[8],buffer[9],buffer[10],buffer[11],buffer[12],buffer[13] };
+                    byte[] srcMac = new byte[] { buffer[8],buffer[9],buffer[10],buffer[11],buffer[12],buffer[13] };
                     // GetDstMac returns null if the configured MAC does not have six parts, and
                     // the comparison below would then throw.
-                    getProtVer = GetDstMac(config);
+                    dstMac = GetDstMac(config);
 
-                    if (strMac[0] == getProtVer[0] && strMac[1] == getProtVer[1] && strMac[2] == getProtVer[2] && strMac[3] == getProtVer[3] && strMac[4] == getProtVer[4] && strMac[5] == getProtVer[5])
+                    if (srcMac[0] == dstMac[0] && srcMac[1] == dstMac[1] && srcMac[2] == dstMac[2] && srcMac[3] == dstMac[3] && srcMac[4] == dstMac[4] && srcMac[5] == dstMac[5])
                     {
                         switch (sequence)
                         {
