@@ -88,7 +88,7 @@ namespace CalsaRix
                 if (tb_Router1.Text == string.Empty && tb_Router2.Text == string.Empty 
                     && tb_Router3.Text == string.Empty && tb_Router4.Text == string.Empty)
                 {
-                    GetGatewayRecommemd();
+                    GetGatewayRecommend();
                 }
             }
             else
@@ -112,7 +112,7 @@ namespace CalsaRix
         /// Calculate recommend gateway value with ip address and subnet mask 
         /// automatically.
         /// </summary>
-        private void GetGatewayRecommemd()
+        private void GetGatewayRecommend()
         {
             int[] MaskIp = new int[4];
             byte[] SubnetMask = new byte[4];
@@ -139,9 +139,9 @@ namespace CalsaRix
             if (str_subnetmask != string.Empty)
             {
                 InputCheck InputCheck = new InputCheck();
-                Boolean ins_check = InputCheck.CheckSubnetmask(str_subnetmask);
+                Boolean subnet_check = InputCheck.CheckSubnetmask(str_subnetmask);
                 Boolean ip_check = InputCheck.CheckIp(str_ipadress);
-                if (ins_check == true && ip_check == true)
+                if (subnet_check == true && ip_check == true)
                 {
                     lb_SubnetErr.Visible = false;
                     lb_IpErr.Visible = false;
@@ -176,7 +176,7 @@ namespace CalsaRix
                 }
                 else
                 {
-                    if (ins_check == false)
+                    if (subnet_check == false)
                     {
                         lb_SubnetErr.Text = ("Invalid subnet.");
                         lb_SubnetErr.Visible = true;
@@ -430,7 +430,7 @@ namespace CalsaRix
                     DialogResult is_set_othersubnet = DialogResult.OK;
                     // IsOneSubnet returning 2 means same subnet. Any other value asks for
                     // confirmation first, and Cancel restores the form.
-                    if (is_one_subnet_temp != 2)
+                    if (is_one_subnet_temp != DHCP_OtherIF.ER_ONE_SUBNET)
                     {
                         is_set_othersubnet = MessageBox.Show("Set the device to OtherNetwork?",
                                                    "IP Address Setting", MessageBoxButtons.OKCancel,
@@ -454,7 +454,7 @@ namespace CalsaRix
                         uint ret_settingchange = check_change_mode.CheckIsSetByDHCP(IPSettingParam.Ip,
                             IPSettingParam.Subnet, IPSettingParam.Gateway, IPSettingParam.HostName, IPSettingParam.DhcpMode, 
                             str_new_IP, str_new_Subnet, str_new_Gateway, str_new_HostName, dhcp_mode_set);
-                        if (ret_settingchange == 0)
+                        if (ret_settingchange == GlobalValue.NO_CHANGE)
                         {
                             DialogResult = DialogResult.Ignore;
                             string str_process = "IP setting no change";
@@ -580,7 +580,7 @@ namespace CalsaRix
                     // stops here, and ret_value then goes straight to the result switch as a major
                     // error.
                     int ret_value = SetDataBase(mac, ip, hostname, subnet, gateway, change);
-                    if (ret_value == 0)
+                    if (ret_value == DEVICE_SET_OK)
                     {
                         PARAM_SETTING_COMM_ param_set_comm = new PARAM_SETTING_COMM_();
                         Boolean ischecked = cb_setStorageMode.Checked;
@@ -682,7 +682,7 @@ namespace CalsaRix
                 ip_change = true;
             }
             ret_value = param_setting.IPSettingHICP(ref para, mac, ip, hostname, subnet, gateway, dhcpmode);
-            if (ret_value == 0)
+            if (ret_value == PARAM_SETTING_COMM_.PARAM_SETTING_COMM_OK)
             {
                 Boolean ret_bool = false;
                 if (ip_change)
@@ -703,7 +703,7 @@ namespace CalsaRix
                     // A value of 2 from IsOneSubnet is treated as "same subnet as this host". Only
                     // then can the device be polled online; otherwise success is assumed and the
                     // requested values are recorded.
-                    if (is_one_subnet_temp == 2)
+                    if (is_one_subnet_temp == DHCP_OtherIF.ER_ONE_SUBNET)
                     {
                         CHECK_ONLINE_PARAM_ check_online_param;
                         check_online_param=default(CHECK_ONLINE_PARAM_);
@@ -733,7 +733,7 @@ namespace CalsaRix
                     }
                     else
                     {
-                        ret_value = 0;
+                        ret_value = DEVICE_SET_OK;
                         para.Ip = ip;
                         para.Subnet = subnet;
                         para.Gateway = gateway;
@@ -798,7 +798,7 @@ namespace CalsaRix
             string str_process;
             int ret_value;
             int tmp_ret_value = 0;
-            if (change == 1 || change == 3)
+            if (change == GlobalValue.IP_CHANGE || change == GlobalValue.DHCPON_GATEWAYCHANGE_OR_SUBNETCHANGE)
             {
                 tmp_ret_value = SetIPParamByDhcp(mac, ip, subnet, gateway, hostname, dhcpmode, para);
             }
@@ -807,7 +807,7 @@ namespace CalsaRix
                 Boolean req_reset=false;
                 EIP_COMM eip_open=new EIP_COMM();
                 int ret_get = eip_open.GetChangeRequireReset(para.Ip,ref req_reset);
-                if(ret_get==1)
+                if(ret_get==EIP_COMM.EIP_OK)
                 {
                     if (!req_reset)
                     {
@@ -861,12 +861,12 @@ namespace CalsaRix
             // The ARP check runs even when IPSettingByDHCP fails; both must succeed before the
             // subnet and online steps run.
             Boolean check_arp = param_setting.CheckArp(ip);
-            if (ipsetstatus == 0 && check_arp == true)
+            if (ipsetstatus == PARAM_SETTING_COMM_.PARAM_SETTING_COMM_OK && check_arp == true)
             {
                 int is_one_subnet_temp = 0;
                 DHCP_COMM dhcp_get = new DHCP_COMM();
                 is_one_subnet_temp = dhcp_get.IsOneSubnet(ip, subnet);
-                if (is_one_subnet_temp == 2)
+                if (is_one_subnet_temp == DHCP_OtherIF.ER_ONE_SUBNET)
                 {
                     if (dhcpmode == true)
                     {
@@ -881,14 +881,14 @@ namespace CalsaRix
                         for (int i = 0; i < try_cnt; i++)
                         {
                             ret = eip_open.SetConfigCtrl(ip, CONF_CTRL_.STORED_VALUE);
-                            if (ret == 1)
+                            if (ret == EIP_COMM.EIP_OK)
                             {
                                 para.Start_Up_Conf = CONF_CTRL_.STORED_VALUE;
                                 break;
                             }
                         }
 
-                        if (ret != 1)
+                        if (ret != EIP_COMM.EIP_OK)
                         {
                             ret_value = DEVICE_SET_MINOR_ERR;
                             para.Start_Up_Conf = CONF_CTRL_.DHCP;
@@ -967,7 +967,7 @@ namespace CalsaRix
             PARAM_SETTING_COMM_ param_setting = new PARAM_SETTING_COMM_();
             int ipsetstatus = param_setting.IPSettingByEIP(ref para, subnet,
                 gateway, hostname, dhcpmode);
-            if (ipsetstatus == 0)
+            if (ipsetstatus == PARAM_SETTING_COMM_.PARAM_SETTING_COMM_OK)
             {
                 //check online
                 CHECK_ONLINE_PARAM_ check_online_param;
@@ -984,7 +984,7 @@ namespace CalsaRix
                 if (check_online == true && para.Hostname == hostname
                     && para.Subnet == subnet && para.Gateway == gateway && tmp_dhcpmode == dhcpmode)
                 {
-                    ret_value = 0;
+                    ret_value = DEVICE_SET_OK;
                     CopyParaToIPSettingParam(para);
                 }
                 else
@@ -1035,7 +1035,7 @@ namespace CalsaRix
 
             PARAM_SETTING_COMM_ param_setting = new PARAM_SETTING_COMM_();
             Boolean check_arp = param_setting.CheckArp(ip);
-            if (is_one_subnet_temp == 2 && check_arp == true)
+            if (is_one_subnet_temp == DHCP_OtherIF.ER_ONE_SUBNET && check_arp == true)
             {
                 if (dhcpmode == true)
                 {
@@ -1048,14 +1048,14 @@ namespace CalsaRix
                     for (int i = 0; i < try_cnt; i++)
                     {
                         ret = eip_open.SetConfigCtrl(ip, CONF_CTRL_.STORED_VALUE);
-                        if (ret == 1)
+                        if (ret == EIP_COMM.EIP_OK)
                         {
                             para.Start_Up_Conf = CONF_CTRL_.STORED_VALUE;
                             break;
                         }
                     }
 
-                    if (ret != 1)
+                    if (ret != EIP_COMM.EIP_OK)
                     {
                         ret_value = DEVICE_SET_MINOR_ERR;
                         para.Start_Up_Conf = CONF_CTRL_.DHCP;
@@ -1106,7 +1106,7 @@ namespace CalsaRix
                 }
                 else
                 {
-                    if (is_one_subnet_temp != 2)
+                    if (is_one_subnet_temp != DHCP_OtherIF.ER_ONE_SUBNET)
                     {
                         str_process = "IPSetting OtherNetwork,online check ignor MAC" + mac + " IP " + ip;
                         Tool_Logger.WriteLog(str_process, 0);
@@ -1140,7 +1140,7 @@ namespace CalsaRix
         /// </summary>
         private uint SettingChangeCheck(string ip, string hostname, string subnet, string gateway)
         {
-            uint settingCheck = 2;
+            uint settingCheck = GlobalValue.OPTION_CHANGE;
             Boolean ip_cmp = string.Equals(ip, IPSettingParam.Ip);
             Boolean hostname_cmp = string.Equals(hostname, IPSettingParam.HostName);
             Boolean subnet_cmp = string.Equals(subnet, IPSettingParam.Subnet);
@@ -1163,11 +1163,11 @@ namespace CalsaRix
             if (ip_cmp == true && hostname_cmp != false && subnet_cmp != false &&
                 gateway_cmp != false && dhcpmode_cmp == true)
             {
-                settingCheck = 0;
+                settingCheck = GlobalValue.NO_CHANGE;
             }
             else if(ip_cmp == false)
             {
-                settingCheck = 1;
+                settingCheck = GlobalValue.IP_CHANGE;
             }
             else
             {
@@ -1175,7 +1175,7 @@ namespace CalsaRix
                 {
                     if (subnet_cmp == false || gateway_cmp == false)
                     {
-                        settingCheck = 3;
+                        settingCheck = GlobalValue.DHCPON_GATEWAYCHANGE_OR_SUBNETCHANGE;
                     }
                 }
             }
@@ -1239,12 +1239,12 @@ namespace CalsaRix
             }
             else
             {
-                byte[] sec = new byte[hostname.Length];
-                sec = Encoding.ASCII.GetBytes(hostname);
+                byte[] hostname_bytes = new byte[hostname.Length];
+                hostname_bytes = Encoding.ASCII.GetBytes(hostname);
                 for (int i = 0; i < hostname.Length; i++)
                 {
-                    if ((sec[i] >= 65 && sec[i] <= 90) || (sec[i] >= 97 && sec[i] <= 122)
-                        || (sec[i] >= 48 && sec[i] <= 57) || sec[i] == 45 || sec[i] == 95)
+                    if ((hostname_bytes[i] >= 65 && hostname_bytes[i] <= 90) || (hostname_bytes[i] >= 97 && hostname_bytes[i] <= 122)
+                        || (hostname_bytes[i] >= 48 && hostname_bytes[i] <= 57) || hostname_bytes[i] == 45 || hostname_bytes[i] == 95)
                         hostname_check = true;
                     else
                     {
@@ -1284,7 +1284,7 @@ namespace CalsaRix
             DHCP_COMM dhcp_set = new DHCP_COMM();
             // Only change code 1 touches the binding IP. A device with status "NotAllocated" gets
             // a new binding; any other status has its existing binding moved from the old IP.
-            if (change == 1)
+            if (change == GlobalValue.IP_CHANGE)
             {
                 if (IPSettingParam.Status == "NotAllocated")
                 {
@@ -1298,7 +1298,7 @@ namespace CalsaRix
                 }
 
                 Tool_Logger.WriteLog(str_process, 0);
-                if (ret_output != 0)
+                if (ret_output != DHCP_COMM.DHCP_OK)
                 {
                     ret_value = DEVICE_SET_MAJOR_ERR;
                     return ret_value;
@@ -1310,7 +1310,7 @@ namespace CalsaRix
                 ret_output = dhcp_set.SetHostNameForBinding(hostname, mac);
                 str_process = "Set Hostname " + ret_output.ToString() + " MAC: " + mac + " HostName: " + hostname;
                 Tool_Logger.WriteLog(str_process, 0);
-                if (ret_output != 0)
+                if (ret_output != DHCP_COMM.DHCP_OK)
                 {
                     ret_value = DEVICE_SET_MAJOR_ERR;
                     return ret_value;
@@ -1323,7 +1323,7 @@ namespace CalsaRix
                 ret_output = dhcp_set.SetSubnetForBinding(subnet, mac);
                 str_process = "Set Subnet " + ret_output.ToString() + " MAC: " + mac + " Subnet: " + subnet;
                 Tool_Logger.WriteLog(str_process, 0);
-                if (ret_output != 0)
+                if (ret_output != DHCP_COMM.DHCP_OK)
                 {
                     ret_value = DEVICE_SET_MAJOR_ERR;
                     return ret_value;
@@ -1335,7 +1335,7 @@ namespace CalsaRix
                 ret_output = dhcp_set.SetGatewayForBinding(gateway, mac);
                 str_process = "Set Gateway " + ret_output.ToString() + " MAC: " + mac + " Gateway: " + gateway;
                 Tool_Logger.WriteLog(str_process, 0);
-                if (ret_output != 0)
+                if (ret_output != DHCP_COMM.DHCP_OK)
                 {
                     ret_value = DEVICE_SET_MAJOR_ERR;
                     return ret_value;
