@@ -469,7 +469,7 @@ namespace CalsaRix
             this.MinimizeBox = false;
             this.Name = "Network_Setting";
             this.Text = "Network Setting";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.NewWorkSettingForm_Closing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.NetworkSettingForm_Closing);
             this.Load += new System.EventHandler(this.Network_Setting_Load);
             this.Pn_SubnetMask.ResumeLayout(false);
             this.Pn_SubnetMask.PerformLayout();
@@ -847,7 +847,7 @@ namespace CalsaRix
         /// Asks for confirmation only when closing without OK and while GlobalValue.FirstFlag is 0.
         /// The user's answer is recorded in DialogResult.
         /// </summary>
-        private void NewWorkSettingForm_Closing(object sender, FormClosingEventArgs e)
+        private void NetworkSettingForm_Closing(object sender, FormClosingEventArgs e)
         {
             //confirm cancel form close           
             if (this.DialogResult != System.Windows.Forms.DialogResult.OK && GlobalValue.FirstFlag == 0)
@@ -873,8 +873,8 @@ namespace CalsaRix
         {
             bool ret = true;
             byte cmdResult = 0;//normal return 0
-            int cmdResult2 = 0;
-            int cmdResult3 = 0;
+            int subnetResult = 0;
+            int gatewayResult = 0;
             string msgStr = string.Empty;
 
             if (NetworkParam.Gateway == null || NetworkParam.Gateway == string.Empty || NetworkParam.Gateway == " ")
@@ -911,8 +911,8 @@ namespace CalsaRix
                 }
                 Tool_Logger.WriteLog(msgStr, 0);
                 //subnet
-                cmdResult2 = dhcpcomm_send.SetSubnetForNetwork(subnet);
-                if (cmdResult2 == 0)
+                subnetResult = dhcpcomm_send.SetSubnetForNetwork(subnet);
+                if (subnetResult == 0)
                 {
                     msgStr = "NetworkSetting:Btn_OK_Click - subnet setting success! subnet" + subnet;
                 }
@@ -923,8 +923,8 @@ namespace CalsaRix
                 }
                 Tool_Logger.WriteLog(msgStr, 0);
                 //gateway
-                cmdResult3 = dhcpcomm_send.SetGatewayForNetwork(gateway);
-                if (cmdResult3 == 0)
+                gatewayResult = dhcpcomm_send.SetGatewayForNetwork(gateway);
+                if (gatewayResult == 0)
                 {
                     msgStr = "NetworkSetting:Btn_OK_Click - gateway setting success! gateway" + gateway;
                 }
@@ -941,9 +941,9 @@ namespace CalsaRix
                     if (reverseResult)
                     {
                         cmdResult = dhcpcomm_send.SetServerIP(NetworkParam.InterfaceIP);
-                        cmdResult2 = dhcpcomm_send.SetSubnetForNetwork(NetworkParam.Subnet);
-                        cmdResult3 = dhcpcomm_send.SetGatewayForNetwork(NetworkParam.Gateway);
-                        if (cmdResult != 0 || cmdResult2 != 0 || cmdResult3 != 0)
+                        subnetResult = dhcpcomm_send.SetSubnetForNetwork(NetworkParam.Subnet);
+                        gatewayResult = dhcpcomm_send.SetGatewayForNetwork(NetworkParam.Gateway);
+                        if (cmdResult != 0 || subnetResult != 0 || gatewayResult != 0)
                         {
                             reverseResult = false;
                         }
