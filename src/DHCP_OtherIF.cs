@@ -154,10 +154,10 @@ namespace CalsaRix
             InputCheck check = new InputCheck();
             if (check.CheckIp(pc_ip) && check.CheckIp(si_ip) && check.CheckSubnetmask(pc_sub_mask) && check.CheckSubnetmask(si_sub_mask))
             {
-                pcIp = DataConvert.CovertIpStrToByte(pc_ip);
-                siIp = DataConvert.CovertIpStrToByte(si_ip);
-                pcMask = DataConvert.CovertIpStrToByte(pc_sub_mask);
-                siMask = DataConvert.CovertIpStrToByte(si_sub_mask);
+                pcIp = DataConvert.ConvertIpStrToByte(pc_ip);
+                siIp = DataConvert.ConvertIpStrToByte(si_ip);
+                pcMask = DataConvert.ConvertIpStrToByte(pc_sub_mask);
+                siMask = DataConvert.ConvertIpStrToByte(si_sub_mask);
                 // Walks from the last octet to the first. The first mismatch breaks out, leaving
                 // -5; reaching octet 0 means all four matched.
                 for (int i = 3; i >= 0; i--)
@@ -193,9 +193,9 @@ namespace CalsaRix
             InputCheck check = new InputCheck();
             if (check.CheckIp(interfaceIP) && (check.CheckSubnetmask(subnet) && check.CheckSubnetmask(si_subnet)))
             {
-                localIp = DataConvert.CovertIpStrToByte(interfaceIP);
-                pcMask = DataConvert.CovertIpStrToByte(subnet);
-                siMask = DataConvert.CovertIpStrToByte(si_subnet);
+                localIp = DataConvert.ConvertIpStrToByte(interfaceIP);
+                pcMask = DataConvert.ConvertIpStrToByte(subnet);
+                siMask = DataConvert.ConvertIpStrToByte(si_subnet);
                 for (int i = 0; i < 4; i++)
                 {
                     mergedMaskInt[i] = pcMask[i] | siMask[i];

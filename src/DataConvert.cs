@@ -113,7 +113,7 @@ namespace CalsaRix
         /// Null or empty input returns four zero bytes. Otherwise IPAddress.Parse throws on text it
         /// cannot read.
         /// </summary>
-        public static byte[] CovertIpStrToByte(string ip)
+        public static byte[] ConvertIpStrToByte(string ip)
         {
             byte[] buffer = new byte[4];
             if ((ip != string.Empty) && (ip != null))

@@ -145,8 +145,8 @@ namespace CalsaRix
                 {
                     lb_SubnetErr.Visible = false;
                     lb_IpErr.Visible = false;
-                    SubnetMask = DataConvert.CovertIpStrToByte(str_subnetmask);
-                    IpAddress = DataConvert.CovertIpStrToByte(str_ipadress);
+                    SubnetMask = DataConvert.ConvertIpStrToByte(str_subnetmask);
+                    IpAddress = DataConvert.ConvertIpStrToByte(str_ipadress);
                     for (int i = 0; i < 4; i++)
                     {
                         MaskIp[i] = SubnetMask[i] & IpAddress[i];
